@@ -1,0 +1,48 @@
+using UnityEngine;
+
+/// <summary>
+/// 飞向目标的子弹
+/// </summary>
+public class DisplayEffectMCFlyTarget : DisplayEffectMCFlyPosition {
+    public void Display_EffectMCFlyTarget(Eff param, int resID) {
+        Display_EffectMCFlyPosition(param, resID);
+    }
+
+    public override void TheInit() {
+        base.TheInit();
+
+        //获取目标
+        DisplayObjectPlayer obj = DisplayMap.mLayerMid.find_object(mParam.paramID) as DisplayObjectPlayer;
+        if (obj != null) {
+            // This first aim has no 30 px lift, unlike the aim refreshed in TheUpdate.
+            mDestX = obj.MoveX() * MapParam.mBlockWidth;
+            mDestY = obj.MoveY() * MapParam.mBlockHeight;
+        }
+
+        DisplayObjectPlayer playerRole = DisplayMap.mLayerMid.find_object(mParam.ownerID) as DisplayObjectPlayer;
+        if (playerRole != null) {
+            mCurrentDir = playerRole.mPlayer.mCurrentDir;
+        }
+    }
+
+    public override void TheUpdate() {
+        if (!mPlayFlag) {
+            return;
+        }
+
+        // The target is re-read each update so the projectile follows a moving target. If the
+        // target is missing, it keeps the last destination.
+        DisplayObjectPlayer obj = DisplayMap.mLayerMid.find_object(mParam.paramID) as DisplayObjectPlayer;
+        if (obj != null) {
+            mDestX = obj.MoveX() * MapParam.mBlockWidth;
+            mDestY = obj.MoveY() * MapParam.mBlockHeight - 30;
+        }
+
+
+        base.TheUpdate();
+    }
+
+    public override void Draw(DisplayPixesObject owner, int x, int y) {
+        base.Draw(owner, x, y);
+    }
+}
