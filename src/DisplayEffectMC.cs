@@ -29,7 +29,7 @@ public class DisplayEffectMC : DisplayEffect {
         Display_Effect(param);
     }
 
-    public virtual void TheInit() {
+    public override void TheInit() {
         bool IsGlobalPreInit = false;
 
         // Level-up and mount assets are loaded with the global flag set, unlike the other skills.
@@ -53,7 +53,7 @@ public class DisplayEffectMC : DisplayEffect {
         base.DestroyTheEnd();
     }
 
-    public virtual void TheUpdate() {
+    public override void TheUpdate() {
         if (!mPlayFlag) {
             return;
         }

@@ -57,7 +57,12 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component
         {
-            T c = (T)Activator.CreateInstance(typeof(T), true);
+            return (T)AddComponent(typeof(T));
+        }
+
+        public Component AddComponent(Type type)
+        {
+            Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
             components.Add(c);
             if (c is MonoBehaviour mb) Player.behaviours.Add(mb);

@@ -1,0 +1,192 @@
+using System.Collections.Generic;
+using System.Reflection;
+using LitJson;
+using UnityEngine;
+using InterSource;
+
+namespace InterMsg
+{
+    /// <summary>
+    /// The client of the game server: holds the role, its items and the item definitions, sends
+    /// the requests and applies what the server sends back. Each server message {"op", "data"} is
+    /// handled by the method On_{op} of this class.
+    /// </summary>
+    public partial class InterClient
+    {
+        public Dictionary<int, InterItemDef> mItemDesp2 = new Dictionary<int, InterItemDef>();
+        public InterGhost mMainCharacter;
+        public InterMap mMap;
+        private GameServer mServer;
+
+        public InterClient(GameServer server)
+        {
+            mServer = server;
+        }
+
+        /// <summary>Applies what the server has sent since the last frame.</summary>
+        public void Tick()
+        {
+            foreach (JsonData msg in mServer.Poll())
+            {
+                MethodInfo handler = GetType().GetMethod("On_" + (string)msg["op"], BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (handler != null)
+                {
+                    handler.Invoke(this, new object[] { msg["data"] });
+                }
+                else
+                {
+                    Debug.Log("client: no handler for " + (string)msg["op"]);
+                }
+            }
+        }
+
+        private void Send(string op, params object[] args)
+        {
+            JsonData list = new JsonData();
+            list.SetJsonType(JsonType.Array);
+            foreach (object arg in args)
+            {
+                list.Add(new JsonData(arg));
+            }
+            mServer.Request(op, list);
+        }
+
+        private void SendToUI(int type, object param)
+        {
+            Msgparam msg = new Msgparam();
+            msg.msgType = type;
+            msg.param = param;
+            Global.mUIReceive.SendMessage("uiToui", msg);
+        }
+
+        public void EnterGame()
+        {
+            Send("EnterGame");
+        }
+
+        public void IconTalk(string name, string npc, string param)
+        {
+            Send("IconTalk", name, npc, param);
+        }
+
+        public void NpcTalk(int npcId, string param)
+        {
+            Send("NpcTalk", npcId, param);
+        }
+
+        public void GetItemDesp(int typeId)
+        {
+            GetItemDesp(typeId, string.Empty);
+        }
+
+        public void GetItemDesp(int typeId, string from)
+        {
+            Send("GetItemDesp", typeId, from);
+        }
+
+        public void EquipPrayerUpgrade(int pos, int mode)
+        {
+            Send("EquipPrayerUpgrade", pos, mode);
+        }
+
+        public void SuperEquipComposite(int pos1, int pos2, int pos3, int pos4, int luckPos, int mode)
+        {
+            Send("SuperEquipComposite", pos1, pos2, pos3, pos4, luckPos, mode);
+        }
+
+        public void netReqDestroyStone(int pos, int index)
+        {
+            Send("netReqDestroyStone", pos, index);
+        }
+
+        public void DoGemStoneInlay(int equipPos, int stone1, int stone2, int stone3, int stone4)
+        {
+            Send("DoGemStoneInlay", equipPos, stone1, stone2, stone3, stone4);
+        }
+
+        public void DoGemStoneFusion(int stone1, int stone2, int luckPos, int typeId)
+        {
+            Send("DoGemStoneFusion", stone1, stone2, luckPos, typeId);
+        }
+
+        /// <summary>The tip of an item definition, in the markup TipStringHander converts.</summary>
+        public string ItemTip(InterItem item, InterItemDef desp, object owner, object other, bool isEquip, bool isShop, bool isSell, int price, int pos, int num)
+        {
+            return desp.mName + (string.IsNullOrEmpty(desp.mDesp) ? string.Empty : "\n" + desp.mDesp);
+        }
+
+        public static InterItem ReadItem(JsonData d)
+        {
+            InterItem item = new InterItem();
+            item.mPosition = (int)d["pos"];
+            item.mTypeID = (int)d["type"];
+            item.mZipNum = Int(d, "num", 1);
+            item.mSubType = Int(d, "sub", 0);
+            item.mWashPrayAdd = Int(d, "washAdd", 0);
+            item.mWashPrayflags = Int(d, "washFlag", 0);
+            if (d.Keys.Contains("stones"))
+            {
+                JsonData s = d["stones"];
+                item.mStone1 = (int)s[0];
+                item.mStone2 = (int)s[1];
+                item.mStone3 = (int)s[2];
+                item.mStone4 = (int)s[3];
+            }
+            return item;
+        }
+
+        public static InterItemDef ReadDef(JsonData d)
+        {
+            InterItemDef def = new InterItemDef();
+            def.mTypeID = (int)d["type"];
+            def.mIconID = Int(d, "icon", 0);
+            def.mName = d.Keys.Contains("name") ? (string)d["name"] : string.Empty;
+            def.mLuck = Int(d, "luck", 0);
+            def.mCompositeId = Int(d, "composite", 0);
+            def.mDesp = d.Keys.Contains("tip") ? (string)d["tip"] : string.Empty;
+            return def;
+        }
+
+        private static int Int(JsonData d, string key, int def)
+        {
+            return d.Keys.Contains(key) ? (int)d[key] : def;
+        }
+
+        /// <summary>The role on entering the game: character, items, their definitions, map.</summary>
+        void On_role(JsonData data)
+        {
+            JsonData c = data["character"];
+            InterGhost ghost = new InterGhost();
+            ghost.mID = (uint)(int)c["id"];
+            ghost.mName = (string)c["name"];
+            ghost.mExperience = (uint)(int)c["exp"];
+            ghost.mExperienceNext = (uint)(int)c["expNext"];
+            ghost.mLoadtime = Int(c, "loadtime", 0);
+            foreach (JsonData d in data["items"])
+            {
+                InterItem item = ReadItem(d);
+                ghost.mItems[item.mPosition] = item;
+            }
+            lock (mItemDesp2)
+            {
+                foreach (JsonData d in data["defs"])
+                {
+                    InterItemDef def = ReadDef(d);
+                    mItemDesp2[def.mTypeID] = def;
+                }
+            }
+            mMainCharacter = ghost;
+            if (data.Keys.Contains("server"))
+            {
+                DisplayMap.mServerId = (string)data["server"]["id"];
+                DisplayMap.mServerName = (string)data["server"]["name"];
+            }
+        }
+
+        /// <summary>A UI message: msgType and a text param.</summary>
+        void On_ui(JsonData data)
+        {
+            SendToUI((int)data["type"], data.Keys.Contains("param") ? (string)data["param"] : null);
+        }
+    }
+}

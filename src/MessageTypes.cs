@@ -1,0 +1,13 @@
+namespace InterSource
+{
+    /// <summary>
+    /// Login flow messages that Recieve sends to the UI.
+    /// </summary>
+    public class MessageTypes
+    {
+        public const int LOGIN_SUCCESS = 0x0101;
+        public const int LOGIN_FAILED = 0x0102;
+        public const int LOGIN_SHOW = 0x0103;
+        public const int PANDEL_CLEAR = 0x0104;
+    }
+}

@@ -1,0 +1,7 @@
+namespace UI
+{
+}
+
+namespace Engine.Utility
+{
+}
