@@ -64,6 +64,11 @@ namespace InterMsg
             Send("EnterGame");
         }
 
+        public void EnterMap()
+        {
+            Send("EnterMap");
+        }
+
         public void IconTalk(string name, string npc, string param)
         {
             Send("IconTalk", name, npc, param);
@@ -181,6 +186,68 @@ namespace InterMsg
                 DisplayMap.mServerId = (string)data["server"]["id"];
                 DisplayMap.mServerName = (string)data["server"]["name"];
             }
+        }
+
+        /// <summary>
+        /// The map: its name and size, the main player, the other players (type 501) and the NPCs
+        /// (type 502) placed on the middle layer; the display is told the map data is loaded.
+        /// </summary>
+        void On_map(JsonData data)
+        {
+            JsonData map = data["map"];
+            mMap = new InterMap();
+            mMap.mMap_ID = (string)map["id"];
+            mMap.mName = (string)map["name"];
+            DisplayMap.mMapName = mMap.mMap_ID;
+            DisplayMap.mLayerMid = new DisplayLayer();
+            DisplayMap.mTarget = AddObject(data["me"], 501);
+            DisplayMap.mTarget.mMainPlayerTitle = DisplayMap.mTarget.gameObject.AddComponent<MainPlayerTitle>();
+            foreach (JsonData p in data["players"])
+            {
+                AddObject(p, 501);
+            }
+            foreach (JsonData n in data["npcs"])
+            {
+                AddObject(n, 502);
+            }
+            DisplayMap.mFocusX = DisplayMap.mTarget.mLogicPositionX * MapParam.mBlockWidth;
+            DisplayMap.mFocusY = DisplayMap.mTarget.mLogicPositionY * MapParam.mBlockHeight;
+            DisplayMapData mapData = new DisplayMapData();
+            mapData.mLogicWidth = (int)map["width"];
+            mapData.mLogicHeight = (int)map["height"];
+            Msgparam msg = new Msgparam();
+            msg.msgType = (int)Send_Msg_Type.MAP_LOAD_OK;
+            msg.param = mapData;
+            InterSourceEvent.RaiseMapDataLoadOk(msg);
+        }
+
+        /// <summary>A character or NPC on the map, with its name label and sprites.</summary>
+        private DisplayObjectPlayer AddObject(JsonData d, int type)
+        {
+            GameObject obj = new GameObject((string)d["name"]);
+            obj.transform.parent = Global.mGameReceive.transform;
+            DisplayObjectPlayer player = obj.AddComponent<DisplayObjectPlayer>();
+            player.mObjectType = type;
+            player.mParam = (uint)(int)d["id"];
+            player.mLogicPositionX = (int)d["x"];
+            player.mLogicPositionY = (int)d["y"];
+            player.mState = Int(d, "state", 0);
+            player.mPlayer = new DisplayPlayer();
+            player.mPlayer.mCurrentDir = player.mPlayer.Direction = Int(d, "dir", 0);
+            GameObject name = new GameObject("Name");
+            name.transform.parent = obj.transform;
+            player.mTextName = name.AddComponent<UILabel>();
+            player.mTextName.text = (string)d["name"];
+            GameObject clothing = new GameObject("Clothing");
+            clothing.transform.parent = obj.transform;
+            player.Clothing_sprite = clothing.AddComponent<tk2dSprite>();
+            GameObject effect = new GameObject("Effect");
+            effect.transform.parent = obj.transform;
+            player.mEffect = effect.AddComponent<tk2dSprite>();
+            player.ObjUpdate(0);
+            player.render();
+            DisplayMap.mLayerMid.mObjs.Add(player);
+            return player;
         }
 
         /// <summary>A UI message: msgType and a text param.</summary>
