@@ -16,11 +16,25 @@ public class UIMsgReceive : MonoBehaviour
     public EquipPanel EquipPanelObj;
     public GameObject AlertPanel;
     public UILabel AlertLabel;
+    public GameObject LoginPanel;
 
     void uiToui(Msgparam msg)
     {
         switch (msg.msgType)
         {
+            case MessageTypes.LOGIN_SUCCESS:
+                LoginPanel.SetActive(false);
+                break;
+            case MessageTypes.PANDEL_CLEAR:
+                JiaZai.SetActive(false);
+                break;
+            case MessageTypes.LOGIN_SHOW:
+                LoginPanel.SetActive(true);
+                break;
+            case MessageTypes.LOGIN_FAILED:
+                JiaZai.SetActive(false);
+                LoginPanel.SetActive(true);
+                break;
             default:
                 break;
         }
@@ -28,6 +42,10 @@ public class UIMsgReceive : MonoBehaviour
 
     void IsBackToLogin(bool valid)
     {
+        if (!valid)
+        {
+            LoginPanel.SetActive(true);
+        }
     }
 
     public void ShowAlert(string text)

@@ -20,4 +20,6 @@ public class config
     public static TextureFormat TextureFormatMode = TextureFormat.RGB565;
     // The account servers behind client.php, tried in this order.
     public static string LOGIN_IPS = "127.0.0.1:18081,127.0.0.1:18080";
+    // The port the account server listens at: the second address above.
+    public static int ACCOUNT_PORT = 18080;
 }
