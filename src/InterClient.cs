@@ -3,6 +3,7 @@ using System.Reflection;
 using LitJson;
 using UnityEngine;
 using InterSource;
+using UI;
 
 namespace InterMsg
 {
@@ -114,10 +115,16 @@ namespace InterMsg
             Send("DoGemStoneFusion", stone1, stone2, luckPos, typeId);
         }
 
-        /// <summary>The tip of an item definition, in the markup TipStringHander converts.</summary>
+        // The tip of an item definition, in the markup GemCompound.TipStringHander converts: lines
+        // joined by <br>, colours as <font color='#NAME'> with NAME a key of coordinate.I_Color.
         public string ItemTip(InterItem item, InterItemDef desp, object owner, object other, bool isEquip, bool isShop, bool isSell, int price, int pos, int num)
         {
-            return desp.mName + (string.IsNullOrEmpty(desp.mDesp) ? string.Empty : "\n" + desp.mDesp);
+            string tip = "<font color='#i_name'>" + desp.mName + "</font>";
+            if (!string.IsNullOrEmpty(desp.mDesp))
+            {
+                tip += "<br><font color='#i_desp'>" + desp.mDesp + "</font>";
+            }
+            return tip;
         }
 
         public static InterItem ReadItem(JsonData d)
@@ -248,6 +255,59 @@ namespace InterMsg
             player.render();
             DisplayMap.mLayerMid.mObjs.Add(player);
             return player;
+        }
+
+        /// <summary>An item definition asked for by GetItemDesp; the UI is told its type id.</summary>
+        void On_def(JsonData data)
+        {
+            InterItemDef def = ReadDef(data);
+            lock (mItemDesp2)
+            {
+                mItemDesp2[def.mTypeID] = def;
+            }
+            SendToUI((int)UiType.ITEM_DESP, def.mTypeID);
+        }
+
+        /// <summary>An NPC's dialog, the answer to talking to it.</summary>
+        void On_npc(JsonData data)
+        {
+            XmlDataParse dialog = new XmlDataParse();
+            dialog.mCurNpcID = (int)data["id"];
+            dialog.mDialogHtml = (string)data["dialog"];
+            SendToUI((int)UiType.NPC_DIALOG, dialog);
+        }
+
+        /// <summary>The rebirth asked of an NPC is done.</summary>
+        void On_reborn(JsonData data)
+        {
+            SendToUI((int)UiType.REBORN_SUCCESS, (int)data["id"]);
+        }
+
+        /// <summary>The offline experience to claim, in the string Offline.Init reads.</summary>
+        void On_offline(JsonData data)
+        {
+            SendToUI((int)UiType.OFFLINE, (string)data);
+        }
+
+        /// <summary>The role's experience after a claim.</summary>
+        void On_exp(JsonData data)
+        {
+            mMainCharacter.mExperience = (uint)(int)data["exp"];
+            mMainCharacter.mExperienceNext = (uint)(int)data["expNext"];
+        }
+
+        /// <summary>A gift claimed (its item put in the bag) or refused; its text goes to the UI.</summary>
+        void On_gift(JsonData data)
+        {
+            if (data.Keys.Contains("item"))
+            {
+                InterItem item = ReadItem(data["item"]);
+                lock (mMainCharacter.mItems)
+                {
+                    mMainCharacter.mItems[item.mPosition] = item;
+                }
+            }
+            SendToUI((int)UiType.NPC, (string)data["text"]);
         }
 
         /// <summary>A UI message: msgType and a text param.</summary>

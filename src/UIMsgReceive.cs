@@ -16,14 +16,87 @@ public class UIMsgReceive : MonoBehaviour
     public EquipPanel EquipPanelObj;
     public GameObject AlertPanel;
     public UILabel AlertLabel;
+    // The prefabs of the panels opened here, and the open ones.
+    public GameObject OfflinePrefab;
+    public GameObject ZhuanshengPrefab;
+    public GameObject ZhuanshengSucessPrefab;
+    private GameObject mOffline;
+    private GameObject mZhuansheng;
+    private GameObject mZhuanshengSucess;
 
     void uiToui(Msgparam msg)
     {
         switch (msg.msgType)
         {
+            case (int)UiType.NPC:
+            case 4872:
+                // A message for the player (param = its text).
+                ShowAlert((string)msg.param);
+                break;
+            case (int)UiType.OFFLINE:
+                mOffline = OpenPanel(mOffline, OfflinePrefab);
+                Offline offline = mOffline.GetComponent<Offline>();
+                offline.mlittleMap = littleMap;
+                offline.Init((string)msg.param);
+                break;
+            case 15105:
+                // The offline experience has expired.
+                mOffline = ClosePanel(mOffline);
+                break;
+            case (int)UiType.NPC_DIALOG:
+                XmlDataParse dialog = (XmlDataParse)msg.param;
+                _xmlDataParse.mDialogHtml = dialog.mDialogHtml;
+                _xmlDataParse.mCurNpcID = dialog.mCurNpcID;
+                mZhuansheng = OpenPanel(mZhuansheng, ZhuanshengPrefab);
+                mZhuansheng.GetComponent<Zhuanshengshizhe>().setMessage(_xmlDataParse);
+                break;
+            case 15872:
+                if (mZhuansheng != null)
+                {
+                    mZhuansheng.GetComponent<Zhuanshengshizhe>().SetItemTexture((string)msg.param);
+                }
+                break;
+            case 0x1701:
+                mZhuansheng = ClosePanel(mZhuansheng);
+                break;
+            case (int)UiType.REBORN_SUCCESS:
+                mZhuanshengSucess = OpenPanel(mZhuanshengSucess, ZhuanshengSucessPrefab);
+                break;
+            case 0x0004:
+                // Sent by the rebirth success panel as it starts: the rebirth panel behind it closes.
+                mZhuansheng = ClosePanel(mZhuansheng);
+                break;
+            case 0x1312:
+                mZhuanshengSucess = ClosePanel(mZhuanshengSucess);
+                break;
+            case (int)UiType.ITEM_DESP:
+                if (itemTipPanel != null && itemTipPanel.gameObject.activeSelf && itemTipPanel.mTypeID == (int)msg.param)
+                {
+                    itemTipPanel.Init(null, itemTipPanel.mTypeID, string.Empty, 0, 0);
+                }
+                break;
             default:
                 break;
         }
+    }
+
+    /// <summary>A new panel from the prefab in place of the open one.</summary>
+    private GameObject OpenPanel(GameObject panel, GameObject prefab)
+    {
+        ClosePanel(panel);
+        GameObject obj = Instantiate(prefab) as GameObject;
+        obj.transform.parent = transform;
+        obj.transform.localScale = Vector3.one;
+        return obj;
+    }
+
+    private GameObject ClosePanel(GameObject panel)
+    {
+        if (panel != null)
+        {
+            Destroy(panel);
+        }
+        return null;
     }
 
     void IsBackToLogin(bool valid)

@@ -4,4 +4,11 @@
 public enum UiType
 {
     NPC = 0x0501,
+    // From the game server's answers (InterClient): an item definition arrived (param = type id),
+    // an NPC's dialog (param = XmlDataParse), the offline experience (param = its string), a
+    // rebirth done.
+    ITEM_DESP = 0x0510,
+    NPC_DIALOG = 0x0511,
+    OFFLINE = 0x0512,
+    REBORN_SUCCESS = 0x0513,
 }

@@ -1,3 +1,5 @@
+using InterMsg;
+
 namespace UI
 {
     /// <summary>
@@ -7,11 +9,21 @@ namespace UI
     {
         public string mDialogHtml;
         public int mCurNpcID;
-        public string mItemTips;
 
+        /// <summary>Shows the item tip panel for the item type of that name.</summary>
         public void ShowItemTips(string name)
         {
-            mItemTips = name;
+            lock (Global.mInterClient.mItemDesp2)
+            {
+                foreach (InterItemDef def in Global.mInterClient.mItemDesp2.Values)
+                {
+                    if (def.mName == name)
+                    {
+                        Global.mUIReceive.GetComponent<UIMsgReceive>().itemTipPanel.Init(null, def.mTypeID, string.Empty, 0, 0);
+                        return;
+                    }
+                }
+            }
         }
     }
 }
