@@ -258,7 +258,7 @@ namespace InterMsg
         }
 
         /// <summary>An item definition asked for by GetItemDesp; the UI is told its type id.</summary>
-        void On_def(JsonData data)
+        void On_itemdesp(JsonData data)
         {
             InterItemDef def = ReadDef(data);
             lock (mItemDesp2)

@@ -20,7 +20,7 @@ public partial class GameServer
             Console.Error.WriteLine("game server: no item type " + (int)args[0]);
             return;
         }
-        Push("def", def);
+        Push("itemdesp", def);
     }
 
     /// <summary>The role's offline experience string, sent as the server does when the role is back.</summary>
