@@ -148,6 +148,8 @@ public class GemCompound : MonoBehaviour
 		luckyID					= -1;
 		
 		luckyPos				= -1;
+		
+		currentAddLuck			= 0;
 	}
 	
 	

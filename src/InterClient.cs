@@ -104,9 +104,9 @@ namespace InterMsg
             Send("DoGemStoneInlay", equipPos, stone1, stone2, stone3, stone4);
         }
 
-        public void DoGemStoneFusion(int stone1, int stone2, int luckPos, int typeId)
+        public void DoGemStoneFusion(int stone1, int stone2, int typeId, int luckPos)
         {
-            Send("DoGemStoneFusion", stone1, stone2, luckPos, typeId);
+            Send("DoGemStoneFusion", stone1, stone2, typeId, luckPos);
         }
 
         /// <summary>The tip of an item definition, in the markup TipStringHander converts.</summary>
@@ -187,6 +187,56 @@ namespace InterMsg
         void On_ui(JsonData data)
         {
             SendToUI((int)data["type"], data.Keys.Contains("param") ? (string)data["param"] : null);
+        }
+
+        /// <summary>An item definition: into mItemDesp2, then the UI is told its type id.</summary>
+        void On_itemdesp(JsonData data)
+        {
+            InterItemDef def = ReadDef(data);
+            lock (mItemDesp2)
+            {
+                mItemDesp2[def.mTypeID] = def;
+            }
+            SendToUI(ItemMsgTypes.ITEM_DESP, def.mTypeID);
+        }
+
+        /// <summary>Items changed: "set" holds items put at their positions, "del" emptied positions.</summary>
+        void On_items(JsonData data)
+        {
+            lock (mMainCharacter.mItems)
+            {
+                foreach (JsonData pos in data["del"])
+                {
+                    mMainCharacter.mItems.Remove((int)pos);
+                }
+                foreach (JsonData d in data["set"])
+                {
+                    InterItem item = ReadItem(d);
+                    mMainCharacter.mItems[item.mPosition] = item;
+                }
+            }
+            SendToUI(ItemMsgTypes.ITEMS_CHANGED, null);
+        }
+
+        /// <summary>The answer to DoGemStoneFusion: the fused gem's type id.</summary>
+        void On_gemfusion(JsonData data)
+        {
+            SendToUI(ItemMsgTypes.GEM_FUSION, (int)data["type"]);
+        }
+
+        /// <summary>The answer to SuperEquipComposite: mode 0 the preview, mode 1 the result.</summary>
+        void On_equipcomposite(JsonData data)
+        {
+            string msg = (string)data["msg"];
+            if ((int)data["mode"] == 0)
+            {
+                SendToUI(ItemMsgTypes.EQUIP_COMPOSITE_PREVIEW, msg);
+            }
+            else
+            {
+                SendToUI(ItemMsgTypes.EQUIP_COMPOSITE_RESULT, msg);
+                SendToUI(ItemMsgTypes.EQUIP_COMPOSITE_SUCCESS, msg);
+            }
         }
     }
 }

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A lucky charm cell of the gem fusion panel.
+/// A lucky charm cell of the gem fusion panel. pos, id and luck are the bag charm it shows; its
+/// tap (bm sends Lucky_Click to this object) asks the panel to show the charm of its slot.
 /// </summary>
 public class Lucky : MonoBehaviour
 {
@@ -12,10 +13,16 @@ public class Lucky : MonoBehaviour
     public int pos;
     public int luck;
     private GemCompound mTarget;
+    private int mIndex;
 
-    public void Init(GemCompound target, int pos)
+    public void Init(GemCompound target, int index)
     {
         mTarget = target;
-        this.pos = pos;
+        mIndex = index;
+    }
+
+    void Lucky_Click()
+    {
+        mTarget.ShowLuck(mIndex);
     }
 }

@@ -112,11 +112,19 @@ public class UIDragPanelContents : MonoBehaviour
     public void OnPress(bool pressed) { }
 }
 
+// Moves target with the drags while it holds the press; Karl_iSDiy (a local addition) holds it still.
 public class UIDragObject : MonoBehaviour
 {
+    public Transform target;
     public bool Karl_iSDiy;
+    private bool mPressed;
 
-    public void OnPress(bool pressed) { }
+    public void OnPress(bool pressed) { mPressed = pressed && enabled; }
+
+    void OnDrag(Vector2 delta)
+    {
+        if (mPressed && !Karl_iSDiy && target != null) target.localPosition += new Vector3(delta.x, delta.y, 0f);
+    }
 }
 
 public class UIAtlas : MonoBehaviour { }
