@@ -258,8 +258,8 @@ namespace Host
         static void PrintBag(Job job)
         {
             List<string> bag = new List<string>();
-            foreach (InterItem it in Global.mInterClient.mMainCharacter.mItems.Values)
-                if (it.mPosition >= 0) bag.Add(it.mPosition + ":" + it.mTypeID + "x" + it.mZipNum);
+            for (int pos = 0; pos < 100; pos++)
+                if (Global.mInterClient.mMainCharacter.mItems.TryGetValue(pos, out InterItem it)) bag.Add(pos + ":" + it.mTypeID + "x" + it.mZipNum);
             job.Print("bag " + string.Join(" ", bag));
         }
     }

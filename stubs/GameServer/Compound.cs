@@ -36,8 +36,9 @@ public partial class GameServer
     }
 
     /// <summary>
-    /// SuperEquipComposite(pos1..pos4, luckPos, mode): four pieces of one composite group (their
-    /// definitions' "composite") make its "to" item with a chance of "rate" percent. Mode 0 previews
+    /// SuperEquipComposite(pos1..pos4, luckPos, mode): four pieces of one grade (their definitions'
+    /// "composite" / 100, as the client groups them) make the first one's "to" item with a chance
+    /// of its "rate" percent. Mode 0 previews
     /// "to_rate"; mode 1 puts the new item at pos1 in place of the four, takes the charm at luckPos
     /// (int.MaxValue: none), and answers "to".
     /// </summary>
@@ -54,7 +55,7 @@ public partial class GameServer
             {
                 ok &= (int)args[j] != (int)args[i];
             }
-            ok &= def != null && def.Keys.Contains("to") && (first == null || (int)def["composite"] == (int)first["composite"]);
+            ok &= def != null && def.Keys.Contains("to") && (first == null || (int)def["composite"] / 100 == (int)first["composite"] / 100);
             if (!ok)
             {
                 break;

@@ -48,6 +48,7 @@ public partial class GameServer
             return;
         }
         ((IList)mRole["items"]).Remove(item);
+        ((IList)set).Remove(item);
         del.Add(pos);
     }
 
