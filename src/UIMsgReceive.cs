@@ -24,6 +24,8 @@ public class UIMsgReceive : MonoBehaviour
     private GameObject mOffline;
     private GameObject mZhuansheng;
     private GameObject mZhuanshengSucess;
+    public GemCompound gemCompoundPanel;
+    public ZBHC zbhcPanel;
 
     void uiToui(Msgparam msg)
     {
@@ -83,10 +85,58 @@ public class UIMsgReceive : MonoBehaviour
             case 0x1312:
                 mZhuanshengSucess = ClosePanel(mZhuanshengSucess);
                 break;
-            case (int)UiType.ITEM_DESP:
+            case ItemMsgTypes.ITEM_DESP:
                 if (itemTipPanel != null && itemTipPanel.gameObject.activeSelf && itemTipPanel.mTypeID == (int)msg.param)
                 {
                     itemTipPanel.Init(null, itemTipPanel.mTypeID, string.Empty, 0, 0);
+                }
+                break;
+            case 288:
+                if (IsOpen(zbhcPanel))
+                {
+                    zbhcPanel.Update_Icon((string)msg.param);
+                }
+                break;
+            case 1042:
+                if (IsOpen(gemCompoundPanel))
+                {
+                    gemCompoundPanel.Update_GemIcon((string)msg.param);
+                }
+                break;
+            case 1043:
+                if (IsOpen(gemCompoundPanel))
+                {
+                    gemCompoundPanel.Update_SingleGemIcon((string)msg.param);
+                }
+                break;
+            case ItemMsgTypes.ITEMS_CHANGED:
+                if (IsOpen(gemCompoundPanel))
+                {
+                    gemCompoundPanel.RefreshItem();
+                }
+                break;
+            case ItemMsgTypes.GEM_FUSION:
+                if (IsOpen(gemCompoundPanel))
+                {
+                    gemCompoundPanel.CompoundSucefful(msg.param);
+                }
+                break;
+            case ItemMsgTypes.EQUIP_COMPOSITE_PREVIEW:
+                if (IsOpen(zbhcPanel))
+                {
+                    zbhcPanel.GetDate((string)msg.param);
+                }
+                break;
+            case ItemMsgTypes.EQUIP_COMPOSITE_RESULT:
+                if (IsOpen(zbhcPanel))
+                {
+                    zbhcPanel.HC_Result((string)msg.param);
+                }
+                break;
+            case ItemMsgTypes.EQUIP_COMPOSITE_SUCCESS:
+                if (IsOpen(zbhcPanel))
+                {
+                    zbhcPanel.HC_Success((string)msg.param);
                 }
                 break;
             default:
@@ -111,6 +161,12 @@ public class UIMsgReceive : MonoBehaviour
             Destroy(panel);
         }
         return null;
+    }
+
+    /// <summary>Whether a panel is there and shown, so that it may take a message.</summary>
+    bool IsOpen(MonoBehaviour panel)
+    {
+        return panel != null && panel.gameObject.activeSelf;
     }
 
     void IsBackToLogin(bool valid)

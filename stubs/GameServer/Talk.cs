@@ -1,5 +1,5 @@
 // Stand-in for the game server (continued): talking — the icon claims (gift "jfdh", offline
-// experience "lxgj"), the NPCs' dialogs and rebirth, the offline experience push, item definitions.
+// experience "lxgj"), the NPCs' dialogs and rebirth, the offline experience push.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,18 +10,6 @@ public partial class GameServer
     // Dialogs given for NPCs by id; they come before the dialog in the role's "npcs". An NPC here
     // need not be on the role's map.
     public Dictionary<int, string> mDialogs = new Dictionary<int, string>();
-
-    /// <summary>The definition of an item type (its "tip" is the tip text).</summary>
-    void OnGetItemDesp(JsonData args)
-    {
-        JsonData def = FindDef((int)args[0]);
-        if (def == null)
-        {
-            Console.Error.WriteLine("game server: no item type " + (int)args[0]);
-            return;
-        }
-        Push("itemdesp", def);
-    }
 
     /// <summary>The role's offline experience string, sent as the server does when the role is back.</summary>
     public void PushOffline()
