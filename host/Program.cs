@@ -23,6 +23,7 @@ namespace Host
         public List<string> Taps = new List<string>();
         public List<string> Keys = new List<string>();
         public string RoleFile = Path.Combine(AppContext.BaseDirectory, "GameServer", "role.json");
+        public bool RoleGiven;
         public TextWriter Out;
 
         public void Print(string line) { Out.WriteLine(line); }
@@ -52,7 +53,7 @@ namespace Host
             Job job = new Job { Name = args[0], Out = output };
             for (int i = 1; i < args.Length; i++)
             {
-                if (args[i] == "--role" && i + 1 < args.Length) job.RoleFile = args[++i];
+                if (args[i] == "--role" && i + 1 < args.Length) { job.RoleFile = args[++i]; job.RoleGiven = true; }
                 else if (args[i] == "--tap" && i + 1 < args.Length) job.Taps.Add(args[++i]);
                 else if (args[i] == "--key" && i + 1 < args.Length) job.Keys.Add(args[++i]);
                 else job.Inputs.Add(args[i]);

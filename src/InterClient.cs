@@ -99,9 +99,10 @@ namespace InterMsg
             Send("netReqDestroyStone", pos, index);
         }
 
-        public void DoGemStoneInlay(int equipPos, int stone1, int stone2, int stone3, int stone4)
+        /// <summary>The bag positions of the gems for sockets 1-4 (-1: none), then the worn item's.</summary>
+        public void DoGemStoneInlay(int stone1, int stone2, int stone3, int stone4, int equipPos)
         {
-            Send("DoGemStoneInlay", equipPos, stone1, stone2, stone3, stone4);
+            Send("DoGemStoneInlay", stone1, stone2, stone3, stone4, equipPos);
         }
 
         public void DoGemStoneFusion(int stone1, int stone2, int luckPos, int typeId)
@@ -181,6 +182,48 @@ namespace InterMsg
                 DisplayMap.mServerId = (string)data["server"]["id"];
                 DisplayMap.mServerName = (string)data["server"]["name"];
             }
+        }
+
+        /// <summary>An item the role holds, new or changed.</summary>
+        void On_item(JsonData data)
+        {
+            InterItem item = ReadItem(data);
+            lock (mMainCharacter.mItems)
+            {
+                mMainCharacter.mItems[item.mPosition] = item;
+            }
+        }
+
+        /// <summary>The item at "pos" is gone.</summary>
+        void On_itemGone(JsonData data)
+        {
+            lock (mMainCharacter.mItems)
+            {
+                mMainCharacter.mItems.Remove((int)data["pos"]);
+            }
+        }
+
+        /// <summary>The answer to EquipPrayerUpgrade: res 0 with the attribute and its gain, else refused.</summary>
+        void On_prayerUpgrade(JsonData data)
+        {
+            Dictionary<object, object> res = new Dictionary<object, object>();
+            if ((int)data["res"] == 0)
+            {
+                res["attr"] = (string)data["attr"];
+                res["add"] = (int)data["add"];
+                SendToUI(MessageTypes.EQUIP_WASH_RESULT, res);
+            }
+            else
+            {
+                res["res"] = (int)data["res"];
+                SendToUI(MessageTypes.EQUIP_POLISHED_RESULT, res);
+            }
+        }
+
+        /// <summary>The stones of the worn item at "pos" changed (inlaid or destroyed).</summary>
+        void On_gemStones(JsonData data)
+        {
+            SendToUI(MessageTypes.GEM_STONES_CHANGED, (int)data["pos"]);
         }
 
         /// <summary>A UI message: msgType and a text param.</summary>

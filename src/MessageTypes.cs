@@ -9,5 +9,9 @@ namespace InterSource
         public const int LOGIN_FAILED = 0x0102;
         public const int LOGIN_SHOW = 0x0103;
         public const int PANDEL_CLEAR = 0x0104;
+        // The game server's answers for the polishing and gem inlay panels.
+        public const int EQUIP_WASH_RESULT = 0x0901;
+        public const int EQUIP_POLISHED_RESULT = 0x0902;
+        public const int GEM_STONES_CHANGED = 0x0B01;
     }
 }

@@ -7,11 +7,20 @@ namespace UI
     {
         public string mDialogHtml;
         public int mCurNpcID;
-        public string mItemTips;
-
+        /// <summary>Opens the item tip panel on the item type of that name.</summary>
         public void ShowItemTips(string name)
         {
-            mItemTips = name;
+            lock (Global.mInterClient.mItemDesp2)
+            {
+                foreach (InterMsg.InterItemDef def in Global.mInterClient.mItemDesp2.Values)
+                {
+                    if (def.mName == name)
+                    {
+                        Global.mUIReceive.GetComponent<UIMsgReceive>().itemTipPanel.Init(null, def.mTypeID, string.Empty, 0, 0);
+                        return;
+                    }
+                }
+            }
         }
     }
 }

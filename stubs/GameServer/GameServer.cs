@@ -82,7 +82,8 @@ public partial class GameServer
         return null;
     }
 
-    /// <summary>Entering the game sends the role with the definitions of the items it holds.</summary>
+    /// <summary>Entering the game sends the role with the definitions of the items it holds and
+    /// of the stones set in them.</summary>
     void OnEnterGame(JsonData args)
     {
         JsonData role = new JsonData();
@@ -93,11 +94,22 @@ public partial class GameServer
         List<int> types = new List<int>();
         foreach (JsonData item in mRole["items"])
         {
-            JsonData def = FindDef((int)item["type"]);
-            if (def != null && !types.Contains((int)item["type"]))
+            List<int> held = new List<int> { (int)item["type"] };
+            if (item.Keys.Contains("stones"))
             {
-                types.Add((int)item["type"]);
-                defs.Add(def);
+                foreach (JsonData stone in item["stones"])
+                {
+                    held.Add((int)stone);
+                }
+            }
+            foreach (int type in held)
+            {
+                JsonData def = FindDef(type);
+                if (def != null && !types.Contains(type))
+                {
+                    types.Add(type);
+                    defs.Add(def);
+                }
             }
         }
         role["defs"] = defs;
