@@ -21,16 +21,9 @@ namespace Host
             Scene.UI.mEquipPolished = panel;
             Player.Run(4);
             Scene.Dump(panel.gameObject, job);
-            foreach (string tap in job.Taps)
-            {
-                Scene.Tap(panel.gameObject, tap, job);
-                Player.Run(5);
-                Scene.PrintAlerts(job);
-                Scene.PrintRequests(job);
-                job.Print("  labels: " + string.Join(" | ", panel.polishLabel.Select(l => l.text.Replace("\n", "\\n")))
-                    + "  cursor: " + (panel.cursor.activeSelf ? "y=" + panel.cursor.transform.localPosition.y : "hidden")
-                    + "  intro: " + (panel.introSp.activeSelf ? "shown" : "hidden"));
-            }
+            EquipTaps(job, panel.gameObject, null, () => job.Print(
+                "  labels: " + string.Join(" | ", panel.polishLabel.Select(l => l.text.Replace("\n", "\\n")))
+                + "  cursor: " + Cursor(panel.cursor) + "  intro: " + (panel.introSp.activeSelf ? "shown" : "hidden")));
             PrintErrors(job);
         }
 
@@ -69,25 +62,7 @@ namespace Host
             Scene.UI.mGemStoneInlay = panel;
             Player.Run(4);
             Scene.Dump(panel.gameObject, job);
-            foreach (string tap in job.Taps)
-            {
-                int n;
-                if (tap.StartsWith("cell") && int.TryParse(tap.Substring(4), out n))
-                {
-                    // A bag cell's own button; NGUI reaches only cells with their collider on.
-                    job.Print("> tap cell" + n);
-                    if (panel.geminback[n].boxCollider.enabled) panel.geminback[n].bm.OnClick();
-                    else job.Print("  (collider off: not tapped)");
-                }
-                else
-                {
-                    Scene.Tap(panel.gameObject, tap, job);
-                }
-                Player.Run(5);
-                Scene.PrintAlerts(job);
-                Scene.PrintRequests(job);
-                InlayState(panel, job);
-            }
+            EquipTaps(job, panel.gameObject, panel.geminback, () => InlayState(panel, job));
             job.Print("glows:");
             string last = null;
             for (int frame = 0; frame < 35; frame++)
@@ -103,12 +78,44 @@ namespace Host
         static void InlayState(GemStoneInlay panel, Job job)
         {
             // The placeholder icons are blank PNGs as wide as their icon id.
-            job.Print("  cursor: " + (panel.cursor.activeSelf ? "y=" + panel.cursor.transform.localPosition.y : "hidden")
+            job.Print("  cursor: " + Cursor(panel.cursor)
                 + "  sockets: " + string.Join(" ", panel.EWGtex.Select(t => t.mainTexture == null ? "-" : t.mainTexture.width.ToString()))
                 + "  detail: " + (panel.introducePanel.activeSelf ? "\"" + panel.Label2.text + "\"" : "closed")
                 + "  tip: " + (Scene.UI.itemTipPanel.gameObject.activeSelf ? Scene.UI.itemTipPanel.mTypeID.ToString() : "closed"));
             job.Print("  bag: " + string.Join(" ", panel.geminback.Take(10).Select(g =>
                 (g.gemId == 0 ? "-" : g.gemId + "x" + g.Num.text) + (g.boxCollider.enabled ? "" : "(off)"))));
+        }
+
+        /// <summary>
+        /// The job's taps in turn ("cellN" is bag cell N's own button), each followed by 5 frames,
+        /// the alerts, the requests and the panel's state.
+        /// </summary>
+        static void EquipTaps(Job job, GameObject panel, List<GemInBack> cells, Action state)
+        {
+            foreach (string tap in job.Taps)
+            {
+                int n;
+                if (cells != null && tap.StartsWith("cell") && int.TryParse(tap.Substring(4), out n))
+                {
+                    // NGUI reaches only cells with their collider on.
+                    job.Print("> tap cell" + n);
+                    if (cells[n].boxCollider.enabled) cells[n].bm.OnClick();
+                    else job.Print("  (collider off: not tapped)");
+                }
+                else
+                {
+                    Scene.Tap(panel, tap, job);
+                }
+                Player.Run(5);
+                Scene.PrintAlerts(job);
+                Scene.PrintRequests(job);
+                state();
+            }
+        }
+
+        static string Cursor(GameObject cursor)
+        {
+            return cursor.activeSelf ? "y=" + cursor.transform.localPosition.y : "hidden";
         }
 
         /// <summary>The role for these jobs (role-equip.json unless --role), the scene and the client.</summary>

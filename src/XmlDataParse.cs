@@ -7,6 +7,7 @@ namespace UI
     {
         public string mDialogHtml;
         public int mCurNpcID;
+
         /// <summary>Opens the item tip panel on the item type of that name.</summary>
         public void ShowItemTips(string name)
         {
