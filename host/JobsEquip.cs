@@ -18,7 +18,7 @@ namespace Host
             panel.Item_Shader = new Shader { name = "Unlit/Transparent Colored" };
             EquipRows(panel.gameObject, out panel.equipButton, out panel.equipLab, out panel.equipTex);
             panel.introSp.SetActive(false);
-            Scene.UI.mEquipPolished = panel;
+            Scene.UI.equipPolishedPanel = panel;
             Player.Run(4);
             Scene.Dump(panel.gameObject, job);
             EquipTaps(job, panel.gameObject, null, () => job.Print(
@@ -59,7 +59,7 @@ namespace Host
             panel.ShowSp[1].transform.parent = panel.introducePanel.transform;
             panel.Label2.transform.parent = panel.introducePanel.transform;
             panel.EffectIntro.transform.parent = panel.bg.transform;
-            Scene.UI.mGemStoneInlay = panel;
+            Scene.UI.gemStoneInlayPanel = panel;
             Player.Run(4);
             Scene.Dump(panel.gameObject, job);
             EquipTaps(job, panel.gameObject, panel.geminback, () => InlayState(panel, job));
@@ -186,7 +186,8 @@ namespace Host
             void uiToui(Msgparam msg)
             {
                 Dictionary<object, object> d = msg.param as Dictionary<object, object>;
-                mJob.Print("ui " + msg.msgType + ": " + (d != null ? string.Join(" ", d.Select(p => p.Key + "=" + p.Value)) : msg.param));
+                mJob.Print("ui " + msg.msgType + (msg.param == null ? "" : ": ")
+                    + (d != null ? string.Join(" ", d.Select(p => p.Key + "=" + p.Value)) : msg.param));
             }
         }
     }

@@ -184,23 +184,28 @@ namespace InterMsg
             }
         }
 
-        /// <summary>An item the role holds, new or changed.</summary>
-        void On_item(JsonData data)
+        /// <summary>A UI message: msgType and a text param.</summary>
+        void On_ui(JsonData data)
         {
-            InterItem item = ReadItem(data);
-            lock (mMainCharacter.mItems)
-            {
-                mMainCharacter.mItems[item.mPosition] = item;
-            }
+            SendToUI((int)data["type"], data.Keys.Contains("param") ? (string)data["param"] : null);
         }
 
-        /// <summary>The item at "pos" is gone.</summary>
-        void On_itemGone(JsonData data)
+        /// <summary>Items changed: "set" holds items put at their positions, "del" emptied positions.</summary>
+        void On_items(JsonData data)
         {
             lock (mMainCharacter.mItems)
             {
-                mMainCharacter.mItems.Remove((int)data["pos"]);
+                foreach (JsonData pos in data["del"])
+                {
+                    mMainCharacter.mItems.Remove((int)pos);
+                }
+                foreach (JsonData d in data["set"])
+                {
+                    InterItem item = ReadItem(d);
+                    mMainCharacter.mItems[item.mPosition] = item;
+                }
             }
+            SendToUI(ItemMsgTypes.ITEMS_CHANGED, null);
         }
 
         /// <summary>The answer to EquipPrayerUpgrade: res 0 with the attribute and its gain, else refused.</summary>
@@ -218,18 +223,6 @@ namespace InterMsg
                 res["res"] = (int)data["res"];
                 SendToUI(MessageTypes.EQUIP_POLISHED_RESULT, res);
             }
-        }
-
-        /// <summary>The stones of the worn item at "pos" changed (inlaid or destroyed).</summary>
-        void On_gemStones(JsonData data)
-        {
-            SendToUI(MessageTypes.GEM_STONES_CHANGED, (int)data["pos"]);
-        }
-
-        /// <summary>A UI message: msgType and a text param.</summary>
-        void On_ui(JsonData data)
-        {
-            SendToUI((int)data["type"], data.Keys.Contains("param") ? (string)data["param"] : null);
         }
     }
 }

@@ -12,6 +12,5 @@ namespace InterSource
         // The game server's answers for the polishing and gem inlay panels.
         public const int EQUIP_WASH_RESULT = 0x0901;
         public const int EQUIP_POLISHED_RESULT = 0x0902;
-        public const int GEM_STONES_CHANGED = 0x0B01;
     }
 }

@@ -16,9 +16,8 @@ public class UIMsgReceive : MonoBehaviour
     public EquipPanel EquipPanelObj;
     public GameObject AlertPanel;
     public UILabel AlertLabel;
-    // The open panels that take answers and icons (null while closed).
-    public EquipPolished mEquipPolished;
-    public GemStoneInlay mGemStoneInlay;
+    public EquipPolished equipPolishedPanel;
+    public GemStoneInlay gemStoneInlayPanel;
 
     void uiToui(Msgparam msg)
     {
@@ -29,49 +28,55 @@ public class UIMsgReceive : MonoBehaviour
                 ShowAlert((string)msg.param);
                 break;
             case MessageTypes.EQUIP_WASH_RESULT:
-                if (mEquipPolished != null)
+                if (IsOpen(equipPolishedPanel))
                 {
-                    mEquipPolished.WashResule(msg.param);
+                    equipPolishedPanel.WashResule(msg.param);
                 }
                 break;
             case MessageTypes.EQUIP_POLISHED_RESULT:
-                if (mEquipPolished != null)
+                if (IsOpen(equipPolishedPanel))
                 {
-                    mEquipPolished.PolishedResult(msg.param);
+                    equipPolishedPanel.PolishedResult(msg.param);
                 }
                 break;
-            case MessageTypes.GEM_STONES_CHANGED:
-                if (mGemStoneInlay != null)
+            case ItemMsgTypes.ITEMS_CHANGED:
+                if (IsOpen(gemStoneInlayPanel))
                 {
-                    mGemStoneInlay.RefreshItem();
+                    gemStoneInlayPanel.RefreshItem();
                 }
                 break;
             case 288:
                 // A worn item's icon: each open panel that lists worn items takes it.
-                if (mEquipPolished != null)
+                if (IsOpen(equipPolishedPanel))
                 {
-                    mEquipPolished.Update_RoleIcon((string)msg.param);
+                    equipPolishedPanel.Update_RoleIcon((string)msg.param);
                 }
-                if (mGemStoneInlay != null)
+                if (IsOpen(gemStoneInlayPanel))
                 {
-                    mGemStoneInlay.Update_RoleIcon((string)msg.param);
+                    gemStoneInlayPanel.Update_RoleIcon((string)msg.param);
                 }
                 break;
             case 1030:
-                if (mGemStoneInlay != null)
+                if (IsOpen(gemStoneInlayPanel))
                 {
-                    mGemStoneInlay.Update_GemIcon((string)msg.param);
+                    gemStoneInlayPanel.Update_GemIcon((string)msg.param);
                 }
                 break;
             case 1044:
-                if (mGemStoneInlay != null)
+                if (IsOpen(gemStoneInlayPanel))
                 {
-                    mGemStoneInlay.Update_InlayGem((string)msg.param);
+                    gemStoneInlayPanel.Update_InlayGem((string)msg.param);
                 }
                 break;
             default:
                 break;
         }
+    }
+
+    /// <summary>Whether a panel is there and shown, so that it may take a message.</summary>
+    bool IsOpen(MonoBehaviour panel)
+    {
+        return panel != null && panel.gameObject.activeSelf;
     }
 
     void IsBackToLogin(bool valid)

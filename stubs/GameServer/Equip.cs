@@ -1,7 +1,6 @@
 // Stand-in for the game server's equipment upgrades: the wash, pray and confirm of a worn item
 // (EquipPrayerUpgrade) and the gem sockets (DoGemStoneInlay, netReqDestroyStone).
 using System;
-using System.Collections;
 using LitJson;
 
 public partial class GameServer
@@ -26,14 +25,14 @@ public partial class GameServer
         int mode = (int)args[1];
         JsonData item = FindItem((int)args[0]);
         JsonData answer = new JsonData();
-        if (item == null || (mode != 0 && EquipInt(item, "washAdd", 0) <= 0))
+        if (item == null || (mode != 0 && EquipInt(item, "washAdd") <= 0))
         {
             answer["res"] = 1;
             Push("prayerUpgrade", answer);
             return;
         }
-        int flag = EquipInt(item, "washFlag", 0);
-        int add = EquipInt(item, "washAdd", 0);
+        int flag = EquipInt(item, "washFlag");
+        int add = EquipInt(item, "washAdd");
         if (mode == 0)
         {
             flag = mWashRandom.Next(WashMax.Length);
@@ -45,7 +44,9 @@ public partial class GameServer
         }
         item["washFlag"] = flag;
         item["washAdd"] = add;
-        Push("item", item);
+        JsonData set = NewList();
+        set.Add(item);
+        PushItems(set, NewList());
         answer["res"] = 0;
         answer["attr"] = WashAttrNames[flag];
         answer["add"] = add;
@@ -63,30 +64,19 @@ public partial class GameServer
         {
             return;
         }
-        JsonData stones = EquipStones(equip);
+        JsonData set = NewList();
+        JsonData del = NewList();
         for (int i = 0; i < 4; i++)
         {
             JsonData gem = (int)args[i] >= 0 ? FindItem((int)args[i]) : null;
             if (gem != null)
             {
-                stones[i] = (int)gem["type"];
-                int num = EquipInt(gem, "num", 1) - 1;
-                if (num > 0)
-                {
-                    gem["num"] = num;
-                    Push("item", gem);
-                }
-                else
-                {
-                    ((IList)mRole["items"]).Remove(gem);
-                    JsonData gone = new JsonData();
-                    gone["pos"] = (int)gem["pos"];
-                    Push("itemGone", gone);
-                }
+                EquipStones(equip)[i] = (int)gem["type"];
+                TakeItem((int)args[i], 1, set, del);
             }
         }
-        Push("item", equip);
-        Push("gemStones", EquipPos(equip));
+        set.Add(equip);
+        PushItems(set, del);
     }
 
     /// <summary>args: the worn item's position, the socket as 3200, 3300, 3400 or 3500. The
@@ -100,13 +90,14 @@ public partial class GameServer
             return;
         }
         EquipStones(equip)[socket] = 0;
-        Push("item", equip);
-        Push("gemStones", EquipPos(equip));
+        JsonData set = NewList();
+        set.Add(equip);
+        PushItems(set, NewList());
     }
 
-    static int EquipInt(JsonData item, string key, int def)
+    static int EquipInt(JsonData item, string key)
     {
-        return item.Keys.Contains(key) ? (int)item[key] : def;
+        return item.Keys.Contains(key) ? (int)item[key] : 0;
     }
 
     static JsonData EquipStones(JsonData item)
@@ -116,12 +107,5 @@ public partial class GameServer
             item["stones"] = JsonMapper.ToObject("[0, 0, 0, 0]");
         }
         return item["stones"];
-    }
-
-    static JsonData EquipPos(JsonData item)
-    {
-        JsonData answer = new JsonData();
-        answer["pos"] = (int)item["pos"];
-        return answer;
     }
 }
