@@ -113,7 +113,7 @@ namespace Host
         {
             Scene.Build(job);
             Scene.UI.LoginPanel = Scene.Child(Scene.UIRoot, "Login");
-            Scene.UIRoot.AddComponent<UiLog>().mJob = job;
+            Scene.UIRoot.AddComponent<Scene.UiLog>().mJob = job;
             Recieve recieve = new GameObject("AF_Recieve").AddComponent<Recieve>();
             mActivity = new PlatformActivity();
             mActivity.Account = account;
@@ -148,26 +148,6 @@ namespace Host
             Scene.PrintAlerts(job);
             job.Print("login screen: " + (Scene.UI.LoginPanel.activeSelf ? "shown" : "hidden") + ", JiaZai: " + (Scene.UI.JiaZai.activeSelf ? "shown" : "hidden"));
             job.Print("login_best_ip: " + PlayerPrefs.GetString("login_best_ip"));
-        }
-
-        /// <summary>Prints the messages the UI root receives, beside UIMsgReceive.</summary>
-        class UiLog : MonoBehaviour
-        {
-            public Job mJob;
-
-            void uiToui(Msgparam msg)
-            {
-                string name = msg.msgType.ToString();
-                foreach (FieldInfo f in typeof(MessageTypes).GetFields())
-                    if ((int)f.GetValue(null) == msg.msgType) name = f.Name;
-                System.Collections.Generic.Dictionary<string, string> pairs = msg.param as System.Collections.Generic.Dictionary<string, string>;
-                mJob.Print("ui got: " + name + (pairs != null ? " uid=" + pairs["uid"] : ""));
-            }
-
-            void IsBackToLogin(bool valid)
-            {
-                mJob.Print("ui got: IsBackToLogin(" + valid + ")");
-            }
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
@@ -222,6 +223,30 @@ namespace Host
             sb.Append('\n');
             if (!t.gameObject.activeSelf) return;
             foreach (Transform c in t) Dump(c, indent + "  ", sb, positions);
+        }
+
+        /// <summary>Prints each message that reaches uiToui and IsBackToLogin on the UI root.</summary>
+        public class UiLog : MonoBehaviour
+        {
+            public Job mJob;
+
+            void uiToui(Msgparam msg)
+            {
+                string name = msg.msgType.ToString();
+                foreach (FieldInfo f in typeof(MessageTypes).GetFields())
+                    if ((int)f.GetValue(null) == msg.msgType) name = f.Name;
+                string text = msg.param == null ? "" : ": " + msg.param;
+                Dictionary<string, string> pairs = msg.param as Dictionary<string, string>;
+                if (pairs != null) text = " uid=" + pairs["uid"];
+                Dictionary<object, object> d = msg.param as Dictionary<object, object>;
+                if (d != null) text = ": " + string.Join(" ", d.Select(p => p.Key + "=" + p.Value));
+                mJob.Print("ui got: " + name + text);
+            }
+
+            void IsBackToLogin(bool valid)
+            {
+                mJob.Print("ui got: IsBackToLogin(" + valid + ")");
+            }
         }
     }
 }

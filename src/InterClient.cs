@@ -105,9 +105,10 @@ namespace InterMsg
             Send("netReqDestroyStone", pos, index);
         }
 
-        public void DoGemStoneInlay(int equipPos, int stone1, int stone2, int stone3, int stone4)
+        /// <summary>The bag positions of the gems for sockets 1-4 (-1: none), then the worn item's.</summary>
+        public void DoGemStoneInlay(int stone1, int stone2, int stone3, int stone4, int equipPos)
         {
-            Send("DoGemStoneInlay", equipPos, stone1, stone2, stone3, stone4);
+            Send("DoGemStoneInlay", stone1, stone2, stone3, stone4, equipPos);
         }
 
         public void DoGemStoneFusion(int stone1, int stone2, int typeId, int luckPos)
@@ -351,6 +352,23 @@ namespace InterMsg
             {
                 SendToUI(ItemMsgTypes.EQUIP_COMPOSITE_RESULT, msg);
                 SendToUI(ItemMsgTypes.EQUIP_COMPOSITE_SUCCESS, msg);
+            }
+        }
+
+        /// <summary>The answer to EquipPrayerUpgrade: res 0 with the attribute and its gain, else refused.</summary>
+        void On_prayerUpgrade(JsonData data)
+        {
+            Dictionary<object, object> res = new Dictionary<object, object>();
+            if ((int)data["res"] == 0)
+            {
+                res["attr"] = (string)data["attr"];
+                res["add"] = (int)data["add"];
+                SendToUI(MessageTypes.EQUIP_WASH_RESULT, res);
+            }
+            else
+            {
+                res["res"] = (int)data["res"];
+                SendToUI(MessageTypes.EQUIP_POLISHED_RESULT, res);
             }
         }
     }

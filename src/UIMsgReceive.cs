@@ -26,6 +26,8 @@ public class UIMsgReceive : MonoBehaviour
     private GameObject mZhuanshengSucess;
     public GemCompound gemCompoundPanel;
     public ZBHC zbhcPanel;
+    public EquipPolished equipPolishedPanel;
+    public GemStoneInlay gemStoneInlayPanel;
 
     void uiToui(Msgparam msg)
     {
@@ -92,6 +94,15 @@ public class UIMsgReceive : MonoBehaviour
                 }
                 break;
             case 288:
+                // A worn item's icon: each open panel that lists worn items takes it.
+                if (IsOpen(equipPolishedPanel))
+                {
+                    equipPolishedPanel.Update_RoleIcon((string)msg.param);
+                }
+                if (IsOpen(gemStoneInlayPanel))
+                {
+                    gemStoneInlayPanel.Update_RoleIcon((string)msg.param);
+                }
                 if (IsOpen(zbhcPanel))
                 {
                     zbhcPanel.Update_Icon((string)msg.param);
@@ -113,6 +124,10 @@ public class UIMsgReceive : MonoBehaviour
                 if (IsOpen(gemCompoundPanel))
                 {
                     gemCompoundPanel.RefreshItem();
+                }
+                if (IsOpen(gemStoneInlayPanel))
+                {
+                    gemStoneInlayPanel.RefreshItem();
                 }
                 break;
             case ItemMsgTypes.GEM_FUSION:
@@ -137,6 +152,30 @@ public class UIMsgReceive : MonoBehaviour
                 if (IsOpen(zbhcPanel))
                 {
                     zbhcPanel.HC_Success((string)msg.param);
+                }
+                break;
+            case MessageTypes.EQUIP_WASH_RESULT:
+                if (IsOpen(equipPolishedPanel))
+                {
+                    equipPolishedPanel.WashResule(msg.param);
+                }
+                break;
+            case MessageTypes.EQUIP_POLISHED_RESULT:
+                if (IsOpen(equipPolishedPanel))
+                {
+                    equipPolishedPanel.PolishedResult(msg.param);
+                }
+                break;
+            case 1030:
+                if (IsOpen(gemStoneInlayPanel))
+                {
+                    gemStoneInlayPanel.Update_GemIcon((string)msg.param);
+                }
+                break;
+            case 1044:
+                if (IsOpen(gemStoneInlayPanel))
+                {
+                    gemStoneInlayPanel.Update_InlayGem((string)msg.param);
                 }
                 break;
             default:
