@@ -7,11 +7,13 @@ public class DisplayMap
     public static DisplayObjectPlayer mTarget;
     public static NetLoaderAnimation mAnimLoader;
     public static DisplayAnim mDieAnimLoader;
+    //地表：显示地图的 DisplayGround
     public static DisplayGround mGround;
     public static int mLogicWidth;
     public static int mLogicHeight;
-    public static int mWidth;
-    public static int mHeight;
+    // The view: half its width and height in pixels at camera size 1 (a 960x640 screen).
+    public static int mWidth = 480;
+    public static int mHeight = 320;
     public static int mFocusX;
     public static int mFocusY;
     public static int mSceneCharactersNum;
@@ -23,15 +25,13 @@ public class DisplayMap
     public static bool mIsFirstInGame = true;
     public static bool ChangeCameraSize;
 
+    /// <summary>
+    /// The map's data has arrived: the ground takes its size and shows the loading bar.
+    /// </summary>
     public static void TheInit(DisplayMapData data)
     {
         mLogicWidth = data.mLogicWidth;
         mLogicHeight = data.mLogicHeight;
-        mWidth = mLogicWidth * MapParam.mBlockWidth;
-        mHeight = mLogicHeight * MapParam.mBlockHeight;
-        if (mGround != null)
-        {
-            mGround.TheInit(data);
-        }
+        mGround.TheInit(data);
     }
 }

@@ -190,11 +190,23 @@ namespace InterMsg
 
         /// <summary>
         /// The map: its name and size, the main player, the other players (type 501) and the NPCs
-        /// (type 502) placed on the middle layer; the display is told the map data is loaded.
+        /// (type 502) placed on the middle layer, its connections placed on the ground; the display
+        /// is told the map data is loaded. A map already shown is left first: its objects and tiles
+        /// are cleared and the loading screen shows until the new map is drawn.
         /// </summary>
         void On_map(JsonData data)
         {
             JsonData map = data["map"];
+            if (mMap != null)
+            {
+                foreach (DisplayPixesObject obj in DisplayMap.mLayerMid.mObjs)
+                {
+                    UnityEngine.Object.Destroy(obj.gameObject);
+                }
+                DisplayMap.mGround.CleanMap();
+                DisplayMap.ChangeMapLoading = true;
+                SendToUI((int)UI_Msg_Type.ControlLoadGif, true);
+            }
             mMap = new InterMap();
             mMap.mMap_ID = (string)map["id"];
             mMap.mName = (string)map["name"];
@@ -215,6 +227,13 @@ namespace InterMsg
             DisplayMapData mapData = new DisplayMapData();
             mapData.mLogicWidth = (int)map["width"];
             mapData.mLogicHeight = (int)map["height"];
+            if (map.Keys.Contains("conns"))
+            {
+                foreach (JsonData c in map["conns"])
+                {
+                    DisplayMap.mGround.CreateMapConn((string)c["name"], (int)c["x"], (int)c["y"]);
+                }
+            }
             Msgparam msg = new Msgparam();
             msg.msgType = (int)Send_Msg_Type.MAP_LOAD_OK;
             msg.param = mapData;

@@ -227,6 +227,9 @@ namespace UnityEngine
         public static float deltaTime { get { return 0.02f; } }
         public static float time { get { return (float)Player.now; } }
         public static float timeScale { get; set; } = 1f;
-        public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
+        public static float realtimeSinceStartup { get { return (float)(clock.Elapsed.TotalSeconds * realtimeScale); } }
+
+        // Host-facing: how fast the real-time clock runs against the wall clock (a speed hack).
+        public static double realtimeScale = 1;
     }
 }

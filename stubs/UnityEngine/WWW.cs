@@ -18,6 +18,9 @@ namespace UnityEngine
         private AssetBundle mBundle;
         private bool mBundleRead;
 
+        // Host-facing: told of each finished request (the host prints what was fetched).
+        public static Action<WWW> Loaded;
+
         public WWW(string url) : this(url, null) { }
 
         public WWW(string url, WWWForm form)
@@ -33,6 +36,7 @@ namespace UnityEngine
                 error = e.Message;
             }
             isDone = true;
+            Loaded?.Invoke(this);
         }
 
         public string url { get; }
