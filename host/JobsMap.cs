@@ -18,7 +18,7 @@ namespace Host
         {
             Got.Add(msg.msgType);
             string type = Enum.IsDefined(typeof(UI_Msg_Type), msg.msgType) ? ((UI_Msg_Type)msg.msgType).ToString() : msg.msgType.ToString();
-            Out.Print(string.Format("t={0:0.00} ui: {1} {2}{3}", Time.time, type, msg.param, msg.msgDirection != 0 ? " direction " + msg.msgDirection : ""));
+            if (Out != null) Out.Print(string.Format("t={0:0.00} ui: {1} {2}{3}", Time.time, type, msg.param, msg.msgDirection != 0 ? " direction " + msg.msgDirection : ""));
         }
     }
 
@@ -27,8 +27,6 @@ namespace Host
         /// <summary>Prints each finished download or file read, with the game time.</summary>
         static void PrintFetches(Job job)
         {
-            UIProbe.Out = job;
-            UIProbe.Got.Clear();
             WWW.Loaded = www => job.Print(string.Format("t={0:0.00} fetched {1}{2}", Time.time, Short(www.url), www.error != null ? " (failed)" : ""));
             Scene.OnShutdown.Add(() => WWW.Loaded = null);
         }
@@ -76,8 +74,11 @@ namespace Host
             DisplayMap.mTarget = null;
             DisplayMap.mIsFirstInGame = true;
             DisplayMap.ChangeMapLoading = false;
+            DisplayMap.mAnimLoader = new NetLoaderAnimation();
+            DisplayMap.mDieAnimLoader = null;
             Scene.Build(job);
-            PrintFetches(job);
+            UIProbe.Out = job;
+            UIProbe.Got.Clear();
             Scene.UIRoot.AddComponent<UIProbe>();
             UIMsgReceive ui = Scene.UI;
             ui.loginPanel = Scene.Child(Scene.UIRoot, "LoginUI");
@@ -110,6 +111,12 @@ namespace Host
         /// <summary>The game server puts the role on map NAME (from the role's maps) and sends it.</summary>
         static void EnterMap(Job job, DisplayGround ground, string name)
         {
+            LoadMap(job, ground, name);
+            PrintMap(job, ground);
+        }
+
+        static void LoadMap(Job job, DisplayGround ground, string name)
+        {
             if (Scene.Server.mRole.Keys.Contains("maps"))
                 foreach (JsonData m in Scene.Server.mRole["maps"])
                     if ((string)m["id"] == name) Scene.Server.mRole["map"] = m;
@@ -120,7 +127,6 @@ namespace Host
             Player.RunUntil(() => ground.initflag == 2, 300);
             job.Print(string.Format("t={0:0.00} loaded (initflag {1})", Time.time, ground.initflag));
             Player.RunSeconds(1.2f);
-            PrintMap(job, ground);
         }
 
         static void PrintMap(Job job, DisplayGround ground)
@@ -163,6 +169,7 @@ namespace Host
         static void Map(Job job)
         {
             DisplayGround ground = BuildMap(job);
+            PrintFetches(job);
             EnterMap(job, ground, job.Input(0, "xhc"));
             if (job.Input(1, "") == "drift")
             {

@@ -95,7 +95,8 @@ public class DisplayEffectFireWall : DisplayEffect {
     public override void TheUpdate() {
         mOwner.TheUpdate();
 
-        foreach (var item in mPositions) {
+        // A copy is walked: the first fire's completion clears mPositions (processComplete3).
+        foreach (var item in mPositions.ToArray()) {
             item.TheUpdate();
         }
 

@@ -45,7 +45,7 @@ public class DisplayEffectMCAirPosition : DisplayEffectMC {
 
         // On the final frame of the last loop, the pooled sprite is returned before base.TheUpdate
         // dispatches completion. Effect becomes null, so this runs only once.
-        if (mCurrentFrame + 1 >= mAnim.mFrameCount && isAddEffect && !mLoopLock && mLoop - 1 <= 0) {
+        if (mCurrentFrame + 1 >= mAnim.mFrameCount && isAddEffect && !mLoopLock && mLoop - 1 <= 0 && Effect != null) {
             Effect.SetActive(false);
             GameMsgReceive.AttackEffetAddPoor(Effect);
             Effect = null;

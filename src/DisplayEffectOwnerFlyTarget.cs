@@ -1,8 +1,10 @@
 /// <summary>
-/// A cast on the owner, then a projectile that flies to the target object.
+/// A cast on the owner and, at the same time, a projectile that homes on the target object.
 /// </summary>
-public class DisplayEffectOwnerFlyTarget : DisplayEffectMCOwner {
+public class DisplayEffectOwnerFlyTarget : DisplayEffectOwnerFlyPosition {
     public void Display_EffectOwnerFlyTarget(Eff param) {
-        Display_EffectMCOwner(param, 1);
+        DisplayEffectMCFlyTarget fly = new DisplayEffectMCFlyTarget();
+        fly.Display_EffectMCFlyTarget(param, 2);
+        Display_EffectOwnerAnd(param, fly);
     }
 }

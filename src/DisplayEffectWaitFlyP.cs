@@ -1,8 +1,8 @@
 /// <summary>
-/// A cast on the owner, then a projectile to a tile.
+/// The same as DisplayEffectWaitFlyPosition: a cast on the owner, then a projectile to a tile.
 /// </summary>
-public class DisplayEffectWaitFlyP : DisplayEffectMCOwner {
+public class DisplayEffectWaitFlyP : DisplayEffectWaitFlyPosition {
     public void Display_EffectWaitFlyP(Eff param) {
-        Display_EffectMCOwner(param, 1);
+        Display_EffectWaitFlyPosition(param);
     }
 }

@@ -1,8 +1,9 @@
 /// <summary>
-/// A cast on the owner, then an animation at a tile.
+/// A cast on the owner, then, once it is over, a projectile to the tile paramX/paramY.
 /// </summary>
-public class DisplayEffectWaitFlyPosition : DisplayEffectMCOwner {
+public class DisplayEffectWaitFlyPosition : DisplayEffectOwnerFlyPosition {
     public void Display_EffectWaitFlyPosition(Eff param) {
-        Display_EffectMCOwner(param, 1);
+        Display_EffectOwnerFlyPosition(param);
+        mWait = true;
     }
 }

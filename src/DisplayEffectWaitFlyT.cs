@@ -1,8 +1,9 @@
 /// <summary>
-/// A cast on the owner, then a projectile to the target object.
+/// A cast on the owner, then, once it is over, a projectile that homes on the target object.
 /// </summary>
-public class DisplayEffectWaitFlyT : DisplayEffectMCOwner {
+public class DisplayEffectWaitFlyT : DisplayEffectOwnerFlyTarget {
     public void Display_EffectWaitFlyT(Eff param) {
-        Display_EffectMCOwner(param, 1);
+        Display_EffectOwnerFlyTarget(param);
+        mWait = true;
     }
 }

@@ -1,5 +1,5 @@
 /// <summary>
-/// The charge animation on its caster.
+/// The charge (野蛮冲撞): an animation on its caster, facing the caster's way.
 /// </summary>
 public class DisplayEffectYeManChongZhuang : DisplayEffectMCOwner {
     public void Display_EffectYeManChongZhuang(Eff param) {

@@ -5,7 +5,7 @@ public class DisplayMap
 {
     public static DisplayLayer mLayerMid;
     public static DisplayObjectPlayer mTarget;
-    public static NetLoaderAnimation mAnimLoader;
+    public static NetLoaderAnimation mAnimLoader = new NetLoaderAnimation();
     public static DisplayAnim mDieAnimLoader;
     //地表：显示地图的 DisplayGround
     public static DisplayGround mGround;

@@ -253,6 +253,12 @@ namespace InterMsg
             player.mState = Int(d, "state", 0);
             player.mPlayer = new DisplayPlayer();
             player.mPlayer.mCurrentDir = player.mPlayer.Direction = Int(d, "dir", 0);
+            // The clothing's animations by action; the standing one is loaded.
+            player.mPlayer.mDressCache.Add(new DisplayAnim[DisplayPlayer.ACTION_COUNT]);
+            if (d.Keys.Contains("dress"))
+            {
+                player.mPlayer.mDressCache[0][0] = DisplayMap.mAnimLoader.LoadAnim("c/" + (int)d["dress"] + "/0", false);
+            }
             GameObject name = new GameObject("Name");
             name.transform.parent = obj.transform;
             player.mTextName = name.AddComponent<UILabel>();
@@ -267,6 +273,32 @@ namespace InterMsg
             player.render();
             DisplayMap.mLayerMid.mObjs.Add(player);
             return player;
+        }
+
+        /// <summary>A skill effect, handed to the display (GameMsgReceive) to be played.</summary>
+        void On_effect(JsonData data)
+        {
+            Eff eff = new Eff();
+            eff.skill_type = (int)data["skill"];
+            eff.resID = Int(data, "res", 0);
+            eff.ownerID = (uint)(int)data["owner"];
+            eff.paramID = (uint)Int(data, "param", 0);
+            eff.paramX = Int(data, "x", 0);
+            eff.paramY = Int(data, "y", 0);
+            Msgparam msg = new Msgparam();
+            msg.msgType = (int)Send_Msg_Type.SKILL_EFFECT;
+            msg.param = eff;
+            InterSourceEvent.RaiseSkillEffect(msg);
+        }
+
+        /// <summary>A character's new state (7 dying).</summary>
+        void On_state(JsonData data)
+        {
+            DisplayObjectPlayer player = DisplayMap.mLayerMid.find_object((uint)(int)data["id"]) as DisplayObjectPlayer;
+            if (player != null)
+            {
+                player.mState = (int)data["state"];
+            }
         }
 
         /// <summary>A UI message: msgType and a text param.</summary>

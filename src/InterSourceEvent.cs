@@ -6,12 +6,21 @@ public class InterSourceEvent
     public delegate void InterSourceHandler(object param);
 
     public static event InterSourceHandler MAPDATALOADOK;
+    public static event InterSourceHandler SKILLEFFECT;
 
     public static void RaiseMapDataLoadOk(object param)
     {
         if (MAPDATALOADOK != null)
         {
             MAPDATALOADOK(param);
+        }
+    }
+
+    public static void RaiseSkillEffect(object param)
+    {
+        if (SKILLEFFECT != null)
+        {
+            SKILLEFFECT(param);
         }
     }
 }

@@ -4,4 +4,5 @@
 public enum Send_Msg_Type
 {
     MAP_LOAD_OK = 0x0401,
+    SKILL_EFFECT = 0x0402,
 }

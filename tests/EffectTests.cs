@@ -1,0 +1,92 @@
+using Xunit;
+
+namespace Tests
+{
+    public class EffectTests
+    {
+        static string Run(params string[] args)
+        {
+            string output = Host.Run(args);
+            Assert.Empty(UnityEngine.Player.Errors);
+            return output;
+        }
+
+        [Fact]
+        public void ProjectileFliesFromTheCasterToItsTarget()
+        {
+            string output = Run("effect", "401", "1001", "1002");
+            Assert.Contains("playing DisplayEffectOwnerFlyTarget", output);
+            Assert.Contains("t=1.64 烈火战士/Effect e/401/1#2 (60,-80,-50) | AttackEffect1 e/401/2#1 (1001,-645,-50)", output);
+            Assert.Contains("AttackEffect1 e/401/2#0 (1068,-667,-50)", output);
+            Assert.Contains("complete after 0.18 s\npooled sprites: 1 free, 0 in use", output);
+        }
+
+        static void Plays(string types, string param, string effect)
+        {
+            foreach (string type in types.Split(' '))
+            {
+                string output = Run("effect", type, "1001", param);
+                Assert.Contains(effect == null ? "nothing played" : "playing DisplayEffect" + effect + "\n", output);
+                Assert.Contains(effect == null ? "" : effect == "HallFire" ? "still playing" : "complete after", output);
+                Assert.DoesNotContain(" 1 in use", output);
+            }
+        }
+
+        [Fact]
+        public void EachSkillTypeBuildsItsEffect()
+        {
+            Plays("402 406 411 506 103 104 106 900 901 902 410", "0", "MCOwner");
+            Plays("602", "0", "LevelUp");
+            Plays("10000", "0", "LaunchedMount");
+            Plays("507", "0", "MCAirPosition");
+            Plays("401 407 504", "0", "OwnerFlyPosition");
+            Plays("401 407 504", "1002", "OwnerFlyTarget");
+            Plays("409", "0", "FireWall");
+            Plays("404", "0", "HallFire");
+            Plays("508 509 514", "0", "WaitFlyPosition");
+            Plays("403 408 414 510 512 405", "0", "OwnerPosition");
+            Plays("405 501 503", "1002", "OwnerTarget");
+            Plays("600", "0", "WaitFlyP");
+            Plays("600", "1002", "WaitFlyT");
+            Plays("412 105 999", "0", null);
+            Assert.Contains("烈火战士 carries DisplayEffectMoFaDun (not playing)", Run("effect", "412"));
+        }
+
+        [Fact]
+        public void MainPlayersRollTeleportAndChargeTellTheUI()
+        {
+            Assert.Contains("ui: 513 402 direction 2\n", Run("effect", "402"));
+            Assert.Contains("ui: 513 406\n", Run("effect", "406"));
+            Assert.Contains("ui: 513 105 direction 3\n", Run("effect", "105"));
+            Assert.DoesNotContain("ui: 513", Run("effect", "402", "1002"));
+        }
+
+        [Fact]
+        public void FireWallLightsTheFiresOfItsBitsForFortyLoops()
+        {
+            // Bits 1 and 3 of 10: the fires left and right of (23,20), after the cast.
+            string output = Run("effect", "409", "1001", "10");
+            Assert.Contains("t=1.68 烈火战士/Effect e/409/1#2 (60,-80,-0.15) | AttackEffect1 e/409/2#1 (1104,-704,-0.15) | AttackEffect2 e/409/2#1 (1200,-704,-0.15)\n", output);
+            Assert.Contains("complete after 2.44 s\npooled sprites: 2 free, 0 in use", output);
+            Assert.Contains("complete after 0.06 s\npooled sprites: 0 free, 0 in use", Run("effect", "409", "1001", "0"));
+        }
+
+        [Fact]
+        public void DeathHidesTheBodyAtFrameThreeAndEndsAfterFrameNine()
+        {
+            string output = Run("die");
+            // The first death only loads the animation.
+            Assert.Contains("enters state 7\nt=1.66 fetched res/assets/af/rgb16/sw/1/0.txt\ndeath effects on: 路人乙\n", output);
+            Assert.Contains("t=2.40 DieEffect0 sw/1/0#2 (1056,-728,-1) mirrored scale 1.40 | on 路人乙: name \"路人乙\", clothing shown | on 路人甲: name \"路人甲\", clothing shown", output);
+            Assert.Contains("t=2.54 DieEffect0 sw/1/0#3 (1056,-728,-1) mirrored scale 1.40 | on 路人乙: name \"路人乙\", clothing shown | on 路人甲: name \"\", clothing hidden", output);
+            Assert.Contains("t=3.24 DieEffect0 sw/1/0#8 (1056,-728,-1) mirrored scale 1.40 | on 路人甲: name \"\", clothing hidden\nt=3.38 no effect sprites\ndeath effects on: \n", output);
+        }
+
+        [Fact]
+        public void DeathFacesRightUpToDirectionFourAndEndsWhenThePlayerRevives()
+        {
+            Assert.Contains("DieEffect0 sw/1/0#1 (864,-664,-1) scale 1.40 |", Run("die", "1002", "1003"));
+            Assert.Contains("路人甲 (direction 6) leaves state 7\ndeath effects on: 路人乙\n", Run("die", "1003", "1002", "-1002"));
+        }
+    }
+}
