@@ -198,11 +198,23 @@ namespace InterMsg
 
         /// <summary>
         /// The map: its name and size, the main player, the other players (type 501) and the NPCs
-        /// (type 502) placed on the middle layer; the display is told the map data is loaded.
+        /// (type 502) placed on the middle layer, its connections placed on the ground; the display
+        /// is told the map data is loaded. A map already shown is left first: its objects and tiles
+        /// are cleared and the loading screen shows until the new map is drawn.
         /// </summary>
         void On_map(JsonData data)
         {
             JsonData map = data["map"];
+            if (mMap != null)
+            {
+                foreach (DisplayPixesObject obj in DisplayMap.mLayerMid.mObjs)
+                {
+                    UnityEngine.Object.Destroy(obj.gameObject);
+                }
+                DisplayMap.mGround.CleanMap();
+                DisplayMap.ChangeMapLoading = true;
+                SendToUI((int)UI_Msg_Type.ControlLoadGif, true);
+            }
             mMap = new InterMap();
             mMap.mMap_ID = (string)map["id"];
             mMap.mName = (string)map["name"];
@@ -223,6 +235,13 @@ namespace InterMsg
             DisplayMapData mapData = new DisplayMapData();
             mapData.mLogicWidth = (int)map["width"];
             mapData.mLogicHeight = (int)map["height"];
+            if (map.Keys.Contains("conns"))
+            {
+                foreach (JsonData c in map["conns"])
+                {
+                    DisplayMap.mGround.CreateMapConn((string)c["name"], (int)c["x"], (int)c["y"]);
+                }
+            }
             Msgparam msg = new Msgparam();
             msg.msgType = (int)Send_Msg_Type.MAP_LOAD_OK;
             msg.param = mapData;
@@ -242,6 +261,12 @@ namespace InterMsg
             player.mState = Int(d, "state", 0);
             player.mPlayer = new DisplayPlayer();
             player.mPlayer.mCurrentDir = player.mPlayer.Direction = Int(d, "dir", 0);
+            // The clothing's animations by action; the standing one is loaded.
+            player.mPlayer.mDressCache.Add(new DisplayAnim[DisplayPlayer.ACTION_COUNT]);
+            if (d.Keys.Contains("dress"))
+            {
+                player.mPlayer.mDressCache[0][0] = DisplayMap.mAnimLoader.LoadAnim("c/" + (int)d["dress"] + "/0", false);
+            }
             GameObject name = new GameObject("Name");
             name.transform.parent = obj.transform;
             player.mTextName = name.AddComponent<UILabel>();
@@ -297,6 +322,32 @@ namespace InterMsg
                 }
             }
             SendToUI((int)UiType.NPC, (string)data["text"]);
+        }
+
+        /// <summary>A skill effect, handed to the display (GameMsgReceive) to be played.</summary>
+        void On_effect(JsonData data)
+        {
+            Eff eff = new Eff();
+            eff.skill_type = (int)data["skill"];
+            eff.resID = Int(data, "res", 0);
+            eff.ownerID = (uint)(int)data["owner"];
+            eff.paramID = (uint)Int(data, "param", 0);
+            eff.paramX = Int(data, "x", 0);
+            eff.paramY = Int(data, "y", 0);
+            Msgparam msg = new Msgparam();
+            msg.msgType = (int)Send_Msg_Type.SKILL_EFFECT;
+            msg.param = eff;
+            InterSourceEvent.RaiseSkillEffect(msg);
+        }
+
+        /// <summary>A character's new state (7 dying).</summary>
+        void On_state(JsonData data)
+        {
+            DisplayObjectPlayer player = DisplayMap.mLayerMid.find_object((uint)(int)data["id"]) as DisplayObjectPlayer;
+            if (player != null)
+            {
+                player.mState = (int)data["state"];
+            }
         }
 
         /// <summary>A UI message: msgType and a text param.</summary>

@@ -28,6 +28,7 @@ public class UIMsgReceive : MonoBehaviour
     public ZBHC zbhcPanel;
     public EquipPolished equipPolishedPanel;
     public GemStoneInlay gemStoneInlayPanel;
+    public GameObject LeftMenuTop;
 
     void uiToui(Msgparam msg)
     {
@@ -177,6 +178,25 @@ public class UIMsgReceive : MonoBehaviour
                 {
                     gemStoneInlayPanel.Update_InlayGem((string)msg.param);
                 }
+                break;
+            // The map ground: the login screen and the loading screen close once the map is drawn,
+            // the top-left menu opens on first entering, a map change ends with DisplayMap, and a
+            // clock error returns to the login screen.
+            case (int)UI_Msg_Type.ShowLoginUI:
+                LoginPanel.SetActive((bool)msg.param);
+                break;
+            case (int)UI_Msg_Type.ControlLoadGif:
+                loadingPanel.SetActive((bool)msg.param);
+                break;
+            case (int)UI_Msg_Type.LeftMenuTopActive:
+                LeftMenuTop.SetActive(true);
+                DisplayMap.mIsFirstInGame = false;
+                break;
+            case (int)UI_Msg_Type.DisplayMap:
+                loadingPanel.SetActive(false);
+                break;
+            case (int)UI_Msg_Type.ErrorMessage:
+                IsBackToLogin(false);
                 break;
             default:
                 break;
