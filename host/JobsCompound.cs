@@ -38,20 +38,6 @@ namespace Host
             return o.activeSelf ? "shown" : "hidden";
         }
 
-        /// <summary>Each tap is a release of the mouse button, then frames run.</summary>
-        static void TapAll(GameObject root, Job job, Func<string, bool> special, Action print)
-        {
-            foreach (string tap in job.Taps)
-            {
-                Input.ReleaseMouseButton(0);
-                if (special == null || !special(tap)) Scene.Tap(root, tap, job);
-                Player.Run(30);
-                Scene.PrintAlerts(job);
-                Scene.PrintRequests(job);
-                print();
-            }
-        }
-
         /// <summary>10: gem fusion. Taps: Gem3/Gem_Click, Lucky_Click, charm=N, Load_Click, Upload_Click, GemCompound_Click, ShowPanel/mPanel(Clone)/Close_Click.</summary>
         [Job("gem-compound")]
         static void GemCompoundJob(Job job)
@@ -119,8 +105,9 @@ namespace Host
                     job.Print("tip " + (panel.showButton[0].activeSelf ? "use" : "unload") + " \"" + open.GetComponent<ShowPanel>().label.text.Replace("\n", "\\n") + "\" icon=" + Tex(open.GetComponent<ShowPanel>().texture));
             };
             print();
-            TapAll(root, job, tap =>
+            Scene.Taps(root, job, 30, tap =>
             {
+                Input.ReleaseMouseButton(0);
                 if (!tap.StartsWith("charm=")) return false;
                 job.Print("> tap charm " + tap.Substring(6));
                 panel.lucky[int.Parse(tap.Substring(6))].bm.OnClick();
@@ -186,7 +173,7 @@ namespace Host
             Player.RunSeconds(2);
             Scene.PrintRequests(job);
             print();
-            TapAll(root, job, null, () => { Player.RunSeconds(2); Scene.PrintRequests(job); print(); });
+            Scene.Taps(root, job, 30, tap => { Input.ReleaseMouseButton(0); return false; }, () => { Player.RunSeconds(2); Scene.PrintRequests(job); print(); });
             PrintBag(job);
         }
 

@@ -21,7 +21,7 @@ namespace Host
             Scene.UI.equipPolishedPanel = panel;
             Player.Run(4);
             Scene.Dump(panel.gameObject, job);
-            EquipTaps(job, panel.gameObject, null, () => job.Print(
+            Scene.Taps(panel.gameObject, job, 5, null, () => job.Print(
                 "  labels: " + string.Join(" | ", panel.polishLabel.Select(l => l.text.Replace("\n", "\\n")))
                 + "  cursor: " + Cursor(panel.cursor) + "  intro: " + (panel.introSp.activeSelf ? "shown" : "hidden")));
             PrintErrors(job);
@@ -62,7 +62,7 @@ namespace Host
             Scene.UI.gemStoneInlayPanel = panel;
             Player.Run(4);
             Scene.Dump(panel.gameObject, job);
-            EquipTaps(job, panel.gameObject, panel.geminback, () => InlayState(panel, job));
+            Scene.Taps(panel.gameObject, job, 5, CellTap(job, panel.geminback), () => InlayState(panel, job));
             job.Print("glows:");
             string last = null;
             for (int frame = 0; frame < 35; frame++)
@@ -86,31 +86,18 @@ namespace Host
                 (g.gemId == 0 ? "-" : g.gemId + "x" + g.Num.text) + (g.boxCollider.enabled ? "" : "(off)"))));
         }
 
-        /// <summary>
-        /// The job's taps in turn ("cellN" is bag cell N's own button), each followed by 5 frames,
-        /// the alerts, the requests and the panel's state.
-        /// </summary>
-        static void EquipTaps(Job job, GameObject panel, List<GemInBack> cells, Action state)
+        /// <summary>"cellN" taps bag cell N's own button, which NGUI reaches only with its collider on.</summary>
+        static Func<string, bool> CellTap(Job job, List<GemInBack> cells)
         {
-            foreach (string tap in job.Taps)
+            return tap =>
             {
                 int n;
-                if (cells != null && tap.StartsWith("cell") && int.TryParse(tap.Substring(4), out n))
-                {
-                    // NGUI reaches only cells with their collider on.
-                    job.Print("> tap cell" + n);
-                    if (cells[n].boxCollider.enabled) cells[n].bm.OnClick();
-                    else job.Print("  (collider off: not tapped)");
-                }
-                else
-                {
-                    Scene.Tap(panel, tap, job);
-                }
-                Player.Run(5);
-                Scene.PrintAlerts(job);
-                Scene.PrintRequests(job);
-                state();
-            }
+                if (!tap.StartsWith("cell") || !int.TryParse(tap.Substring(4), out n)) return false;
+                job.Print("> tap cell" + n);
+                if (cells[n].boxCollider.enabled) cells[n].bm.OnClick();
+                else job.Print("  (collider off: not tapped)");
+                return true;
+            };
         }
 
         static string Cursor(GameObject cursor)

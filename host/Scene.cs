@@ -169,14 +169,19 @@ namespace Host
             else target.SendMessage(tap, arg);
         }
 
-        /// <summary>Performs the job's taps in order, running frames after each.</summary>
-        public static void Taps(GameObject root, Job job, int frames = 5)
+        /// <summary>
+        /// Performs the job's taps in order (special may perform a tap itself and return true), each
+        /// followed by frames, the alerts, what reached the server and what after prints.
+        /// </summary>
+        public static void Taps(GameObject root, Job job, int frames = 5, Func<string, bool> special = null, Action after = null)
         {
             foreach (string tap in job.Taps)
             {
-                Tap(root, tap, job);
+                if (special == null || !special(tap)) Tap(root, tap, job);
                 Player.Run(frames);
                 PrintAlerts(job);
+                PrintRequests(job);
+                if (after != null) after();
             }
         }
 
