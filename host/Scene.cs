@@ -238,7 +238,7 @@ namespace Host
             void uiToui(Msgparam msg)
             {
                 string name = msg.msgType.ToString();
-                foreach (FieldInfo f in typeof(MessageTypes).GetFields())
+                foreach (FieldInfo f in typeof(MessageTypes).GetFields().Concat(typeof(ItemMsgTypes).GetFields()))
                     if ((int)f.GetValue(null) == msg.msgType) name = f.Name;
                 string text = msg.param == null ? "" : ": " + msg.param;
                 Dictionary<string, string> pairs = msg.param as Dictionary<string, string>;
