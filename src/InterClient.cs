@@ -12,7 +12,7 @@ namespace InterMsg
     /// the requests and applies what the server sends back. Each server message {"op", "data"} is
     /// handled by the method On_{op} of this class.
     /// </summary>
-    public partial class InterClient
+    public class InterClient
     {
         public Dictionary<int, InterItemDef> mItemDesp2 = new Dictionary<int, InterItemDef>();
         public InterGhost mMainCharacter;
@@ -170,7 +170,6 @@ namespace InterMsg
         {
             JsonData c = data["character"];
             InterGhost ghost = new InterGhost();
-            ghost.mID = (uint)(int)c["id"];
             ghost.mName = (string)c["name"];
             ghost.mExperience = (uint)(int)c["exp"];
             ghost.mExperienceNext = (uint)(int)c["expNext"];

@@ -7,7 +7,6 @@ namespace InterMsg
     /// </summary>
     public class InterGhost
     {
-        public uint mID;
         public string mName;
         public uint mExperience;
         public uint mExperienceNext;

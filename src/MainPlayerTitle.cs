@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class MainPlayerTitle : MonoBehaviour
 {
-    public UIPanel mPanel;
     public bool mShown;
 
     public void FadeIn()
