@@ -23,11 +23,12 @@ namespace Host
         }
 
         /// <summary>Runs frames, printing each change of the effect sprites (the first lines of them).</summary>
-        static void Watch(Job job, System.Func<bool> done, float seconds, int lines, System.Func<string> extra = null)
+        static void Watch(Job job, System.Func<bool> done, float seconds, int lines, System.Func<string> extra = null, bool fromNow = false)
         {
             Dictionary<tk2dSprite, string> names = new Dictionary<tk2dSprite, string>();
-            string last = "";
+            string last = fromNow ? Sprites(names) : "";
             int printed = 0;
+            if (last != "" && printed++ < lines) job.Print(string.Format("t={0:0.00} {1}", Time.time, last));
             float end = Time.time + seconds;
             while (!done() && Time.time < end)
             {
@@ -69,6 +70,8 @@ namespace Host
             int y = int.Parse(job.Input(4, me.mLogicPositionY.ToString()));
             GameMsgReceive receive = Scene.GameRoot.GetComponent<GameMsgReceive>();
             PrintFetches(job);
+            // Sent so that it arrives in a frame where the ground redraws: its first frame is drawn.
+            Player.Step();
             job.Print(string.Format("t={0:0.00} effect {1} owner {2} param {3} at ({4},{5})", Time.time, skill, owner, param, x, y));
             Scene.Server.SendEffect(skill, owner, param, x, y);
             Player.Step();
@@ -78,7 +81,7 @@ namespace Host
                     job.Print(o.name + " carries " + e.GetType().Name + (e.mPlayFlag ? "" : " (not playing)"));
             if (receive.mEffects.Count == 0) return;
             float start = Time.time;
-            Watch(job, () => receive.mEffects.Count == 0, 12, 14);
+            Watch(job, () => receive.mEffects.Count == 0, 12, 14, null, true);
             job.Print(receive.mEffects.Count == 0 ? string.Format("t={0:0.00} complete after {1:0.00} s", Time.time, Time.time - start) : string.Format("t={0:0.00} still playing", Time.time));
             job.Print(Pool());
         }

@@ -24,6 +24,7 @@ public class DisplayEffect {
 
         while (mNewUpdateTick < tick) {
             if (mParam != null) {
+                TheUpdate();
             }
 
             mNewUpdateTick += mNewUpdateGap;

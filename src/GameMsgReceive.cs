@@ -82,13 +82,12 @@ public class GameMsgReceive : MonoBehaviour
                 mEffects.Add(effect);
             }
         }
-        // Each frame every effect is moved on (TheNewUpdate keeps its tick, the game time in ms);
-        // a completed effect is destroyed.
+        // Each frame every effect is moved on through TheNewUpdate, one step per mNewUpdateGap ms
+        // of game time; a completed effect is destroyed.
         int tick = (int)(Time.time * 1000);
         foreach (DisplayEffect effect in mEffects.ToArray())
         {
             effect.TheNewUpdate(tick);
-            effect.TheUpdate();
             if (!effect.mPlayFlag)
             {
                 mEffects.Remove(effect);

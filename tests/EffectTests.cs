@@ -16,9 +16,16 @@ namespace Tests
         {
             string output = Run("effect", "401", "1001", "1002");
             Assert.Contains("playing DisplayEffectOwnerFlyTarget", output);
-            Assert.Contains("t=1.64 烈火战士/Effect e/401/1#2 (60,-80,-50) | AttackEffect1 e/401/2#1 (1001,-645,-50)", output);
+            Assert.Contains("t=1.70 烈火战士/Effect e/401/1#1 (60,-80,-50) | AttackEffect1 e/401/2#1 (1001,-645,-50)", output);
             Assert.Contains("AttackEffect1 e/401/2#0 (1068,-667,-50)", output);
-            Assert.Contains("complete after 0.18 s\npooled sprites: 1 free, 0 in use", output);
+            Assert.Contains("complete after 0.38 s\npooled sprites: 1 free, 0 in use", output);
+        }
+
+        [Fact]
+        public void AnEffectMovesOneFrameEachFortyMillisecondsOfGameTime()
+        {
+            Assert.Contains("t=1.64 烈火战士/Effect e/402/1#0 (60,-80,-50)\nt=1.68 烈火战士/Effect e/402/1#1 (60,-80,-50)\n" +
+                "t=1.72 烈火战士/Effect e/402/1#2 (60,-80,-50)\nt=1.76 烈火战士/Effect e/402/1#3 (60,-80,-50)\nt=1.78 complete after 0.14 s", Run("effect", "402"));
         }
 
         static void Plays(string types, string param, string effect)
@@ -66,9 +73,10 @@ namespace Tests
         {
             // Bits 1 and 3 of 10: the fires left and right of (23,20), after the cast.
             string output = Run("effect", "409", "1001", "10");
-            Assert.Contains("t=1.68 烈火战士/Effect e/409/1#2 (60,-80,-0.15) | AttackEffect1 e/409/2#1 (1104,-704,-0.15) | AttackEffect2 e/409/2#1 (1200,-704,-0.15)\n", output);
-            Assert.Contains("complete after 2.44 s\npooled sprites: 2 free, 0 in use", output);
-            Assert.Contains("complete after 0.06 s\npooled sprites: 0 free, 0 in use", Run("effect", "409", "1001", "0"));
+            Assert.Contains("t=1.78 烈火战士/Effect e/409/1#3 (60,-80,-0.15) | AttackEffect1 e/409/2#1 (1104,-704,-0.15) | AttackEffect2 e/409/2#1 (1200,-704,-0.15)\n" +
+                "t=1.82 烈火战士/Effect e/409/1#3 (60,-80,-0.15) | AttackEffect1 e/409/2#2 (1104,-704,-0.15) | AttackEffect2 e/409/2#2 (1200,-704,-0.15)\n", output);
+            Assert.Contains("complete after 4.90 s\npooled sprites: 2 free, 0 in use", output);
+            Assert.Contains("complete after 0.14 s\npooled sprites: 0 free, 0 in use", Run("effect", "409", "1001", "0"));
         }
 
         [Fact]

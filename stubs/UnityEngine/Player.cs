@@ -27,7 +27,7 @@ namespace UnityEngine
         internal static readonly List<Object> pendingDestroy = new List<Object>();
         private static readonly Dictionary<Type, Lifecycle> lifecycles = new Dictionary<Type, Lifecycle>();
 
-        // Game time in seconds (Frame × deltaTime, kept in double so timers are exact).
+        // Game time in seconds (Frame × 1/50 s, the frame time, kept in double so timers are exact).
         internal static double now;
 
         public static int Frame { get; private set; }
@@ -60,7 +60,7 @@ namespace UnityEngine
         public static void Step()
         {
             Frame++;
-            now = Frame * (double)Time.deltaTime;
+            now = Frame / 50.0;
             var snapshot = behaviours.ToArray();
             foreach (MonoBehaviour mb in snapshot)
             {
