@@ -9,25 +9,6 @@ namespace Host
 {
     public static partial class Jobs
     {
-        /// <summary>The jobs' sample role, unless --role named one.</summary>
-        static void CompoundRole(Job job)
-        {
-            if (job.RoleFile == Path.Combine(AppContext.BaseDirectory, "GameServer", "role.json"))
-                job.RoleFile = Path.Combine(AppContext.BaseDirectory, "GameServer", "role-compound.json");
-        }
-
-        /// <summary>A prefab: an object under an inactive holder, so it runs nothing until cloned.</summary>
-        static GameObject Prefab(string name)
-        {
-            GameObject holder = GameObject.Find("Prefabs");
-            if (holder == null)
-            {
-                holder = new GameObject("Prefabs");
-                holder.SetActive(false);
-            }
-            return Scene.Child(holder, name);
-        }
-
         static string Tex(UITexture t)
         {
             return t.mainTexture != null ? t.mainTexture.width + "x" + t.mainTexture.height : "-";
@@ -42,21 +23,21 @@ namespace Host
         [Job("gem-compound")]
         static void GemCompoundJob(Job job)
         {
-            CompoundRole(job);
+            job.DefaultRole("role-compound.json");
             Scene.Build(job);
             Scene.GameRoot.AddComponent<coordinate>();
             Scene.Connect(job);
 
-            GameObject row = Prefab("GemRow");
+            GameObject row = Scene.Child(Scene.Prefabs, "GemRow");
             Gem gem = row.AddComponent<Gem>();
             Scene.Fill(gem, row);
             gem.bm.functionName = "Gem_Click";
             gem.bm.target = row;
-            GameObject charm = Prefab("Lucky");
+            GameObject charm = Scene.Child(Scene.Prefabs, "Lucky");
             Lucky lucky = charm.AddComponent<Lucky>();
             Scene.Fill(lucky, charm);
             lucky.bm.functionName = "Lucky_Click";
-            GameObject tip = Prefab("mPanel");
+            GameObject tip = Scene.Child(Scene.Prefabs, "mPanel");
             ShowPanel show = tip.AddComponent<ShowPanel>();
             Scene.Fill(show, tip);
             show.bgSprite.transform.localPosition = new Vector3(0, -20, 0);
@@ -120,13 +101,12 @@ namespace Host
         [Job("equip-compound")]
         static void EquipCompoundJob(Job job)
         {
-            CompoundRole(job);
+            job.DefaultRole("role-compound.json");
             Scene.Build(job);
             Scene.Connect(job);
-            Scene.UI.itemTipPanel = Scene.Panel<ItemTipPanel>("ItemTipPanel", Scene.UIRoot);
-            Scene.UI.itemTipPanel.gameObject.SetActive(false);
+            Scene.ItemTip();
 
-            GameObject row = Prefab("EquipRow");
+            GameObject row = Scene.Child(Scene.Prefabs, "EquipRow");
             Scene.Fill(row.AddComponent<EquipItem>(), row);
             GameObject root = Scene.Child(Scene.UIRoot, "ZBHC");
             ZBHC panel = root.AddComponent<ZBHC>();
@@ -182,7 +162,7 @@ namespace Host
         [Job("sell")]
         static void SellJob(Job job)
         {
-            CompoundRole(job);
+            job.DefaultRole("role-compound.json");
             Scene.Build(job);
             Scene.Connect(job);
             Scene.UI.EquipPanelObj = Scene.Panel<EquipPanel>("EquipPanel", Scene.UIRoot);
@@ -192,7 +172,7 @@ namespace Host
             sell.SellRect = new Vector4(160, -40, 480, 240);
             shop.SellPanelSc = sell;
             shop.SellNumPanelSc = Scene.Panel<SellNumPanel>("SellNumPanel", root);
-            GameObject entry = Prefab("SellItem");
+            GameObject entry = Scene.Child(Scene.Prefabs, "SellItem");
             SellItem item = entry.AddComponent<SellItem>();
             item.DragObject = entry.AddComponent<UIDragObject>();
             item.DragObject.target = entry.transform;

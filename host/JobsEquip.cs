@@ -32,11 +32,7 @@ namespace Host
         static void GemInlay(Job job)
         {
             EquipScene(job);
-            if (Scene.UI.itemTipPanel == null)
-            {
-                Scene.UI.itemTipPanel = Scene.Panel<ItemTipPanel>("ItemTipPanel", Scene.UIRoot);
-                Scene.UI.itemTipPanel.gameObject.SetActive(false);
-            }
+            Scene.ItemTip();
             // The chat detail prefab, loaded by the panel through Resources.
             GameObject detail = new GameObject("mPanel");
             Scene.Fill(detail.AddComponent<ShowPanel>(), detail);
@@ -108,10 +104,7 @@ namespace Host
         /// <summary>The role for these jobs (role-equip.json unless --role), the scene and the client.</summary>
         static void EquipScene(Job job)
         {
-            if (!job.RoleGiven)
-            {
-                job.RoleFile = Path.Combine(AppContext.BaseDirectory, "GameServer", "role-equip.json");
-            }
+            job.DefaultRole("role-equip.json");
             Scene.Build(job);
             Scene.UIRoot.AddComponent<Scene.UiLog>().mJob = job;
             Scene.Connect(job);

@@ -8,20 +8,6 @@ using InterSource;
 
 namespace Host
 {
-    /// <summary>Prints each UI message the UI receiver gets (a listener beside UIMsgReceive).</summary>
-    public class UIProbe : MonoBehaviour
-    {
-        public static Job Out;
-        public static List<int> Got = new List<int>();
-
-        void uiToui(Msgparam msg)
-        {
-            Got.Add(msg.msgType);
-            string type = Enum.IsDefined(typeof(UI_Msg_Type), msg.msgType) ? ((UI_Msg_Type)msg.msgType).ToString() : msg.msgType.ToString();
-            if (Out != null) Out.Print(string.Format("t={0:0.00} ui: {1} {2}{3}", Time.time, type, msg.param, msg.msgDirection != 0 ? " direction " + msg.msgDirection : ""));
-        }
-    }
-
     public static partial class Jobs
     {
         /// <summary>Prints each finished download or file read, with the game time.</summary>
@@ -77,9 +63,8 @@ namespace Host
             DisplayMap.mAnimLoader = new NetLoaderAnimation();
             DisplayMap.mDieAnimLoader = null;
             Scene.Build(job);
-            UIProbe.Out = job;
-            UIProbe.Got.Clear();
-            Scene.UIRoot.AddComponent<UIProbe>();
+            Scene.UIRoot.AddComponent<Scene.UiLog>().mJob = job;
+            Scene.UIRoot.GetComponent<Scene.UiLog>().mTimed = true;
             UIMsgReceive ui = Scene.UI;
             ui.LoginPanel = Scene.Child(Scene.UIRoot, "LoginUI");
             ui.loadingPanel = Scene.Child(Scene.UIRoot, "LoadingPanel");
@@ -89,12 +74,11 @@ namespace Host
             ui.LeftMenuTop.SetActive(false);
             ui.littleMap = Scene.Panel<LittleMap>("LittleMap", Scene.UIRoot);
             // Prefabs: the tile (a texture) and the map connection.
-            GameObject prefabs = new GameObject("Prefabs");
             GameObject map = new GameObject("Map");
             Camera.main.orthographicSize = 1;
             DisplayGround ground = Camera.main.gameObject.AddComponent<DisplayGround>();
-            ground.mMap = Scene.Panel<MmsMap>("MmsMap", prefabs);
-            ground.mMapconn = Scene.Child(prefabs, "MapConn").AddComponent<DisplayObjectConn>();
+            ground.mMap = Scene.Panel<MmsMap>("MmsMap", Scene.Prefabs);
+            ground.mMapconn = Scene.Child(Scene.Prefabs, "MapConn").AddComponent<DisplayObjectConn>();
             ground.mmsMapItem = Scene.Child(map, "MmsMapItem").transform;
             ground.mMapItem = Scene.Child(map, "MapItem").transform;
             ground.EXP = Scene.Panel<ExpControl>("EXP", Scene.UIRoot);
@@ -102,8 +86,7 @@ namespace Host
             ground._LeftTopController._UIMsgReceive = ui;
             ground._LoginController = Scene.Panel<LoginController>("LoginController", ui.LoginPanel);
             DisplayMap.mGround = ground;
-            if (job.RoleFile == Path.Combine(AppContext.BaseDirectory, "GameServer", "role.json"))
-                job.RoleFile = Path.Combine(AppContext.BaseDirectory, "GameServer", "role-map.json");
+            job.DefaultRole("role-map.json");
             Scene.Connect(job);
             return ground;
         }
@@ -176,7 +159,7 @@ namespace Host
                 Time.realtimeScale = 1.5;
                 Scene.OnShutdown.Add(() => Time.realtimeScale = 1);
                 DateTime end = DateTime.Now.AddSeconds(25);
-                while (!UIProbe.Got.Contains((int)UI_Msg_Type.ErrorMessage) && DateTime.Now < end)
+                while (!Scene.UIRoot.GetComponent<Scene.UiLog>().mGot.Contains((int)UI_Msg_Type.ErrorMessage) && DateTime.Now < end)
                 {
                     Player.Step();
                     System.Threading.Thread.Sleep(20);

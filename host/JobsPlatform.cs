@@ -16,22 +16,14 @@ namespace Host
         [Job("login")]
         static void Login(Job job)
         {
-            Recieve recieve = StartPlatform(job, job.Input(0, SampleAccount), job.Input(1, "accounts.json"));
-            job.Print("> Login");
-            recieve.Login();
-            Player.Run(5);
-            PrintPlatform(job);
+            StartPlatform(job, job.Input(0, SampleAccount), job.Input(1, "accounts.json"), false);
         }
 
         /// <summary>2: the session check after a login, then the platform's back-to-login out of and in the game.</summary>
         [Job("session")]
         static void Session(Job job)
         {
-            Recieve recieve = StartPlatform(job, job.Input(0, SampleAccount), "accounts.json");
-            job.Print("> Login");
-            recieve.Login();
-            Player.Run(5);
-            PrintPlatform(job);
+            Recieve recieve = StartPlatform(job, job.Input(0, SampleAccount), "accounts.json", false);
             job.Print("> isSessionValid");
             recieve.isSessionValid();
             Player.Run(5);
@@ -54,11 +46,7 @@ namespace Host
         static void Charge(Job job)
         {
             string data = job.Input(1, "accounts.json");
-            Recieve recieve = StartPlatform(job, SampleAccount, data == "down" ? "accounts.json" : data);
-            recieve.Login();
-            Player.Run(5);
-            Scene.Connect(job);
-            PrintPlatform(job);
+            StartPlatform(job, SampleAccount, data == "down" ? "accounts.json" : data, true);
             if (data == "down")
             {
                 mAccounts.Stop();
@@ -80,11 +68,7 @@ namespace Host
         [Job("platform")]
         static void PlatformCalls(Job job)
         {
-            Recieve recieve = StartPlatform(job, SampleAccount, "accounts.json");
-            recieve.Login();
-            Player.Run(5);
-            Scene.Connect(job);
-            PrintPlatform(job);
+            Recieve recieve = StartPlatform(job, SampleAccount, "accounts.json", true);
             Action<string, Func<object>> call = (name, f) =>
             {
                 object answer = f();
@@ -107,9 +91,10 @@ namespace Host
 
         /// <summary>
         /// The scene with "AF_Recieve", the login screen, the platform's activity signing in with account,
-        /// and the account server with the data file (a name in its folder, a path, or "none" for no server).
+        /// and the account server with the data file (a name in its folder, a path, or "none" for no server);
+        /// then the login, which the login jobs show as a tap, and for the other jobs the game entered.
         /// </summary>
-        static Recieve StartPlatform(Job job, string account, string data)
+        static Recieve StartPlatform(Job job, string account, string data, bool inGame)
         {
             Scene.Build(job);
             Scene.UI.LoginPanel = Scene.Child(Scene.UIRoot, "Login");
@@ -129,6 +114,11 @@ namespace Host
                 mAccounts.Start(config.ACCOUNT_PORT);
                 Scene.OnShutdown.Add(mAccounts.Stop);
             }
+            if (!inGame) job.Print("> Login");
+            recieve.Login();
+            Player.Run(5);
+            if (inGame) Scene.Connect(job);
+            PrintPlatform(job);
             return recieve;
         }
 

@@ -106,23 +106,20 @@ namespace Host
         /// <summary>The scene of these jobs: the little map, the colour table, the item tip panel and the panel prefabs.</summary>
         static void TalkScene(Job job)
         {
-            if (job.RoleFile == new Job().RoleFile) job.RoleFile = Path.Combine(AppContext.BaseDirectory, "GameServer", "role-talk.json");
+            job.DefaultRole("role-talk.json");
             Scene.Build(job);
             LittleMap.OffDeadTime = 0;
             UIMsgReceive ui = Scene.UI;
             if (ui.littleMap == null) ui.littleMap = Scene.Panel<LittleMap>("LittleMap", Scene.UIRoot);
             Scene.Panel<coordinate>("coordinate", Scene.UIRoot);
-            if (ui.itemTipPanel == null) ui.itemTipPanel = Scene.Panel<ItemTipPanel>("ItemTipPanel", Scene.UIRoot);
-            ui.itemTipPanel.gameObject.SetActive(false);
-            GameObject prefabs = new GameObject("Prefabs");
-            prefabs.SetActive(false);
-            Offline offline = Scene.Panel<Offline>("Offline", prefabs);
+            Scene.ItemTip();
+            Offline offline = Scene.Panel<Offline>("Offline", Scene.Prefabs);
             UnityEngine.Object.Destroy(offline.mlittleMap.gameObject);
             offline.mlittleMap = null; // a prefab holds no scene object
             offline.LevelUpTitle.SetActive(false);
             offline.LevelUpTitleDouble.SetActive(false);
             ui.OfflinePrefab = offline.gameObject;
-            Zhuanshengshizhe rebirth = Scene.Panel<Zhuanshengshizhe>("Zhuansheng", prefabs);
+            Zhuanshengshizhe rebirth = Scene.Panel<Zhuanshengshizhe>("Zhuansheng", Scene.Prefabs);
             rebirth.message = string.Empty; // a prefab's string fields are never null
             rebirth.mTextures = new List<UITexture> { Scene.Child(rebirth.gameObject, "Item1").AddComponent<UITexture>(), Scene.Child(rebirth.gameObject, "Item2").AddComponent<UITexture>() };
             rebirth.IconShader = new Shader();
@@ -130,7 +127,7 @@ namespace Host
             rebirth.helpPenal.SetActive(false);
             rebirth.completed.gameObject.SetActive(false);
             ui.ZhuanshengPrefab = rebirth.gameObject;
-            zhuanshengsucess done = Scene.Panel<zhuanshengsucess>("ZhuanshengSucess", prefabs);
+            zhuanshengsucess done = Scene.Panel<zhuanshengsucess>("ZhuanshengSucess", Scene.Prefabs);
             done.validTime = 1f;
             done.alphaTime = 0.5f;
             done.rotateRatio = 180f;

@@ -27,6 +27,8 @@ namespace Host
         public TextWriter Out;
 
         public void Print(string line) { Out.WriteLine(line); }
+        /// <summary>Unless --role named one, the job's role is this sample of the game server's folder.</summary>
+        public void DefaultRole(string name) { if (!RoleGiven) RoleFile = Path.Combine(AppContext.BaseDirectory, "GameServer", name); }
         public string Input(int i, string fallback) { return i < Inputs.Count ? Inputs[i] : fallback; }
     }
 

@@ -20,6 +20,7 @@ namespace Host
         public static UIMsgReceive UI;
         public static GameObject GameRoot;
         public static GameObject TopAnchor;
+        public static GameObject Prefabs;
         public static GameServer Server;
         public static List<Action> OnShutdown = new List<Action>();
 
@@ -38,7 +39,10 @@ namespace Host
             OnShutdown.Clear();
         }
 
-        /// <summary>The fixed objects: camera, UI root with UIMsgReceive, game root, TopAnchor.</summary>
+        /// <summary>
+        /// The fixed objects: camera, UI root with UIMsgReceive, game root, TopAnchor, and the
+        /// holder of the prefabs, inactive so that a prefab runs nothing until it is cloned.
+        /// </summary>
         public static void Build(Job job)
         {
             new GameObject("Camera").AddComponent<Camera>();
@@ -55,6 +59,15 @@ namespace Host
             Global.mUIReceive = UIRoot;
             Global.mGameReceive = GameRoot;
             Global.netload = new NetLoad();
+            Prefabs = new GameObject("Prefabs");
+            Prefabs.SetActive(false);
+        }
+
+        /// <summary>The item tip panel, hidden until an item is shown.</summary>
+        public static void ItemTip()
+        {
+            UI.itemTipPanel = Panel<ItemTipPanel>("ItemTipPanel", UIRoot);
+            UI.itemTipPanel.gameObject.SetActive(false);
         }
 
         /// <summary>The game server stand-in with the job's role, and the client entered into the game.</summary>
@@ -230,16 +243,27 @@ namespace Host
             foreach (Transform c in t) Dump(c, indent + "  ", sb, positions);
         }
 
-        /// <summary>Prints each message that reaches uiToui and IsBackToLogin on the UI root.</summary>
+        /// <summary>
+        /// Prints each message that reaches uiToui and IsBackToLogin on the UI root, named where it
+        /// has a name; with mTimed, as the map jobs show them: game time, param and direction.
+        /// </summary>
         public class UiLog : MonoBehaviour
         {
             public Job mJob;
+            public bool mTimed;
+            public List<int> mGot = new List<int>();
 
             void uiToui(Msgparam msg)
             {
-                string name = msg.msgType.ToString();
+                mGot.Add(msg.msgType);
+                string name = Enum.IsDefined(typeof(UI_Msg_Type), msg.msgType) ? ((UI_Msg_Type)msg.msgType).ToString() : msg.msgType.ToString();
                 foreach (FieldInfo f in typeof(MessageTypes).GetFields().Concat(typeof(ItemMsgTypes).GetFields()))
                     if ((int)f.GetValue(null) == msg.msgType) name = f.Name;
+                if (mTimed)
+                {
+                    mJob.Print(string.Format("t={0:0.00} ui: {1} {2}{3}", Time.time, name, msg.param, msg.msgDirection != 0 ? " direction " + msg.msgDirection : ""));
+                    return;
+                }
                 string text = msg.param == null ? "" : ": " + msg.param;
                 Dictionary<string, string> pairs = msg.param as Dictionary<string, string>;
                 if (pairs != null) text = " uid=" + pairs["uid"];

@@ -30,8 +30,6 @@ public class DisplayMap
     /// </summary>
     public static void TheInit(DisplayMapData data)
     {
-        mLogicWidth = data.mLogicWidth;
-        mLogicHeight = data.mLogicHeight;
         mGround.TheInit(data);
     }
 }

@@ -76,7 +76,9 @@ public class DisplayObjectPlayer : DisplayPixesObject
         return gameObject.activeSelf;
     }
 
-    /// <summary>Places the character and draws the effects on it.</summary>
+    /// <summary>
+    /// Places the character and draws the effects on it.
+    /// </summary>
     public void render()
     {
         transform.localPosition = new Vector3(mPixelPositionX, -mPixelPositionY, transform.localPosition.z);

@@ -24,7 +24,9 @@ namespace InterMsg
             mServer = server;
         }
 
-        /// <summary>Applies what the server has sent since the last frame.</summary>
+        /// <summary>
+        /// Applies what the server has sent since the last frame.
+        /// </summary>
         public void Tick()
         {
             foreach (JsonData msg in mServer.Poll())
@@ -105,7 +107,9 @@ namespace InterMsg
             Send("netReqDestroyStone", pos, index);
         }
 
-        /// <summary>The bag positions of the gems for sockets 1-4 (-1: none), then the worn item's.</summary>
+        /// <summary>
+        /// The bag positions of the gems for sockets 1-4 (-1: none), then the worn item's.
+        /// </summary>
         public void DoGemStoneInlay(int stone1, int stone2, int stone3, int stone4, int equipPos)
         {
             Send("DoGemStoneInlay", stone1, stone2, stone3, stone4, equipPos);
@@ -165,7 +169,9 @@ namespace InterMsg
             return d.Keys.Contains(key) ? (int)d[key] : def;
         }
 
-        /// <summary>The role on entering the game: character, items, their definitions, map.</summary>
+        /// <summary>
+        /// The role on entering the game: character, items, their definitions, map.
+        /// </summary>
         void On_role(JsonData data)
         {
             JsonData c = data["character"];
@@ -247,7 +253,9 @@ namespace InterMsg
             InterSourceEvent.RaiseMapDataLoadOk(msg);
         }
 
-        /// <summary>A character or NPC on the map, with its name label and sprites.</summary>
+        /// <summary>
+        /// A character or NPC on the map, with its name label and sprites.
+        /// </summary>
         private DisplayObjectPlayer AddObject(JsonData d, int type)
         {
             GameObject obj = new GameObject((string)d["name"]);
@@ -281,7 +289,9 @@ namespace InterMsg
             DisplayMap.mLayerMid.mObjs.Add(player);
             return player;
         }
-        /// <summary>An NPC's dialog, the answer to talking to it.</summary>
+        /// <summary>
+        /// An NPC's dialog, the answer to talking to it.
+        /// </summary>
         void On_npc(JsonData data)
         {
             XmlDataParse dialog = new XmlDataParse();
@@ -290,26 +300,34 @@ namespace InterMsg
             SendToUI((int)UiType.NPC_DIALOG, dialog);
         }
 
-        /// <summary>The rebirth asked of an NPC is done.</summary>
+        /// <summary>
+        /// The rebirth asked of an NPC is done.
+        /// </summary>
         void On_reborn(JsonData data)
         {
             SendToUI((int)UiType.REBORN_SUCCESS, (int)data["id"]);
         }
 
-        /// <summary>The offline experience to claim, in the string Offline.Init reads.</summary>
+        /// <summary>
+        /// The offline experience to claim, in the string Offline.Init reads.
+        /// </summary>
         void On_offline(JsonData data)
         {
             SendToUI((int)UiType.OFFLINE, (string)data);
         }
 
-        /// <summary>The role's experience after a claim.</summary>
+        /// <summary>
+        /// The role's experience after a claim.
+        /// </summary>
         void On_exp(JsonData data)
         {
             mMainCharacter.mExperience = (uint)(int)data["exp"];
             mMainCharacter.mExperienceNext = (uint)(int)data["expNext"];
         }
 
-        /// <summary>A gift claimed (its item put in the bag) or refused; its text goes to the UI.</summary>
+        /// <summary>
+        /// A gift claimed (its item put in the bag) or refused; its text goes to the UI.
+        /// </summary>
         void On_gift(JsonData data)
         {
             if (data.Keys.Contains("item"))
@@ -323,7 +341,9 @@ namespace InterMsg
             SendToUI((int)UiType.NPC, (string)data["text"]);
         }
 
-        /// <summary>A skill effect, handed to the display (GameMsgReceive) to be played.</summary>
+        /// <summary>
+        /// A skill effect, handed to the display (GameMsgReceive) to be played.
+        /// </summary>
         void On_effect(JsonData data)
         {
             Eff eff = new Eff();
@@ -339,7 +359,9 @@ namespace InterMsg
             InterSourceEvent.RaiseSkillEffect(msg);
         }
 
-        /// <summary>A character's new state (7 dying).</summary>
+        /// <summary>
+        /// A character's new state (7 dying).
+        /// </summary>
         void On_state(JsonData data)
         {
             DisplayObjectPlayer player = DisplayMap.mLayerMid.find_object((uint)(int)data["id"]) as DisplayObjectPlayer;
@@ -349,13 +371,9 @@ namespace InterMsg
             }
         }
 
-        /// <summary>A UI message: msgType and a text param.</summary>
-        void On_ui(JsonData data)
-        {
-            SendToUI((int)data["type"], data.Keys.Contains("param") ? (string)data["param"] : null);
-        }
-
-        /// <summary>An item definition: into mItemDesp2, then the UI is told its type id.</summary>
+        /// <summary>
+        /// An item definition: into mItemDesp2, then the UI is told its type id.
+        /// </summary>
         void On_itemdesp(JsonData data)
         {
             InterItemDef def = ReadDef(data);
@@ -366,7 +384,9 @@ namespace InterMsg
             SendToUI(ItemMsgTypes.ITEM_DESP, def.mTypeID);
         }
 
-        /// <summary>Items changed: "set" holds items put at their positions, "del" emptied positions.</summary>
+        /// <summary>
+        /// Items changed: "set" holds items put at their positions, "del" emptied positions.
+        /// </summary>
         void On_items(JsonData data)
         {
             lock (mMainCharacter.mItems)
@@ -384,13 +404,17 @@ namespace InterMsg
             SendToUI(ItemMsgTypes.ITEMS_CHANGED, null);
         }
 
-        /// <summary>The answer to DoGemStoneFusion: the fused gem's type id.</summary>
+        /// <summary>
+        /// The answer to DoGemStoneFusion: the fused gem's type id.
+        /// </summary>
         void On_gemfusion(JsonData data)
         {
             SendToUI(ItemMsgTypes.GEM_FUSION, (int)data["type"]);
         }
 
-        /// <summary>The answer to SuperEquipComposite: mode 0 the preview, mode 1 the result.</summary>
+        /// <summary>
+        /// The answer to SuperEquipComposite: mode 0 the preview, mode 1 the result.
+        /// </summary>
         void On_equipcomposite(JsonData data)
         {
             string msg = (string)data["msg"];
@@ -405,7 +429,9 @@ namespace InterMsg
             }
         }
 
-        /// <summary>The answer to EquipPrayerUpgrade: res 0 with the attribute and its gain, else refused.</summary>
+        /// <summary>
+        /// The answer to EquipPrayerUpgrade: res 0 with the attribute and its gain, else refused.
+        /// </summary>
         void On_prayerUpgrade(JsonData data)
         {
             Dictionary<object, object> res = new Dictionary<object, object>();

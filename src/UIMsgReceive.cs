@@ -203,7 +203,9 @@ public class UIMsgReceive : MonoBehaviour
         }
     }
 
-    /// <summary>A new panel from the prefab in place of the open one.</summary>
+    /// <summary>
+    /// A new panel from the prefab in place of the open one.
+    /// </summary>
     private GameObject OpenPanel(GameObject panel, GameObject prefab)
     {
         ClosePanel(panel);
@@ -222,7 +224,9 @@ public class UIMsgReceive : MonoBehaviour
         return null;
     }
 
-    /// <summary>Whether a panel is there and shown, so that it may take a message.</summary>
+    /// <summary>
+    /// Whether a panel is there and shown, so that it may take a message.
+    /// </summary>
     bool IsOpen(MonoBehaviour panel)
     {
         return panel != null && panel.gameObject.activeSelf;

@@ -10,7 +10,9 @@ namespace UI
         public string mDialogHtml;
         public int mCurNpcID;
 
-        /// <summary>Shows the item tip panel for the item type of that name.</summary>
+        /// <summary>
+        /// Shows the item tip panel for the item type of that name.
+        /// </summary>
         public void ShowItemTips(string name)
         {
             lock (Global.mInterClient.mItemDesp2)

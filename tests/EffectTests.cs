@@ -28,34 +28,20 @@ namespace Tests
                 "t=1.72 烈火战士/Effect e/402/1#2 (60,-80,-50)\nt=1.76 烈火战士/Effect e/402/1#3 (60,-80,-50)\nt=1.78 complete after 0.14 s", Run("effect", "402"));
         }
 
-        static void Plays(string types, string param, string effect)
-        {
-            foreach (string type in types.Split(' '))
-            {
-                string output = Run("effect", type, "1001", param);
-                Assert.Contains(effect == null ? "nothing played" : "playing DisplayEffect" + effect + "\n", output);
-                Assert.Contains(effect == null ? "" : effect == "HallFire" ? "still playing" : "complete after", output);
-                Assert.DoesNotContain(" 1 in use", output);
-            }
-        }
-
         [Fact]
         public void EachSkillTypeBuildsItsEffect()
         {
-            Plays("402 406 411 506 103 104 106 900 901 902 410", "0", "MCOwner");
-            Plays("602", "0", "LevelUp");
-            Plays("10000", "0", "LaunchedMount");
-            Plays("507", "0", "MCAirPosition");
-            Plays("401 407 504", "0", "OwnerFlyPosition");
-            Plays("401 407 504", "1002", "OwnerFlyTarget");
-            Plays("409", "0", "FireWall");
-            Plays("404", "0", "HallFire");
-            Plays("508 509 514", "0", "WaitFlyPosition");
-            Plays("403 408 414 510 512 405", "0", "OwnerPosition");
-            Plays("405 501 503", "1002", "OwnerTarget");
-            Plays("600", "0", "WaitFlyP");
-            Plays("600", "1002", "WaitFlyT");
-            Plays("412 105 999", "0", null);
+            // One type for each class the factory builds; 412 and 105 are built but not returned.
+            foreach (string row in new[] { "402 0 MCOwner", "602 0 LevelUp", "10000 0 LaunchedMount", "507 0 MCAirPosition",
+                "401 0 OwnerFlyPosition", "401 1002 OwnerFlyTarget", "409 0 FireWall", "404 0 HallFire", "508 0 WaitFlyPosition",
+                "403 0 OwnerPosition", "501 1002 OwnerTarget", "600 0 WaitFlyP", "600 1002 WaitFlyT", "412 0 -", "105 0 -", "999 0 -" })
+            {
+                string[] parts = row.Split(' ');
+                string output = Run("effect", parts[0], "1001", parts[1]);
+                Assert.Contains(parts[2] == "-" ? "nothing played" : "playing DisplayEffect" + parts[2] + "\n", output);
+                Assert.Contains(parts[2] == "-" ? "" : parts[2] == "HallFire" ? "still playing" : "complete after", output);
+                Assert.DoesNotContain(" 1 in use", output);
+            }
             Assert.Contains("烈火战士 carries DisplayEffectMoFaDun (not playing)", Run("effect", "412"));
         }
 

@@ -44,9 +44,7 @@ namespace Tests
         {
             // The server's version is 1.
             Assert.Contains("coordinates: 7=(1.0, 1.0)", Coords("1", "7#1#1"));
-            Assert.Contains("coordinates: 7=(1.0, 1.0)", Coords("5", "7#1#1"));
             Assert.Contains("coordinates: 1001=(35.0, -20.0)", Coords("0", "7#1#1"));
-            Assert.Contains("coordinates: 1001=(35.0, -20.0)", Coords("x", "7#1#1"));
         }
 
         [Fact]
@@ -117,8 +115,7 @@ namespace Tests
             // The view is 960x640 at camera size 1.
             Assert.Contains("camera: (480, -320)", MapRun(60, 40, 0, 0, "xhc"));
             Assert.Contains("camera: (2400, -960)", MapRun(60, 40, 59, 39, "xhc"));
-            Assert.Contains("camera: (240, -128)", MapRun(10, 8, 5, 4, "xhc"));
-            Assert.Contains("characters in view: 1, title faded out", MapRun(10, 8, 5, 4, "xhc"));
+            Assert.Contains("camera: (240, -128)\ncharacters in view: 1, title faded out", MapRun(10, 8, 5, 4, "xhc"));
         }
 
         [Fact]

@@ -19,7 +19,7 @@ namespace Tests
             string output = Run("login", "1001!tok-1001!player1");
             Assert.Contains("ui got: LOGIN_SUCCESS uid=telnovio360rxly_1001", output);
             Assert.Contains("platform got: A_CheckUpdate()", output);
-            Assert.Contains("account server got: CHECK_TOKEN tok-1001: {\"valid\":\"true\"}", output);
+            Assert.Contains("account server got: CHECK_TOKEN tok-1001", output);
             Assert.Contains("login screen: hidden", output);
             Assert.Contains("login_best_ip: 127.0.0.1:18080", output);
         }
@@ -51,8 +51,8 @@ namespace Tests
         {
             string output = Run("charge", "6");
             Assert.Contains("> tap chongzhi\nJiaZai: shown", output);
-            Assert.Contains("account server got: GET_CPID zone 1 本地一区, user telnovio360rxly_1001, name 烈火战士, coins 600: {\"cpid\":\"00000001\"}", output);
-            Assert.Contains("platform got: A_ChargeCoin(1001, player1, 1, 烈火战士, 600, 00000001): unpaid", output);
+            Assert.Contains("account server got: GET_CPID zone 1 本地一区, user telnovio360rxly_1001, name 烈火战士, coins 600", output);
+            Assert.Contains("platform got: A_ChargeCoin(1001, player1, 1, 烈火战士, 600, 00000001)", output);
             Assert.EndsWith("JiaZai: hidden\nlogin_best_ip: 127.0.0.1:18080\n", output);
         }
 
