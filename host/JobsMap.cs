@@ -63,8 +63,9 @@ namespace Host
             DisplayMap.mAnimLoader = new NetLoaderAnimation();
             DisplayMap.mDieAnimLoader = null;
             Scene.Build(job);
-            Scene.UIRoot.AddComponent<Scene.UiLog>().mJob = job;
-            Scene.UIRoot.GetComponent<Scene.UiLog>().mTimed = true;
+            Scene.UiLog log = Scene.UIRoot.AddComponent<Scene.UiLog>();
+            log.mJob = job;
+            log.mTimed = true;
             UIMsgReceive ui = Scene.UI;
             ui.LoginPanel = Scene.Child(Scene.UIRoot, "LoginUI");
             ui.loadingPanel = Scene.Child(Scene.UIRoot, "LoadingPanel");
@@ -159,7 +160,8 @@ namespace Host
                 Time.realtimeScale = 1.5;
                 Scene.OnShutdown.Add(() => Time.realtimeScale = 1);
                 DateTime end = DateTime.Now.AddSeconds(25);
-                while (!Scene.UIRoot.GetComponent<Scene.UiLog>().mGot.Contains((int)UI_Msg_Type.ErrorMessage) && DateTime.Now < end)
+                List<int> got = Scene.UIRoot.GetComponent<Scene.UiLog>().mGot;
+                while (!got.Contains((int)UI_Msg_Type.ErrorMessage) && DateTime.Now < end)
                 {
                     Player.Step();
                     System.Threading.Thread.Sleep(20);
