@@ -31,9 +31,8 @@ public class DisplayDieEffect : MonoBehaviour {
 
     void Init() {
         if (mAnim == null) {
-            // This stores the load on DisplayMap only, not in mAnim. This instance therefore keeps
-            // mAnim null and never draws; only instances started after the load pick it up.
-            DisplayMap.mDieAnimLoader = mLoader.LoadAnim("sw/1/0", false);
+            // The load is kept on DisplayMap too, so later instances share it.
+            mAnim = DisplayMap.mDieAnimLoader = mLoader.LoadAnim("sw/1/0", false);
         }
     }
 
@@ -106,6 +105,7 @@ public class DisplayDieEffect : MonoBehaviour {
                     // count.
                     if (DieEffectFrame > 9) {
                         DestroyTheEnd();
+                        return;
                     }
                 }
             }

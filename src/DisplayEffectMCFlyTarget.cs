@@ -14,9 +14,9 @@ public class DisplayEffectMCFlyTarget : DisplayEffectMCFlyPosition {
         //获取目标
         DisplayObjectPlayer obj = DisplayMap.mLayerMid.find_object(mParam.paramID) as DisplayObjectPlayer;
         if (obj != null) {
-            // This first aim has no 30 px lift, unlike the aim refreshed in TheUpdate.
+            // The first aim has the same 30 px lift as the aim refreshed in TheUpdate.
             mDestX = obj.MoveX() * MapParam.mBlockWidth;
-            mDestY = obj.MoveY() * MapParam.mBlockHeight;
+            mDestY = obj.MoveY() * MapParam.mBlockHeight - 30;
         }
 
         DisplayObjectPlayer playerRole = DisplayMap.mLayerMid.find_object(mParam.ownerID) as DisplayObjectPlayer;

@@ -551,16 +551,22 @@ public class EquipPolished : MonoBehaviour
             }
         }
 
-        // The pray result is then handled by WashResule's confirm branch, because isSure is set
-        // here.
-        isSure = true;
-        isQiling = false;
+        // The pray result is then handled by WashResule's pray branch.
+        isSure = false;
+        isQiling = true;
         Global.mInterClient.EquipPrayerUpgrade(allEquipPos[currentEquipCount], 1);
     }
     //点击祈灵确定
     void SureButton()
     {
-        // Unlike the other buttons, no check for currentEquipCount == -1 is done before sending.
+        if (currentEquipCount == -1)
+        {
+            Msgparam res = new Msgparam();
+            res.msgType = (int)UiType.NPC;
+            res.param = "装备错误";
+            Global.mUIReceive.SendMessage("uiToui", res);
+            return;
+        }
         isSure = true;
         isQiling = false;
         ButtonSound();

@@ -395,7 +395,7 @@ public class GemCompound : MonoBehaviour
 		string gemUrl = ToolsID2String.tran(currentGemIcon);
 			
 		string urlPath = "data/i/"+gemUrl+".jpg";
-		// Only the icon of the selected tier is refreshed.
+		// Only the icon of the selected tier is refreshed, in its slot 0.
 		if(urlPath == url)
 		{
 			byte[] data = Global.netload.LoadData(urlPath,1043);
@@ -406,7 +406,7 @@ public class GemCompound : MonoBehaviour
 				{
 					Material mat = new Material(Item_Shader);
 					mat.mainTexture = texture;
-					CompGemSp[1].material = mat;
+					CompGemSp[0].material = mat;
 					texture = null;
 					mat = null;
 				}

@@ -697,10 +697,8 @@ public class GemStoneInlay : MonoBehaviour {
         {
             if (EWGid[i] > 0)
             {
-                Str = ToolsID2String.tran(geminback[i].gemIcon);
-                // The URL is built from the raw icon ID, while the bag loop above uses
-                // ToolsID2String, so the two can match different URLs.
-                strurl = "data/i/" + EWGid[i] + ".jpg";
+                Str = ToolsID2String.tran(EWGid[i]);
+                strurl = "data/i/" + Str + ".jpg";
                 if (strurl == url)
                 {
                     byte[] iconData = Global.netload.LoadData(strurl,
@@ -1131,7 +1129,8 @@ public class GemStoneInlay : MonoBehaviour {
     /// 不能是1.2.3类型宝石
     /// </summary>
     /// <param name="curPos"></param>
-    private void CheckGemType(int curPos)
+    /// <returns>false when the gem at curPos conflicts; the message has then been sent</returns>
+    private bool CheckGemType(int curPos)
     {
         lock (Global.mInterClient.mMainCharacter.mItems)
         {
@@ -1154,11 +1153,12 @@ public class GemStoneInlay : MonoBehaviour {
                         param.msgType = 4872;
                         param.param = mStr;
                         Global.mUIReceive.SendMessage("uiToui", param);
-                        return;
+                        return false;
                     }
                 }
             }
         }
+        return true;
     }
 
     /// <summary>
@@ -1179,11 +1179,14 @@ public class GemStoneInlay : MonoBehaviour {
             (EWGtex[2].material != null && gemStone3[currentEquipCount] == 0) ||
             (EWGtex[3].material != null && gemStone4[currentEquipCount] == 0))
         {
-            // CheckGemType only reports a conflict through a message and then returns. The inlay
-            // request below is still sent no matter what it finds.
+            // A gem of a kind the equipment already holds stops the request; CheckGemType has
+            // told the player.
             for (int i = 0; i < currentInlayPos.Length; i++)
             {
-                CheckGemType(currentInlayPos[i]);
+                if (!CheckGemType(currentInlayPos[i]))
+                {
+                    return;
+                }
             }
             // The four bag positions are passed in socket order, followed by the equipment's worn
             // position, which is negative.

@@ -27,6 +27,7 @@ public class TryAllUrls {
 
 	public void Connect () {
 		this.mUrlIndex = -1;
+		this.mList = new List<WWW>();
 		this.SubConnect(null);
 	}
 

@@ -40,6 +40,8 @@ public class ZBHC : MonoBehaviour
     /// </summary>
     public void GetDate(string msg)
     {
+        // A retry for an older preview would show its icon over this one.
+        StopCoroutine("UpDataTargetDef");
         msg = msg.Split('?')[0];
         AddSuccess.SetActive(true);
         int.TryParse(msg.Split('_')[0], out TargetID);
@@ -107,6 +109,7 @@ public class ZBHC : MonoBehaviour
     /// </summary>
     public void HC_Success(string msg)
     {
+        StopCoroutine("UpDataTargetDef");
         msg = msg.Split('?')[0];
         int.TryParse(msg, out TargetID);
         bool isContinue = false;
@@ -163,6 +166,9 @@ public class ZBHC : MonoBehaviour
         // The container stays hidden while it is rebuilt and is shown again after ReGrid has
         // placed the rows.
         EquipTran.gameObject.SetActive(false);
+        // Icon retries that hold the old rows end with them.
+        StopCoroutine("UpDataEquipDef");
+        StopCoroutine("UpdataSelectedDef");
         foreach (Transform tran in EquipTran)
         {
             // SelectMark is a fixed child and must survive. Destroy only takes effect at the end
@@ -477,6 +483,7 @@ public class ZBHC : MonoBehaviour
         {
             if (SendPostion[i] == equip.Pos)
             {
+                StopCoroutine("UpDataTargetDef");
                 ShowItemTex[0].gameObject.SetActive(false);
                 ShowItemTex[0].transform.parent.GetComponent<BoxCollider>().enabled = false;
                 ShowItemTex[i + 1].gameObject.SetActive(false);
@@ -582,7 +589,7 @@ public class ZBHC : MonoBehaviour
                 {
                     // Finds the first row of the qualifying group. Its index prefix becomes the
                     // start of the four rows to select.
-                    if (objs[i].gameObject.name.Split('_')[1].Substring(0, 2) == _id.ToString())
+                    if (IDs[i] / 100 == _id)
                     {
                         int.TryParse(objs[i].gameObject.name.Split('_')[0], out minPostion);
                         break;
@@ -842,7 +849,7 @@ public class ZBHC : MonoBehaviour
 
     /// <summary>
     /// Waits half a second and retries. It keeps rescheduling itself until the row's icon texture
-    /// exists.
+    /// exists or the rows are rebuilt.
     /// </summary>
     private IEnumerator UpdataSelectedDef(object param)
     {
@@ -925,7 +932,7 @@ public class ZBHC : MonoBehaviour
 
     /// <summary>
     /// Unlike the equipment retry, a missing description reschedules without asking the server
-    /// again. The retry continues until the icon loads.
+    /// again. The retry continues until the icon loads, or a newer result or a freed slot stops it.
     /// </summary>
     private void ReFreshTargetDef(object tmp)
     {

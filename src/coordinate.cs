@@ -122,16 +122,18 @@ public class coordinate : MonoBehaviour
             if (www.error != null)
             {
                 // After a failed download it waits 5 seconds and starts a fresh run, which fetches
-                // the version file again, with no limit on retries.
+                // the version file again, with no limit on retries. Nothing is cached meanwhile.
                 yield return new WaitForSeconds(5);
                 StartCoroutine("NetLoadEquipInside");
+                yield break;
             }
             else
             {
                 string data = www.text;
                 // Entries are separated by ';' and each is "id#x#y", so "1001#35#-20" gives
                 // CoordinateDate[1001] = (35,-20). The loop runs backwards, so for a duplicate id
-                // the entry nearest the start of the file wins.
+                // the entry nearest the start of the file wins. An entry without all three parts,
+                // such as what follows a last ';', is skipped.
                 string[] _arr = data.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                 int key = 0;
                 int _x = 0;
@@ -139,6 +141,10 @@ public class coordinate : MonoBehaviour
                 for (int i = _arr.Length - 1; i >= 0; i--)
                 {
                     string[] _str = _arr[i].Split(new char[] { '#' }, StringSplitOptions.RemoveEmptyEntries);
+                    if (_str.Length < 3)
+                    {
+                        continue;
+                    }
                     int.TryParse(_str[0], out key);
                     int.TryParse(_str[1], out _x);
                     int.TryParse(_str[2], out _y);
@@ -173,6 +179,10 @@ public class coordinate : MonoBehaviour
                 for (int i = _arr.Length - 1; i >= 0; i--)
                 {
                     string[] _str = _arr[i].Split(new char[] { '#' }, StringSplitOptions.RemoveEmptyEntries);
+                    if (_str.Length < 3)
+                    {
+                        continue;
+                    }
                     int.TryParse(_str[0], out key);
                     int.TryParse(_str[1], out _x);
                     int.TryParse(_str[2], out _y);

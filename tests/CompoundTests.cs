@@ -5,7 +5,7 @@ namespace Tests
 {
     public class CompoundTests
     {
-        static string Role(string items, string defs)
+        internal static string Role(string items, string defs)
         {
             string file = Path.GetTempFileName();
             File.WriteAllText(file, "{\"character\":{\"id\":1,\"name\":\"r\",\"exp\":0,\"expNext\":1},\"items\":[" + items + "],\"defs\":[" + defs + "]}");
@@ -85,6 +85,21 @@ namespace Tests
             Assert.Contains("server got: SuperEquipComposite[3,1,2,4,2147483647,0]", o);
             Assert.Contains("> tap 4_3001/Gou_Click\nAlert: 装备已满,请先合成!", o);
             Assert.Contains("send=-,1,2,4,- rate=0 hidden", o);
+            // Five-digit composite ids group by all but their last two digits: 123xx, not the 100xx row before it.
+            role = Role("{\"pos\":0,\"type\":20301},{\"pos\":1,\"type\":20302},{\"pos\":2,\"type\":20303},{\"pos\":3,\"type\":20304},{\"pos\":4,\"type\":20305}",
+                "{\"type\":20301,\"icon\":2101,\"name\":\"e\",\"composite\":10001},{\"type\":20302,\"icon\":2101,\"name\":\"a\",\"composite\":12301},{\"type\":20303,\"icon\":2101,\"name\":\"b\",\"composite\":12302}," +
+                "{\"type\":20304,\"icon\":2101,\"name\":\"c\",\"composite\":12303},{\"type\":20305,\"icon\":2101,\"name\":\"d\",\"composite\":12304}");
+            Assert.Contains("server got: SuperEquipComposite[1,2,3,4,2147483647,0]", Run("equip-compound", role, "AutoSelectEquip"));
+        }
+
+        [Fact]
+        public void TheSelectedGemsLateIconGoesToItsOwnSlot()
+        {
+            // The base stone (worn, so no material) shares the first gem's icon, which arrives as the base stone's download.
+            File.Delete(Path.Combine(Global.APP_Path, "cache", "data", "i", "3000.jpg"));
+            string role = Role("{\"pos\":-16,\"type\":139000},{\"pos\":1,\"type\":130000}",
+                "{\"type\":139000,\"icon\":3000,\"name\":\"s\"},{\"type\":130000,\"icon\":3000,\"name\":\"a\"}");
+            Assert.Contains("rate=100% bar=545 cursor=0 slots=30x30,-,-", Run("gem-compound", role));
         }
 
         [Fact]

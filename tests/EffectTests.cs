@@ -69,18 +69,21 @@ namespace Tests
         public void DeathHidesTheBodyAtFrameThreeAndEndsAfterFrameNine()
         {
             string output = Run("die");
-            // The first death only loads the animation.
-            Assert.Contains("enters state 7\nt=1.66 fetched res/assets/af/rgb16/sw/1/0.txt\ndeath effects on: 路人乙\n", output);
-            Assert.Contains("t=2.40 DieEffect0 sw/1/0#2 (1056,-728,-1) mirrored scale 1.40 | on 路人乙: name \"路人乙\", clothing shown | on 路人甲: name \"路人甲\", clothing shown", output);
-            Assert.Contains("t=2.54 DieEffect0 sw/1/0#3 (1056,-728,-1) mirrored scale 1.40 | on 路人乙: name \"路人乙\", clothing shown | on 路人甲: name \"\", clothing hidden", output);
+            // The first death loads the animation and plays it as soon as it is there.
+            Assert.Contains("enters state 7\nt=1.66 fetched res/assets/af/rgb16/sw/1/0.txt\nt=1.66 DieEffect0 sw/1/0#1 (864,-664,-1) scale 1.40 | on 路人乙: name \"路人乙\", clothing shown\n", output);
+            Assert.Contains("DieEffect1 sw/1/0#2 (1056,-728,-1) mirrored scale 1.40 | on 路人乙: name \"\", clothing hidden | on 路人甲: name \"路人甲\", clothing shown", output);
+            Assert.Contains("DieEffect1 sw/1/0#3 (1056,-728,-1) mirrored scale 1.40 | on 路人乙: name \"\", clothing hidden | on 路人甲: name \"\", clothing hidden", output);
+            Assert.Contains("t=2.66 DieEffect0 sw/1/0#8 (864,-664,-1) scale 1.40 | DieEffect1 sw/1/0#4 (1056,-728,-1) mirrored scale 1.40 | on 路人乙: name \"\", clothing hidden | on 路人甲: name \"\", clothing hidden\n" +
+                "t=2.78 DieEffect1 sw/1/0#4 (1056,-728,-1) mirrored scale 1.40 | on 路人甲", output);
             Assert.Contains("t=3.24 DieEffect0 sw/1/0#8 (1056,-728,-1) mirrored scale 1.40 | on 路人甲: name \"\", clothing hidden\nt=3.38 no effect sprites\ndeath effects on: \n", output);
         }
 
         [Fact]
         public void DeathFacesRightUpToDirectionFourAndEndsWhenThePlayerRevives()
         {
-            Assert.Contains("DieEffect0 sw/1/0#1 (864,-664,-1) scale 1.40 |", Run("die", "1002", "1003"));
-            Assert.Contains("路人甲 (direction 6) leaves state 7\ndeath effects on: 路人乙\n", Run("die", "1003", "1002", "-1002"));
+            Assert.Contains("DieEffect1 sw/1/0#1 (864,-664,-1) scale 1.40 |", Run("die", "1002", "1003"));
+            Assert.Contains("DieEffect1 sw/1/0#5 (1056,-728,-1) mirrored scale 1.40 | on 路人甲: name \"\", clothing hidden\ndeath effects on: 路人甲\n" +
+                "t=2.82 路人甲 (direction 6) leaves state 7\ndeath effects on: \n", Run("die", "1003", "1002", "-1002"));
         }
     }
 }

@@ -21,8 +21,9 @@ namespace Tests
             Assert.Contains("equipLab label=\"屠龙·\\n       血饮\"\n    equipTex texture=1101x1", output);
             Assert.Contains("row3 (hidden)", output);
             Assert.Contains("server got: EquipPrayerUpgrade[-6,0]\n  labels:  | 最小魔法攻击 | 34 |  | ", output);
-            Assert.Contains("server got: EquipPrayerUpgrade[-6,1]\n  labels: 最小魔法攻击\\n洗练最大300\\n洗练祈灵共计最大600 |  |  | 最小魔法攻击 | 175", output);
-            Assert.Contains("server got: EquipPrayerUpgrade[-6,2]", output);
+            // The pray's gain goes where the wash's did; the confirm stores it and re-reads the item.
+            Assert.Contains("server got: EquipPrayerUpgrade[-6,1]\n  labels:  | 最小魔法攻击 | 175 |  | ", output);
+            Assert.Contains("server got: EquipPrayerUpgrade[-6,2]\n  labels: 最小魔法攻击\\n洗练最大300\\n洗练祈灵共计最大600 |  |  | 最小魔法攻击 | 175", output);
             Assert.DoesNotContain("error", output);
         }
 
@@ -36,7 +37,7 @@ namespace Tests
             Assert.Contains("ui got: EQUIP_POLISHED_RESULT: res=1\nserver got: EquipPrayerUpgrade[-6,2]", output);
             // The necklace's stored gain is shown, then the pray adds to it.
             Assert.Contains("labels: 最大物理攻击\\n洗练最大500\\n洗练祈灵共计最大1000 |  |  | 最大物理攻击 | 150", output);
-            Assert.Contains("server got: EquipPrayerUpgrade[-14,1]\n  labels: 最大物理攻击\\n洗练最大500\\n洗练祈灵共计最大1000 |  |  | 最大物理攻击 | 275", output);
+            Assert.Contains("server got: EquipPrayerUpgrade[-14,1]\n  labels: 最大物理攻击\\n洗练最大500\\n洗练祈灵共计最大1000 | 最大物理攻击 | 275 |  | ", output);
         }
 
         [Fact]
@@ -85,6 +86,12 @@ namespace Tests
             string output = Host.Run("gem-inlay", "--tap", "cell2", "--tap", "UseGem", "--tap", "wuqi", "--tap", "cell0", "--tap", "UseGem");
             Assert.Contains("Alert: 无法鑲嵌相同屬性的宝石！", output);
             Assert.Contains("Alert: 无法鑲嵌更多的宝石！", output);
+            // A gem of a kind the equipment holds, though its icon is of another group, is not sent.
+            string role = CompoundTests.Role("{\"pos\":-6,\"type\":10201,\"stones\":[130024,0,0,0]},{\"pos\":0,\"type\":130021}",
+                "{\"type\":10201,\"icon\":1201,\"name\":\"a\"},{\"type\":130024,\"icon\":3204,\"name\":\"b\"},{\"type\":130021,\"icon\":3305,\"name\":\"c\"}");
+            output = Host.Run("gem-inlay", "--role", role, "--tap", "cell0", "--tap", "UseGem", "--tap", "GemStoneInlay_Click");
+            Assert.Contains("ui got: 4872: 此装备已镶嵌同类型的宝石，镶嵌失败！", output);
+            Assert.DoesNotContain("DoGemStoneInlay", output);
             output = Host.Run("gem-inlay", "--role", EmptyRole, "--tap", "GemStoneInlay_Click");
             Assert.Contains("ui got: 4872: 没有需要镶嵌的装备，镶嵌失败！", output);
             output = Host.Run("polish", "--role", EmptyRole, "--tap", "PolishedButton");

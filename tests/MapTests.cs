@@ -58,6 +58,31 @@ namespace Tests
         }
 
         [Fact]
+        public void CoordsSkipShortEntriesAndCacheNothingOfAFailedDownload()
+        {
+            // What follows a last ';' is no entry, in the cache or downloaded.
+            Assert.Contains("coordinates: 7=(1.0, 1.0)\n", Coords("1", "7#1#1;\n"));
+            string res = Path.Combine(Path.GetTempPath(), "coords-res");
+            string dir = res + "/data/xml/EquipInside/";
+            if (Directory.Exists(res)) Directory.Delete(res, true);
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(dir + "EquipInsideVer.xml", "1");
+            string url = StaticData.MAINURL;
+            StaticData.MAINURL = "file://" + res + "/";
+            try
+            {
+                // The version file is there, the data not: nothing is cached, so a later run downloads.
+                Assert.Contains("cache EquipInsideVer.xml: none", Coords(null, null));
+                File.WriteAllText(dir + "EquipInside.xml", "8#2#2;\n");
+                Assert.Contains("coordinates: 8=(2.0, 2.0)\n", Run("coords"));
+            }
+            finally
+            {
+                StaticData.MAINURL = url;
+            }
+        }
+
+        [Fact]
         public void MapShowsTilesAroundThePlayerAndClosesTheLoadingScreen()
         {
             string output = Run("map", "xhc");
