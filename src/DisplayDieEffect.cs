@@ -13,7 +13,7 @@ public class DisplayDieEffect : MonoBehaviour {
     NetLoaderAnimation mLoader;//加载器
     DisplayAnim mAnim;
     private int DieEffectFrame = 1;
-    Vector3 LastV3;
+    Vector3 mStartPosition;
 
     private float Sp_time = 0.0f;
     private float mTick = 0.0f;
@@ -25,7 +25,7 @@ public class DisplayDieEffect : MonoBehaviour {
         mLoader = DisplayMap.mAnimLoader;
         //加载动画
         mAnim = DisplayMap.mDieAnimLoader;
-        LastV3 = this.transform.localPosition;
+        mStartPosition = this.transform.localPosition;
         Init();
     }
 
@@ -43,10 +43,10 @@ public class DisplayDieEffect : MonoBehaviour {
         while (mTick < Sp_time) {
             if (mAnim != null) {
                 //帧动画获得gameobject
-                tk2dSpriteCollectionData playerImgData = mAnim.GetGameObject();
-                if (playerImgData != null) {
-                    if (mEffect.Collection != playerImgData) {
-                        mEffect.Collection = playerImgData;
+                tk2dSpriteCollectionData atlasData = mAnim.GetGameObject();
+                if (atlasData != null) {
+                    if (mEffect.Collection != atlasData) {
+                        mEffect.Collection = atlasData;
                     }
 
                     mEffect.SetSprite(DieEffectFrame);
@@ -74,7 +74,7 @@ public class DisplayDieEffect : MonoBehaviour {
                                 int width = (int)(anim.mVDD.getmaxWidth() * 0.8f);
                                 // The scale matches the effect to 80% of the target's widest dress
                                 // frame. For example, a dress width of 100 gives 80, and an effect
-                                // width of 50 gives (80 - 50) / 50 + 1 = 1.6, which line 68 then
+                                // width of 50 gives (80 - 50) / 50 + 1 = 1.6, which the next line then
                                 // reduces to 1.4.
                                 scale = (width - mAnim.mVDD.getmaxWidth()) / (float)mAnim.mVDD.getmaxWidth() + 1.0f;
                                 scale = scale > 1 ? (scale - 0.2f) : scale;//需要自身调试调试效果调出此数据
@@ -86,17 +86,17 @@ public class DisplayDieEffect : MonoBehaviour {
                         // rotation rather than by a separate animation.
                         if (mTarget.mPlayer.Direction > 4) {
                             // Z is one in front of the target so the effect draws over the body.
-                            this.transform.localPosition = new Vector3(mTarget.transform.localPosition.x + mTarget.Clothing_sprite.transform.localPosition.x, LastV3.y - mEffectDeltaY * scale, (mTarget.transform.localPosition.z - 1));
+                            this.transform.localPosition = new Vector3(mTarget.transform.localPosition.x + mTarget.Clothing_sprite.transform.localPosition.x, mStartPosition.y - mEffectDeltaY * scale, (mTarget.transform.localPosition.z - 1));
                             this.transform.localEulerAngles = new Vector3(0, 180, 0); //left
                         }
                         else {
                             this.transform.localEulerAngles = Vector3.zero; //right
-                            this.transform.localPosition = new Vector3(mTarget.transform.localPosition.x + mTarget.Clothing_sprite.transform.localPosition.x, LastV3.y - mEffectDeltaY * scale, (mTarget.transform.localPosition.z - 1));
+                            this.transform.localPosition = new Vector3(mTarget.transform.localPosition.x + mTarget.Clothing_sprite.transform.localPosition.x, mStartPosition.y - mEffectDeltaY * scale, (mTarget.transform.localPosition.z - 1));
 
                         }
                     }
                     else {
-                        this.transform.localPosition = new Vector3(LastV3.x + mEffectDeltaX, LastV3.y - mEffectDeltaY, -9f);
+                        this.transform.localPosition = new Vector3(mStartPosition.x + mEffectDeltaX, mStartPosition.y - mEffectDeltaY, -9f);
                     }
 
                     DieEffectFrame++;

@@ -54,8 +54,7 @@ public class DisplayEffectFireWall : DisplayEffect {
         Transform sparent = Global.mGameReceive.transform;
         // The owner animation is drawn on the local player's effect sprite, not the caster's.
         // DisplayMap.mTarget must be non-null.
-        tk2dSprite mRootEffect = DisplayMap.mTarget.mEffect;
-        mOwner.EffectObj = mRootEffect;
+        mOwner.EffectObj = DisplayMap.mTarget.mEffect;
 
         GameObject spriteProject = null;
 
@@ -68,12 +67,12 @@ public class DisplayEffectFireWall : DisplayEffect {
 
             spriteProject.transform.localPosition = new Vector3((mParam.paramX + X_DIFF[item.mForHuoqiang]) * MapParam.mBlockWidth, -(mParam.paramY + Y_DIFF[item.mForHuoqiang]) * MapParam.mBlockHeight, -200);
 
-            DisplayEffectMapFly Sparent = spriteProject.GetComponent<DisplayEffectMapFly>();
-            Sparent._MCPosition = item;
-            Sparent.startPos = spriteProject.transform.localPosition;
+            DisplayEffectMapFly mapFly = spriteProject.GetComponent<DisplayEffectMapFly>();
+            mapFly._MCPosition = item;
+            mapFly.startPos = spriteProject.transform.localPosition;
 
-            tk2dSprite mAttackEffect = spriteProject.GetComponent<tk2dSprite>();
-            item.EffectObj = mAttackEffect;
+            item.EffectObj = spriteProject.GetComponent<tk2dSprite>();
+
 
             item.TheInit();
         }

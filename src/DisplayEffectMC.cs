@@ -90,15 +90,13 @@ public class DisplayEffectMC : DisplayEffect {
             }
 
             int direction = mCurrentDir;
-            int frame = mCurrentFrame;
 
-            tmp_index = mAnim.GetIndex(direction, frame);
+            tmp_index = mAnim.GetIndex(direction, mCurrentFrame);
             // A negative index means no frame for this direction and frame, so nothing is drawn.
             if (tmp_index >= 0 && mAnim.GetGameObjectLocal() != null)	//tmp_index为负代表无效值，故不能去绘制
             {
-                int indexSprite = tmp_index;
-                int natual_width = mAnim.mVDD.getPX(indexSprite);
-                int natual_height = mAnim.mVDD.getPy(indexSprite);
+                int natual_width = mAnim.mVDD.getPX(tmp_index);
+                int natual_height = mAnim.mVDD.getPy(tmp_index);
                 int mEffectDeltaX = 24 - (int)((24 - natual_width) * MapParam.SkillScale);
                 int mEffectDeltaY = 16 - (int)((16 - natual_height) * MapParam.SkillScale);
                 // Mirroring applies to directions above 4, and always to the mount. The X offset
@@ -116,7 +114,8 @@ public class DisplayEffectMC : DisplayEffect {
                 // raised 13 px during actions 11 and 12. owner must be a DisplayObjectPlayer.
                 if (EffectObj.gameObject.name == "MoFaDun" && owner != null) {
                     DisplayObjectPlayer player = (DisplayObjectPlayer)owner;
-                    mLoopLock = player.mMofadun ? true : false;
+                    mLoopLock = player.mMofadun;
+
 
                     if ((player.mPlayer.Action == 11) || (player.mPlayer.Action == 12)) {
                         offset = new Vector2(0, 13);

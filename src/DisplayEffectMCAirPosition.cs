@@ -54,18 +54,18 @@ public class DisplayEffectMCAirPosition : DisplayEffectMC {
     }
 
     public override void Draw(DisplayPixesObject owner, int x, int y) {
-        int a = 0;
+        int mapY = 0;
 
         // base.Draw negates the Y it receives. A standalone effect passes TargetTransform.y, which
         // was stored unnegated.
         if (isAddEffect) {
-            a = (int)TargetTransform.y;
+            mapY = (int)TargetTransform.y;
         }
         else {
-            a = -y;
+            mapY = -y;
         }
 
-        base.Draw(owner, x, -a);
+        base.Draw(owner, x, -mapY);
     }
 
     public override void DestroyTheEnd() {

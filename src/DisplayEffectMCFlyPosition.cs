@@ -24,11 +24,11 @@ public class DisplayEffectMCFlyPosition : DisplayEffectMC {
         mSourceX = 0;
         mSourceY = 0;
 
-        DisplayObjectPlayer obj = DisplayMap.mLayerMid.find_object(mParam.ownerID) as DisplayObjectPlayer;
-        if (obj != null) {
-            mSourceX = obj.mLogicPositionX * MapParam.mBlockWidth;
+        DisplayObjectPlayer playerRole = DisplayMap.mLayerMid.find_object(mParam.ownerID) as DisplayObjectPlayer;
+        if (playerRole != null) {
+            mSourceX = playerRole.mLogicPositionX * MapParam.mBlockWidth;
             // The start is raised 30 px above the caster's tile.
-            mSourceY = obj.mLogicPositionY * MapParam.mBlockHeight - 30;
+            mSourceY = playerRole.mLogicPositionY * MapParam.mBlockHeight - 30;
         }
         mDestX = mParam.paramX * MapParam.mBlockWidth;
         mDestY = mParam.paramY * MapParam.mBlockHeight;
@@ -79,7 +79,7 @@ public class DisplayEffectMCFlyPosition : DisplayEffectMC {
 
         mAnim.mRoateEnable = true;
         // The sprite is rotated along the flight line, with a quarter-turn added.
-        mAnim.mRoate = Mathf.Atan2((float)(mDestY - mSourceY), (float)(mDestX - mSourceX)) + Mathf.PI / 2.0f;
+        mAnim.mRoate = Mathf.Atan2(mDestY - mSourceY, mDestX - mSourceX) + Mathf.PI / 2.0f;
 
         base.Draw(owner, positionX, -positionY);
     }

@@ -12,11 +12,11 @@ public class DisplayEffectMCFlyTarget : DisplayEffectMCFlyPosition {
         base.TheInit();
 
         //获取目标
-        DisplayObjectPlayer obj = DisplayMap.mLayerMid.find_object(mParam.paramID) as DisplayObjectPlayer;
-        if (obj != null) {
+        DisplayObjectPlayer target = DisplayMap.mLayerMid.find_object(mParam.paramID) as DisplayObjectPlayer;
+        if (target != null) {
             // The first aim has the same 30 px lift as the aim refreshed in TheUpdate.
-            mDestX = obj.MoveX() * MapParam.mBlockWidth;
-            mDestY = obj.MoveY() * MapParam.mBlockHeight - 30;
+            mDestX = target.MoveX() * MapParam.mBlockWidth;
+            mDestY = target.MoveY() * MapParam.mBlockHeight - 30;
         }
 
         DisplayObjectPlayer playerRole = DisplayMap.mLayerMid.find_object(mParam.ownerID) as DisplayObjectPlayer;
@@ -32,10 +32,10 @@ public class DisplayEffectMCFlyTarget : DisplayEffectMCFlyPosition {
 
         // The target is re-read each update so the projectile follows a moving target. If the
         // target is missing, it keeps the last destination.
-        DisplayObjectPlayer obj = DisplayMap.mLayerMid.find_object(mParam.paramID) as DisplayObjectPlayer;
-        if (obj != null) {
-            mDestX = obj.MoveX() * MapParam.mBlockWidth;
-            mDestY = obj.MoveY() * MapParam.mBlockHeight - 30;
+        DisplayObjectPlayer target = DisplayMap.mLayerMid.find_object(mParam.paramID) as DisplayObjectPlayer;
+        if (target != null) {
+            mDestX = target.MoveX() * MapParam.mBlockWidth;
+            mDestY = target.MoveY() * MapParam.mBlockHeight - 30;
         }
 
 
