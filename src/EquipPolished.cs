@@ -28,7 +28,7 @@ public class EquipPolished : MonoBehaviour
     /// <summary>
     /// -1 means no item selected; upgrade buttons refuse to send while it stays -1.
     /// </summary>
-    int currentEquipCount = -1;
+    int currentEquipIndex = -1;
 
     public UIButtonMessage[] equipButton;
     public UITexture[] equipTex;
@@ -48,7 +48,7 @@ public class EquipPolished : MonoBehaviour
         isQiling = false;
         isSure = false;
         cursor.SetActive(false);
-        LoadEquipOfGemStoneInlay();
+        LoadWornEquip();
     }
 
     //显示洗练结果
@@ -58,23 +58,23 @@ public class EquipPolished : MonoBehaviour
         // Expects a dictionary with a string "attr" and a boxed int "add"; a missing key or other
         // type throws here.
         Dictionary<object, object> res = (Dictionary<object, object>)msg;
-        string prastr = (string)res["attr"];
-        int pravalue = (int)res["add"];
+        string attrName = (string)res["attr"];
+        int attrAdd = (int)res["add"];
 
         if (isQiling)
         {
             polishLabel[3].text = string.Empty;
             polishLabel[4].text = string.Empty;
-            polishLabel[1].text = prastr;
-            polishLabel[2].text = pravalue.ToString();
+            polishLabel[1].text = attrName;
+            polishLabel[2].text = attrAdd.ToString();
 
         }
         else if (isSure)
         {
             polishLabel[1].text = string.Empty;
             polishLabel[2].text = string.Empty;
-            polishLabel[3].text = prastr;
-            polishLabel[4].text = pravalue.ToString();
+            polishLabel[3].text = attrName;
+            polishLabel[4].text = attrAdd.ToString();
 
             // PolishAttribute clears every label first, so the values written just above are
             // replaced by whatever the stored item now reports.
@@ -82,8 +82,8 @@ public class EquipPolished : MonoBehaviour
         }
         else if (! isQiling && !isSure)
         {
-            polishLabel[1].text = prastr;
-            polishLabel[2].text = pravalue.ToString();
+            polishLabel[1].text = attrName;
+            polishLabel[2].text = attrAdd.ToString();
         }
 
     }
@@ -95,7 +95,7 @@ public class EquipPolished : MonoBehaviour
     }
 
     //加载装备
-    private void LoadEquipOfGemStoneInlay()
+    private void LoadWornEquip()
     {
         Texture2D load_texture = new Texture2D(1, 1);
         byte[] data;
@@ -136,9 +136,8 @@ public class EquipPolished : MonoBehaviour
             {
                 ///create item
 
-                foreach (object o in Global.mInterClient.mMainCharacter.mItems.Values)
+                foreach (InterMsg.InterItem pItem in Global.mInterClient.mMainCharacter.mItems.Values)
                 {
-                    InterMsg.InterItem pItem = (InterMsg.InterItem)o;
                     isEquip = false;
                     isJiezhi = false;
 
@@ -391,18 +390,16 @@ public class EquipPolished : MonoBehaviour
             polishLabel[i].text = string.Empty;
         }
 
-        // Needs currentEquipCount set and equipPos already filled by a load.
-        currentEquip.shader = equipTex[equipPos[currentEquipCount]].shader;
-        currentEquip.material = equipTex[equipPos[currentEquipCount]].material;
+        // Needs currentEquipIndex set and equipPos already filled by a load.
+        currentEquip.shader = equipTex[equipPos[currentEquipIndex]].shader;
+        currentEquip.material = equipTex[equipPos[currentEquipIndex]].material;
 
         //wash and pray add
         lock (Global.mInterClient.mMainCharacter.mItems)
         {
-            foreach (object o in Global.mInterClient.mMainCharacter.mItems.Values)
+            foreach (InterMsg.InterItem pItem in Global.mInterClient.mMainCharacter.mItems.Values)
             {
-                InterMsg.InterItem pItem = (InterMsg.InterItem)o;
-
-                if (pItem.mPosition == allEquipPos[currentEquipCount])
+                if (pItem.mPosition == allEquipPos[currentEquipIndex])
                 {
                     // A gain of zero or less means not yet washed, so labels stay empty.
                     if (pItem.mWashPrayAdd > 0)
@@ -492,13 +489,11 @@ public class EquipPolished : MonoBehaviour
     void PolishedButton()
     {
         ButtonSound();
-        if (currentEquipCount == -1)
+        if (currentEquipIndex == -1)
         {
-            string mess = "装备错误";
-
             Msgparam res = new Msgparam();
             res.msgType = (int)UiType.NPC;
-            res.param = mess;
+            res.param = "装备错误";
             Global.mUIReceive.SendMessage("uiToui", res);
             res = null;
             return;
@@ -508,19 +503,17 @@ public class EquipPolished : MonoBehaviour
         isQiling = false;
         isSure = false;
 
-        Global.mInterClient.EquipPrayerUpgrade(allEquipPos[currentEquipCount], 0);
+        Global.mInterClient.EquipPrayerUpgrade(allEquipPos[currentEquipIndex], 0);
     }
     //点击祈灵按钮
     void QilingButton()
     {
         ButtonSound();
-        if (currentEquipCount == -1)
+        if (currentEquipIndex == -1)
         {
-            string mess = "装备错误";
-
             Msgparam res = new Msgparam();
             res.msgType = (int)UiType.NPC;
-            res.param = mess;
+            res.param = "装备错误";
             Global.mUIReceive.SendMessage("uiToui", res);
             res = null;
             return;
@@ -530,19 +523,15 @@ public class EquipPolished : MonoBehaviour
         // told to wash first and no request is sent.
         lock (Global.mInterClient.mMainCharacter.mItems)
         {
-            foreach (object o in Global.mInterClient.mMainCharacter.mItems.Values)
+            foreach (InterMsg.InterItem pItem in Global.mInterClient.mMainCharacter.mItems.Values)
             {
-                InterMsg.InterItem pItem = (InterMsg.InterItem)o;
-
-                if (pItem.mPosition == allEquipPos[currentEquipCount])
+                if (pItem.mPosition == allEquipPos[currentEquipIndex])
                 {
                     if (pItem.mWashPrayAdd <= 0)
                     {
-                        string mess = "请执行洗练后再祈灵！";
-
                         Msgparam res = new Msgparam();
                         res.msgType = (int)UiType.NPC;
-                        res.param = mess;
+                        res.param = "请执行洗练后再祈灵！";
                         Global.mUIReceive.SendMessage("uiToui", res);
                         res = null;
                         return;
@@ -554,12 +543,12 @@ public class EquipPolished : MonoBehaviour
         // The pray result is then handled by WashResule's pray branch.
         isSure = false;
         isQiling = true;
-        Global.mInterClient.EquipPrayerUpgrade(allEquipPos[currentEquipCount], 1);
+        Global.mInterClient.EquipPrayerUpgrade(allEquipPos[currentEquipIndex], 1);
     }
     //点击祈灵确定
     void SureButton()
     {
-        if (currentEquipCount == -1)
+        if (currentEquipIndex == -1)
         {
             Msgparam res = new Msgparam();
             res.msgType = (int)UiType.NPC;
@@ -570,7 +559,7 @@ public class EquipPolished : MonoBehaviour
         isSure = true;
         isQiling = false;
         ButtonSound();
-        Global.mInterClient.EquipPrayerUpgrade(allEquipPos[currentEquipCount], 2);
+        Global.mInterClient.EquipPrayerUpgrade(allEquipPos[currentEquipIndex], 2);
     }
 
     //点击洗练说明
@@ -591,98 +580,98 @@ public class EquipPolished : MonoBehaviour
     //点击武器
     void wuqi()
     {
-        currentEquipCount = 0;
+        currentEquipIndex = 0;
         cursor.SetActive(true);
-        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipCount]].transform.parent.transform.localPosition.y, -2);
+        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipIndex]].transform.parent.transform.localPosition.y, -2);
         PolishAttribute();
     }
     //点击项链
     void xianglian()
     {
-        currentEquipCount = 1;
+        currentEquipIndex = 1;
         PolishAttribute();
         cursor.SetActive(true);
-        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipCount]].transform.parent.transform.localPosition.y, -2);
+        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipIndex]].transform.parent.transform.localPosition.y, -2);
     }
     //点击衣服
     void yifu()
     {
-        currentEquipCount = 2;
+        currentEquipIndex = 2;
         PolishAttribute();
         cursor.SetActive(true);
-        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipCount]].transform.parent.transform.localPosition.y, -2);
+        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipIndex]].transform.parent.transform.localPosition.y, -2);
     }
     //点击左戒指
     void zuojiezhi()
     {
-        currentEquipCount = 3;
+        currentEquipIndex = 3;
         PolishAttribute();
         cursor.SetActive(true);
-        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipCount]].transform.parent.transform.localPosition.y, -2);
+        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipIndex]].transform.parent.transform.localPosition.y, -2);
     }
     //点击右戒指
     void youjiezhi()
     {
-        currentEquipCount = 4;
+        currentEquipIndex = 4;
         PolishAttribute();
         cursor.SetActive(true);
-        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipCount]].transform.parent.transform.localPosition.y, -2);
+        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipIndex]].transform.parent.transform.localPosition.y, -2);
     }
     //点击左手镯
     void zuoshou()
     {
-        currentEquipCount = 5;
+        currentEquipIndex = 5;
         PolishAttribute();
         cursor.SetActive(true);
-        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipCount]].transform.parent.transform.localPosition.y, -2);
+        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipIndex]].transform.parent.transform.localPosition.y, -2);
     }
     //点击右手镯
     void youshou()
     {
-        currentEquipCount = 6;
+        currentEquipIndex = 6;
         PolishAttribute();
         cursor.SetActive(true);
-        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipCount]].transform.parent.transform.localPosition.y, -2);
+        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipIndex]].transform.parent.transform.localPosition.y, -2);
     }
     //点击勋章
     void xunzhang()
     {
-        currentEquipCount = 7;
+        currentEquipIndex = 7;
         PolishAttribute();
         cursor.SetActive(true);
-        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipCount]].transform.parent.transform.localPosition.y, -2);
+        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipIndex]].transform.parent.transform.localPosition.y, -2);
     }
     //点击腰带
     void yaodai()
     {
-        currentEquipCount = 8;
+        currentEquipIndex = 8;
         PolishAttribute();
         cursor.SetActive(true);
-        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipCount]].transform.parent.transform.localPosition.y, -2);
+        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipIndex]].transform.parent.transform.localPosition.y, -2);
     }
     //点击鞋子
     void xiezi()
     {
-        currentEquipCount = 9;
+        currentEquipIndex = 9;
         PolishAttribute();
         cursor.SetActive(true);
-        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipCount]].transform.parent.transform.localPosition.y, -2);
+        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipIndex]].transform.parent.transform.localPosition.y, -2);
     }
     //点击宝石
     void baoshi()
     {
-        currentEquipCount = 10;
+        currentEquipIndex = 10;
         PolishAttribute();
         cursor.SetActive(true);
-        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipCount]].transform.parent.transform.localPosition.y, -2);
+        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipIndex]].transform.parent.transform.localPosition.y, -2);
     }
     //点击帽子
     void maozi()
     {
-        currentEquipCount = 11;
+        currentEquipIndex = 11;
         PolishAttribute();
         cursor.SetActive(true);
-        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipCount]].transform.parent.transform.localPosition.y, -2);
+        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipIndex]].transform.parent.transform.localPosition.y, -2);
     }
 
     void ButtonSound()

@@ -48,7 +48,7 @@ public class GemStoneInlay : MonoBehaviour {
     private int[] allgemPos = new int[10];
     private int[] allEquipPos = new int[12];
     private int equipNum;
-    private int currentEquipCount = -1;                                           //当前选中装备
+    private int currentEquipIndex = -1;                                           //当前选中装备
     private bool isClickIntro = false;                                            //是否点击介绍按钮
     private int currentGemPos;
     private int currentID;
@@ -235,11 +235,11 @@ public class GemStoneInlay : MonoBehaviour {
     {
         GetResourceOfGemStoneInlay();
         LoadEquipOfGemStoneInlay();
-        if (currentEquipCount != -1)
+        if (currentEquipIndex != -1)
         {
             // Reloading builds gemStone arrays from fresh server data. The selected slot is then
             // checked again so its sockets and glows match.
-            CheckGemInEquip(currentEquipCount, gemStone1[currentEquipCount], gemStone2[currentEquipCount], gemStone3[currentEquipCount], gemStone4[currentEquipCount]);
+            CheckGemInEquip(currentEquipIndex, gemStone1[currentEquipIndex], gemStone2[currentEquipIndex], gemStone3[currentEquipIndex], gemStone4[currentEquipIndex]);
         }
     }
 
@@ -580,9 +580,9 @@ public class GemStoneInlay : MonoBehaviour {
             // The grid is five columns wide, 109 units apart, with rows 90 units apart going down.
             // Example: i = 7 is placed at (218, -90).
             cloneChild.transform.localPosition = new Vector3(109 * (i % 5), -90 * (i / 5), -1);
-            GemInBack mainUITable2 = cloneChild.GetComponent<GemInBack>();
-            mainUITable2.dpc.draggablePanel = dragpanel;
-            geminback.Add(mainUITable2);
+            GemInBack gemInback = cloneChild.GetComponent<GemInBack>();
+            gemInback.dpc.draggablePanel = dragpanel;
+            geminback.Add(gemInback);
             gemObject.Add(cloneChild);
         }
 
@@ -594,7 +594,7 @@ public class GemStoneInlay : MonoBehaviour {
             {
                 // A bag item counts when it is in a bag position 0..99, is a gem stone, and is not
                 // type 139000. Items beyond 50 are skipped.
-                if (it.mPosition >= 0 && it.mPosition < 100 && gemNum <= 50 && InterMsg.InterItemDef.IsGemStone(it.mTypeID) && it.mTypeID != 139000)
+                if (it.mPosition >= 0 && it.mPosition < (int)RoleItemLimit.TOTAL_ROLE_ITEM_NUM && gemNum <= 50 && InterMsg.InterItemDef.IsGemStone(it.mTypeID) && it.mTypeID != 139000)
                 {
                     lock (Global.mInterClient.mItemDesp2)
                     {
@@ -733,7 +733,7 @@ public class GemStoneInlay : MonoBehaviour {
         return result;
     }
 
-    private void getGemTexture(UITexture texture, int typeId, int count)                            //使用已有贴图
+    private void getGemTexture(UITexture texture, int typeId, int socket)                            //使用已有贴图
     {
         Texture2D tmptex = new Texture2D(1, 1);
         lock (Global.mInterClient.mItemDesp2)
@@ -746,7 +746,7 @@ public class GemStoneInlay : MonoBehaviour {
                 {
                     // EWGid stores the icon ID of the socket. UseGem reads it to block duplicates
                     // and to count filled sockets.
-                    EWGid[count] = idf.mIconID;
+                    EWGid[socket] = idf.mIconID;
                     string Str = ToolsID2String.tran(idf.mIconID);
                     string strurl = "data/i/" + Str + ".jpg";
                     byte[] iconData = Global.netload.LoadData(strurl, 1044);
@@ -770,7 +770,7 @@ public class GemStoneInlay : MonoBehaviour {
     /// <summary>
     ///检测宝石属性
     /// </summary>
-    private void CheckGemInEquip(int count, int gem1, int gem2, int gem3, int gem4)
+    private void CheckGemInEquip(int slot, int gem1, int gem2, int gem3, int gem4)
     {
         #region 特效
         // Pending inlay positions are reset to -1, meaning nothing is sent for that socket.
@@ -804,7 +804,7 @@ public class GemStoneInlay : MonoBehaviour {
         }
         #endregion
         // The large preview copies the material from the row that this slot was placed in.
-        currentEquip.material = equipTex[equipPos[count]].material;
+        currentEquip.material = equipTex[equipPos[slot]].material;
         // Every bag cell that holds a gem becomes draggable again. This also drops any pending
         // placements made on the equipment selected before.
         for (int i = 0; i < geminback.Count; i++)                                                                       //背包中的宝石可以被拖动
@@ -856,10 +856,10 @@ public class GemStoneInlay : MonoBehaviour {
             introducePanel.SetActive(false);
         }
         #endregion
-        if (currentEquipCount >= 0)
+        if (currentEquipIndex >= 0)
         {
-            int num = 0;
-            bool isSameLess = false;
+            int filledCount = 0;
+            bool hasSameKind = false;
             for (int i = 0; i < EWGtex.Length; i++)
             {
                 if (EWGtex[i].material != null && EWGid[i] > 0)
@@ -868,21 +868,21 @@ public class GemStoneInlay : MonoBehaviour {
                     // icon is in the same hundred as a filled socket is rejected as a duplicate.
                     if (EWGid[i] / 100 == geminback[currentGemPosBack].gemIcon / 100)
                     {
-                        isSameLess = true;
+                        hasSameKind = true;
                     }
-                    num++;
+                    filledCount++;
                 }
             }
             // Only sockets that show a texture and also hold a known icon ID are counted. Gems
             // that were placed but not yet submitted keep EWGid at -1, so they do not add to this
             // count.
-            if (num == 4)
+            if (filledCount == 4)
             {
                 Global.Alert("无法鑲嵌更多的宝石！");
                 return;
             }
             #region
-            if (isSameLess)
+            if (hasSameKind)
             {
                 Global.Alert("无法鑲嵌相同屬性的宝石！");
                 return;
@@ -915,7 +915,7 @@ public class GemStoneInlay : MonoBehaviour {
     /// </summary>
     /// <param name="isButtom">判断是卸载的还是镶嵌的</param>
     /// <param name="count"></param>
-    private void PutInGem(bool isButtom, int count)
+    private void ShowGemDetail(bool isButtom, int count)
     {
         // When the call comes from the bag, count is an index into geminback. When it comes from a
         // socket, count is already a gem type ID. IDs below 10000 are treated as having no gem.
@@ -987,8 +987,7 @@ public class GemStoneInlay : MonoBehaviour {
         string Str;
         lock (Global.mInterClient.mItemDesp2)
         {
-            InterMsg.InterItemDef itemDesp = Global.mInterClient.mItemDesp2[currentID];
-            Str = ToolsID2String.tran(itemDesp.mIconID);
+            Str = ToolsID2String.tran(Global.mInterClient.mItemDesp2[currentID].mIconID);
         }
         strurl = "data/i/" + Str + ".jpg";
         if (strurl == url && showTex != null)
@@ -1043,13 +1042,13 @@ public class GemStoneInlay : MonoBehaviour {
         // currentGemPos runs from 1 to 4, so pos is the socket index. If currentGemPos was never
         // set it is 0, and the rabbetCount[pos] read at the end would fail.
         int pos = currentGemPos - 1;
-        if (currentEquipCount >= 0)
+        if (currentEquipIndex >= 0)
         {
             // When a socket already holds a stone on the server, removing it sends a destroy
             // request. A gem that was only placed locally is cleared from the UI instead.
             if (pos == 0)
             {
-                if (gemStone1[currentEquipCount] > 0)
+                if (gemStone1[currentEquipIndex] > 0)
                 {
                     Yes_Click();          //发送摧毁消息
                 }
@@ -1060,7 +1059,7 @@ public class GemStoneInlay : MonoBehaviour {
             }
             if (pos == 1)
             {
-                if (gemStone2[currentEquipCount] > 0)
+                if (gemStone2[currentEquipIndex] > 0)
                 {
                     Yes_Click();          //发送摧毁消息
                 }
@@ -1071,7 +1070,7 @@ public class GemStoneInlay : MonoBehaviour {
             }
             if (pos == 2)
             {
-                if (gemStone3[currentEquipCount] > 0)
+                if (gemStone3[currentEquipIndex] > 0)
                 {
                     Yes_Click();          //发送摧毁消息
                 }
@@ -1082,7 +1081,7 @@ public class GemStoneInlay : MonoBehaviour {
             }
             if (pos == 3)
             {
-                if (gemStone4[currentEquipCount] > 0)
+                if (gemStone4[currentEquipIndex] > 0)
                 {
                     Yes_Click();          //发送摧毁消息
                 }
@@ -1142,16 +1141,15 @@ public class GemStoneInlay : MonoBehaviour {
                     // The gem type is the type ID with 130000 removed and then divided by 10, so
                     // the last digit is the level. Example: 130045 gives type 4, level 5. An empty
                     // socket (0) gives -13000, which never matches a real gem type.
-                    int curType = ((item.mTypeID - 130000) / 1 / 10);
-                    if (((gemStone1[currentEquipCount] - 130000) / 1 / 10 == curType ||
-                        (gemStone2[currentEquipCount] - 130000) / 1 / 10 == curType ||
-                        (gemStone3[currentEquipCount] - 130000) / 1 / 10 == curType ||
-                        (gemStone4[currentEquipCount] - 130000) / 1 / 10 == curType))
+                    int curType = (item.mTypeID - 130000) / 10;
+                    if (((gemStone1[currentEquipIndex] - 130000) / 10 == curType ||
+                        (gemStone2[currentEquipIndex] - 130000) / 10 == curType ||
+                        (gemStone3[currentEquipIndex] - 130000) / 10 == curType ||
+                        (gemStone4[currentEquipIndex] - 130000) / 10 == curType))
                     {
-                        string mStr = "此装备已镶嵌同类型的宝石，镶嵌失败！";
                         InterSource.Msgparam param = new InterSource.Msgparam();
                         param.msgType = 4872;
-                        param.param = mStr;
+                        param.param = "此装备已镶嵌同类型的宝石，镶嵌失败！";
                         Global.mUIReceive.SendMessage("uiToui", param);
                         return false;
                     }
@@ -1166,18 +1164,17 @@ public class GemStoneInlay : MonoBehaviour {
     /// </summary>
     private void GemStoneInlay_Click()
     {
-        if (currentEquipCount == -1)
+        if (currentEquipIndex == -1)
         {
-            string mStr = "没有需要镶嵌的装备，镶嵌失败！";
             InterSource.Msgparam param = new InterSource.Msgparam();
             param.msgType = 4872;
-            param.param = mStr;
+            param.param = "没有需要镶嵌的装备，镶嵌失败！";
             Global.mUIReceive.SendMessage("uiToui", param);
         }
-        else if ((EWGtex[0].material != null && gemStone1[currentEquipCount] == 0) ||
-            (EWGtex[1].material != null && gemStone2[currentEquipCount] == 0) ||
-            (EWGtex[2].material != null && gemStone3[currentEquipCount] == 0) ||
-            (EWGtex[3].material != null && gemStone4[currentEquipCount] == 0))
+        else if ((EWGtex[0].material != null && gemStone1[currentEquipIndex] == 0) ||
+            (EWGtex[1].material != null && gemStone2[currentEquipIndex] == 0) ||
+            (EWGtex[2].material != null && gemStone3[currentEquipIndex] == 0) ||
+            (EWGtex[3].material != null && gemStone4[currentEquipIndex] == 0))
         {
             // A gem of a kind the equipment already holds stops the request; CheckGemType has
             // told the player.
@@ -1190,14 +1187,14 @@ public class GemStoneInlay : MonoBehaviour {
             }
             // The four bag positions are passed in socket order, followed by the equipment's worn
             // position, which is negative.
-            Global.mInterClient.DoGemStoneInlay(currentInlayPos[0], currentInlayPos[1], currentInlayPos[2], currentInlayPos[3], allEquipPos[currentEquipCount]);
+            Global.mInterClient.DoGemStoneInlay(currentInlayPos[0], currentInlayPos[1], currentInlayPos[2], currentInlayPos[3], allEquipPos[currentEquipIndex]);
         }
         else
         {
-            string mStr = "没有宝石，镶嵌失败！";
             InterSource.Msgparam param = new InterSource.Msgparam();
             param.msgType = 4872;
-            param.param = mStr;
+            param.param = "没有宝石，镶嵌失败！";
+
             Global.mUIReceive.SendMessage("uiToui", param);
         }
     }
@@ -1212,18 +1209,18 @@ public class GemStoneInlay : MonoBehaviour {
             return;
         }
         currentGemPos = 1;
-        if (currentEquipCount >= 0 && EWGtex[0].material != null)
+        if (currentEquipIndex >= 0 && EWGtex[0].material != null)
         {
             // A value above 10000 means the server already holds a stone in this socket. Otherwise
             // the socket shows a pending gem, which is looked up through the bag entry recorded in
             // rabbetCount.
-            if (gemStone1[currentEquipCount] > 10000)
+            if (gemStone1[currentEquipIndex] > 10000)
             {
-                PutInGem(false, gemStone1[currentEquipCount]);
+                ShowGemDetail(false, gemStone1[currentEquipIndex]);
             }
             else
             {
-                PutInGem(false, geminback[rabbetCount[0]].gemId);
+                ShowGemDetail(false, geminback[rabbetCount[0]].gemId);
             }
         }
     }
@@ -1235,15 +1232,15 @@ public class GemStoneInlay : MonoBehaviour {
             return;
         }
         currentGemPos = 2;
-        if (currentEquipCount >= 0 && EWGtex[1].material != null)
+        if (currentEquipIndex >= 0 && EWGtex[1].material != null)
         {
-            if (gemStone2[currentEquipCount] > 10000)
+            if (gemStone2[currentEquipIndex] > 10000)
             {
-                PutInGem(false, gemStone2[currentEquipCount]);
+                ShowGemDetail(false, gemStone2[currentEquipIndex]);
             }
             else
             {
-                PutInGem(false, geminback[rabbetCount[1]].gemId);
+                ShowGemDetail(false, geminback[rabbetCount[1]].gemId);
             }
         }
     }
@@ -1255,15 +1252,15 @@ public class GemStoneInlay : MonoBehaviour {
             return;
         }
         currentGemPos = 3;
-        if (currentEquipCount >= 0 && EWGtex[2].material != null)
+        if (currentEquipIndex >= 0 && EWGtex[2].material != null)
         {
-            if (gemStone3[currentEquipCount] > 10000)
+            if (gemStone3[currentEquipIndex] > 10000)
             {
-                PutInGem(false, gemStone3[currentEquipCount]);
+                ShowGemDetail(false, gemStone3[currentEquipIndex]);
             }
             else
             {
-                PutInGem(false, geminback[rabbetCount[2]].gemId);
+                ShowGemDetail(false, geminback[rabbetCount[2]].gemId);
             }
         }
     }
@@ -1275,15 +1272,15 @@ public class GemStoneInlay : MonoBehaviour {
             return;
         }
         currentGemPos = 4;
-        if (currentEquipCount >= 0 && EWGtex[3].material != null)
+        if (currentEquipIndex >= 0 && EWGtex[3].material != null)
         {
-            if (gemStone4[currentEquipCount] > 10000)
+            if (gemStone4[currentEquipIndex] > 10000)
             {
-                PutInGem(false, gemStone4[currentEquipCount]);
+                ShowGemDetail(false, gemStone4[currentEquipIndex]);
             }
             else
             {
-                PutInGem(false, geminback[rabbetCount[3]].gemId);
+                ShowGemDetail(false, geminback[rabbetCount[3]].gemId);
             }
         }
     }
@@ -1294,110 +1291,110 @@ public class GemStoneInlay : MonoBehaviour {
     /// </summary>
     private void wuqi()
     {
-        currentEquipCount = 0;
-        CheckGemInEquip(currentEquipCount, gemStone1[currentEquipCount], gemStone2[currentEquipCount],
-            gemStone3[currentEquipCount], gemStone4[currentEquipCount]);
+        currentEquipIndex = 0;
+        CheckGemInEquip(currentEquipIndex, gemStone1[currentEquipIndex], gemStone2[currentEquipIndex],
+            gemStone3[currentEquipIndex], gemStone4[currentEquipIndex]);
         cursor.SetActive(true);
-        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipCount]].transform.parent.transform.localPosition.y, -2);
+        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipIndex]].transform.parent.transform.localPosition.y, -2);
     }
 
     private void xianglian()
     {
-        currentEquipCount = 1;
-        CheckGemInEquip(currentEquipCount, gemStone1[currentEquipCount], gemStone2[currentEquipCount],
-            gemStone3[currentEquipCount], gemStone4[currentEquipCount]);
+        currentEquipIndex = 1;
+        CheckGemInEquip(currentEquipIndex, gemStone1[currentEquipIndex], gemStone2[currentEquipIndex],
+            gemStone3[currentEquipIndex], gemStone4[currentEquipIndex]);
         cursor.SetActive(true);
-        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipCount]].transform.parent.transform.localPosition.y, -2);
+        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipIndex]].transform.parent.transform.localPosition.y, -2);
     }
 
     private void yifu()
     {
-        currentEquipCount = 2;
-        CheckGemInEquip(currentEquipCount, gemStone1[currentEquipCount], gemStone2[currentEquipCount],
-            gemStone3[currentEquipCount], gemStone4[currentEquipCount]);
+        currentEquipIndex = 2;
+        CheckGemInEquip(currentEquipIndex, gemStone1[currentEquipIndex], gemStone2[currentEquipIndex],
+            gemStone3[currentEquipIndex], gemStone4[currentEquipIndex]);
         cursor.SetActive(true);
-        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipCount]].transform.parent.transform.localPosition.y, -2);
+        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipIndex]].transform.parent.transform.localPosition.y, -2);
     }
 
     private void zuojiezhi()
     {
-        currentEquipCount = 3;
-        CheckGemInEquip(currentEquipCount, gemStone1[currentEquipCount], gemStone2[currentEquipCount],
-            gemStone3[currentEquipCount], gemStone4[currentEquipCount]);
+        currentEquipIndex = 3;
+        CheckGemInEquip(currentEquipIndex, gemStone1[currentEquipIndex], gemStone2[currentEquipIndex],
+            gemStone3[currentEquipIndex], gemStone4[currentEquipIndex]);
         cursor.SetActive(true);
-        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipCount]].transform.parent.transform.localPosition.y, -2);
+        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipIndex]].transform.parent.transform.localPosition.y, -2);
     }
 
     private void youjiezhi()
     {
-        currentEquipCount = 4;
-        CheckGemInEquip(currentEquipCount, gemStone1[currentEquipCount], gemStone2[currentEquipCount],
-            gemStone3[currentEquipCount], gemStone4[currentEquipCount]);
+        currentEquipIndex = 4;
+        CheckGemInEquip(currentEquipIndex, gemStone1[currentEquipIndex], gemStone2[currentEquipIndex],
+            gemStone3[currentEquipIndex], gemStone4[currentEquipIndex]);
         cursor.SetActive(true);
-        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipCount]].transform.parent.transform.localPosition.y, -2);
+        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipIndex]].transform.parent.transform.localPosition.y, -2);
     }
 
     private void zuoshou()
     {
-        currentEquipCount = 5;
-        CheckGemInEquip(currentEquipCount, gemStone1[currentEquipCount], gemStone2[currentEquipCount],
-            gemStone3[currentEquipCount], gemStone4[currentEquipCount]);
+        currentEquipIndex = 5;
+        CheckGemInEquip(currentEquipIndex, gemStone1[currentEquipIndex], gemStone2[currentEquipIndex],
+            gemStone3[currentEquipIndex], gemStone4[currentEquipIndex]);
         cursor.SetActive(true);
-        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipCount]].transform.parent.transform.localPosition.y, -2);
+        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipIndex]].transform.parent.transform.localPosition.y, -2);
     }
 
     private void youshou()
     {
-        currentEquipCount = 6;
-        CheckGemInEquip(currentEquipCount, gemStone1[currentEquipCount], gemStone2[currentEquipCount],
-            gemStone3[currentEquipCount], gemStone4[currentEquipCount]);
+        currentEquipIndex = 6;
+        CheckGemInEquip(currentEquipIndex, gemStone1[currentEquipIndex], gemStone2[currentEquipIndex],
+            gemStone3[currentEquipIndex], gemStone4[currentEquipIndex]);
         cursor.SetActive(true);
-        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipCount]].transform.parent.transform.localPosition.y, -2);
+        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipIndex]].transform.parent.transform.localPosition.y, -2);
     }
 
     private void xunzhang()
     {
-        currentEquipCount = 7;
-        CheckGemInEquip(currentEquipCount, gemStone1[currentEquipCount], gemStone2[currentEquipCount],
-            gemStone3[currentEquipCount], gemStone4[currentEquipCount]);
+        currentEquipIndex = 7;
+        CheckGemInEquip(currentEquipIndex, gemStone1[currentEquipIndex], gemStone2[currentEquipIndex],
+            gemStone3[currentEquipIndex], gemStone4[currentEquipIndex]);
         cursor.SetActive(true);
-        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipCount]].transform.parent.transform.localPosition.y, -2);
+        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipIndex]].transform.parent.transform.localPosition.y, -2);
     }
 
     private void yaodai()
     {
-        currentEquipCount = 8;
-        CheckGemInEquip(currentEquipCount, gemStone1[currentEquipCount], gemStone2[currentEquipCount],
-            gemStone3[currentEquipCount], gemStone4[currentEquipCount]);
+        currentEquipIndex = 8;
+        CheckGemInEquip(currentEquipIndex, gemStone1[currentEquipIndex], gemStone2[currentEquipIndex],
+            gemStone3[currentEquipIndex], gemStone4[currentEquipIndex]);
         cursor.SetActive(true);
-        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipCount]].transform.parent.transform.localPosition.y, -2);
+        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipIndex]].transform.parent.transform.localPosition.y, -2);
     }
 
     private void xiezi()
     {
-        currentEquipCount = 9;
-        CheckGemInEquip(currentEquipCount, gemStone1[currentEquipCount], gemStone2[currentEquipCount],
-            gemStone3[currentEquipCount], gemStone4[currentEquipCount]);
+        currentEquipIndex = 9;
+        CheckGemInEquip(currentEquipIndex, gemStone1[currentEquipIndex], gemStone2[currentEquipIndex],
+            gemStone3[currentEquipIndex], gemStone4[currentEquipIndex]);
         cursor.SetActive(true);
-        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipCount]].transform.parent.transform.localPosition.y, -2);
+        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipIndex]].transform.parent.transform.localPosition.y, -2);
     }
 
     private void baoshi()
     {
-        currentEquipCount = 10;
-        CheckGemInEquip(currentEquipCount, gemStone1[currentEquipCount], gemStone2[currentEquipCount],
-            gemStone3[currentEquipCount], gemStone4[currentEquipCount]);
+        currentEquipIndex = 10;
+        CheckGemInEquip(currentEquipIndex, gemStone1[currentEquipIndex], gemStone2[currentEquipIndex],
+            gemStone3[currentEquipIndex], gemStone4[currentEquipIndex]);
         cursor.SetActive(true);
-        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipCount]].transform.parent.transform.localPosition.y, -2);
+        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipIndex]].transform.parent.transform.localPosition.y, -2);
     }
 
     private void maozi()
     {
-        currentEquipCount = 11;
-        CheckGemInEquip(currentEquipCount, gemStone1[currentEquipCount], gemStone2[currentEquipCount],
-            gemStone3[currentEquipCount], gemStone4[currentEquipCount]);
+        currentEquipIndex = 11;
+        CheckGemInEquip(currentEquipIndex, gemStone1[currentEquipIndex], gemStone2[currentEquipIndex],
+            gemStone3[currentEquipIndex], gemStone4[currentEquipIndex]);
         cursor.SetActive(true);
-        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipCount]].transform.parent.transform.localPosition.y, -2);
+        cursor.transform.localPosition = new Vector3(0, equipLab[equipPos[currentEquipIndex]].transform.parent.transform.localPosition.y, -2);
     }
 
     #endregion
@@ -1434,7 +1431,7 @@ public class GemStoneInlay : MonoBehaviour {
         {
             destroyGem = 3500;
         }
-        Global.mInterClient.netReqDestroyStone(allEquipPos[currentEquipCount], destroyGem);
+        Global.mInterClient.netReqDestroyStone(allEquipPos[currentEquipIndex], destroyGem);
     }
 
     private void Effect1_Click()
@@ -1467,6 +1464,6 @@ public class GemStoneInlay : MonoBehaviour {
     private void getGemClickNum(int pos)
     {
         currentGemPosBack = pos;
-        PutInGem(true, currentGemPosBack);
+        ShowGemDetail(true, currentGemPosBack);
     }
 }
