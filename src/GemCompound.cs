@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Engine.Utility;
 using InterMsg;
 
 
@@ -89,7 +88,7 @@ public class GemCompound : MonoBehaviour
 	
 	private GemCompound			gemCom;
 	
-	private float				rated;
+	private float				baseRate;
 	private float				barRate;
 	
 	private float 				currentAddLuck;
@@ -213,12 +212,12 @@ public class GemCompound : MonoBehaviour
 	public void CompoundSucefful (object msg)
 	{
 		Clear();
-		CheckGemFromEquip(currentGemType, currentCompGemPos);
+		CheckGemFromBag(currentGemType, currentCompGemPos);
 	}
 	
 	public void RefreshItem()
 	{
-		CheckGemFromEquip(currentGemType, currentCompGemPos);
+		CheckGemFromBag(currentGemType, currentCompGemPos);
 	}
 	
 	
@@ -329,13 +328,13 @@ public class GemCompound : MonoBehaviour
 	public void Update_GemIcon(string url)
 	{
 		Texture2D texture = new Texture2D(1,1);
-		string gemUrl;
+		string str_icon;
 		byte[] data;
 		for(int i = 0;i < gemScr.Count;i++)
 		{
-			gemUrl = ToolsID2String.tran(gemScr[i].IconId);
+			str_icon = ToolsID2String.tran(gemScr[i].IconId);
 			
-			string urlPath = "data/i/"+gemUrl+".jpg";
+			string urlPath = "data/i/"+str_icon+".jpg";
 			// Called per downloaded file; only the gem whose icon path matches takes the new
 			// texture.
 			if(urlPath == url)
@@ -392,9 +391,9 @@ public class GemCompound : MonoBehaviour
 	public void Update_SingleGemIcon(string url)
 	{
 		Texture2D texture = new Texture2D(1,1);
-		string gemUrl = ToolsID2String.tran(currentGemIcon);
+		string str_icon = ToolsID2String.tran(currentGemIcon);
 			
-		string urlPath = "data/i/"+gemUrl+".jpg";
+		string urlPath = "data/i/"+str_icon+".jpg";
 		// Only the icon of the selected tier is refreshed, in its slot 0.
 		if(urlPath == url)
 		{
@@ -414,7 +413,7 @@ public class GemCompound : MonoBehaviour
 		}
 	}
 	
-	private void CheckGemFromEquip(int Gemtype, int pos)
+	private void CheckGemFromBag(int Gemtype, int pos)
 	{
 		// A negative position means nothing is selected yet.
 		if(pos < 0)
@@ -430,43 +429,41 @@ public class GemCompound : MonoBehaviour
 		// Recovers the list index from the type id; e.g. pos 9 with type 130012 gives 1 * 7 + 2 =
 		// 9, so y = -765.
 		cursor.transform.localPosition = new Vector3(0, -85 * ((gemScr[pos].typeId - 130000)/10 * 7 + pos%7), -2);
-		int j = 0;
+		int materialCount = 0;
 		
 		// The base chance falls with the tier column: 100% for column 0 down to 10% for column 6.
 		switch(pos % 7)
 		{
 		case 0:
-				rated		= 1.0f;
+				baseRate		= 1.0f;
 			break;
 		case 1:
-			rated		= 0.9f;
+			baseRate		= 0.9f;
 			break;
 		case 2:
-			rated		= 0.8f;
+			baseRate		= 0.8f;
 			break;
 		case 3:
-			rated		= 0.5f;
+			baseRate		= 0.5f;
 			break;
 		case 4:
-			rated		= 0.3f;
+			baseRate		= 0.3f;
 			break;
 		case 5:
-			rated		= 0.2f;
+			baseRate		= 0.2f;
 			break;
 		case 6:
-			rated		= 0.1f;
+			baseRate		= 0.1f;
 			break;
 				
 					
 		}
 		lock(Global.mInterClient.mMainCharacter.mItems)
 		{
-			foreach(object tempObj in Global.mInterClient.mMainCharacter.mItems.Values)
+			foreach(InterItem tempItem in Global.mInterClient.mMainCharacter.mItems.Values)
 			{
-				InterItem	tempItem = (InterItem)tempObj;
-				
 				// Only bag positions 0 to 99 that hold gem stones count as material.
-				if(tempItem.mPosition >= 0 && tempItem.mPosition < 100 && InterItemDef.IsGemStone(tempItem.mTypeID))
+				if(tempItem.mPosition >= 0 && tempItem.mPosition < (int)RoleItemLimit.TOTAL_ROLE_ITEM_NUM && InterItemDef.IsGemStone(tempItem.mTypeID))
 				{
 					// Column 0 uses stone 139000 as material; other columns use the type one below
 					// the selected one.
@@ -474,39 +471,39 @@ public class GemCompound : MonoBehaviour
 					{
 						if(tempItem.mTypeID == 139000)
 						{
-							// j counts matching stacks, but only the first two positions are
+							// materialCount counts matching stacks, but only the first two positions are
 							// stored.
-							if(j < 2)
+							if(materialCount < 2)
 							{
-								currentGemPos[j]			= tempItem.mPosition;
+								currentGemPos[materialCount]			= tempItem.mPosition;
 							}
 							
-							j++;
+							materialCount++;
 						}
 						// A single stack holding more than one stone supplies both materials, so
 						// both slots point to it.
-						if(j == 1 && tempItem.mTypeID == 139000 && tempItem.mZipNum > 1)
+						if(materialCount == 1 && tempItem.mTypeID == 139000 && tempItem.mZipNum > 1)
 						{
 							currentGemPos[1]			= tempItem.mPosition;
-							j = 2;
+							materialCount = 2;
 						}
 					}
 					else
 					{
 						if(tempItem.mTypeID == gemScr[pos].typeId - 1)
 						{
-							if(j < 2)
+							if(materialCount < 2)
 							{
-								currentGemPos[j]			= tempItem.mPosition;
+								currentGemPos[materialCount]			= tempItem.mPosition;
 							}
 							
-							j++;
+							materialCount++;
 						} 
 						
-						if(j == 1 && tempItem.mTypeID == gemScr[pos].typeId - 1 && tempItem.mZipNum > 1)
+						if(materialCount == 1 && tempItem.mTypeID == gemScr[pos].typeId - 1 && tempItem.mZipNum > 1)
 						{
 							currentGemPos[1]			= tempItem.mPosition;
-							j = 2;
+							materialCount = 2;
 						}
 					}
 				}
@@ -514,7 +511,7 @@ public class GemCompound : MonoBehaviour
 				
 				// The charm bonus is added and the total is capped at 100%; e.g. 0.5 + 0.3 shows
 				// "80%".
-				barRate		= rated + currentAddLuck;
+				barRate		= baseRate + currentAddLuck;
 				
 				if(barRate >= 1)
 				{
@@ -531,12 +528,12 @@ public class GemCompound : MonoBehaviour
 				
 				// Slots 1 and 2 show a stone only for each material found, so the fusion button
 				// can check them.
-				if(j == 0)
+				if(materialCount == 0)
 				{
 					CompGemSp[1].material	= null;
 					CompGemSp[2].material	= null;
 				}
-				else if(j == 1)
+				else if(materialCount == 1)
 				{
 					if(pos % 7 == 0)
 					{
@@ -553,7 +550,7 @@ public class GemCompound : MonoBehaviour
 					}
 					CompGemSp[2].material	= null;
 				}
-				else if(j == 2)
+				else if(materialCount == 2)
 				{
 					if(pos % 7 == 0)
 					{
@@ -588,7 +585,7 @@ public class GemCompound : MonoBehaviour
 			currentGemType							= gemScr[pos].typeId;
 			
 			currentGemIcon							= gemScr[pos].IconId;
-			CheckGemFromEquip(currentGemType,currentCompGemPos);
+			CheckGemFromBag(currentGemType,currentCompGemPos);
 			
 	}
 	
@@ -635,14 +632,14 @@ public class GemCompound : MonoBehaviour
                     {
 						Texture2D texture2D = new Texture2D(1,1);
 						byte[] data;
-                        string uilucky;
+                        string str_icon;
 
                         Material mat = new Material(Item_Shader);
                         lock(Global.mInterClient.mItemDesp2)
                         {
                             InterItemDef tempDesp = Global.mInterClient.mItemDesp2[lucky[j].id];
-                            uilucky = ToolsID2String.tran(tempDesp.mIconID);
-                            string urlPath = "data/i/" + uilucky + ".jpg";
+                            str_icon = ToolsID2String.tran(tempDesp.mIconID);
+                            string urlPath = "data/i/" + str_icon + ".jpg";
                             data = Global.netload.LoadData(urlPath, 1030);
                         }
                         if (data != null)
@@ -690,11 +687,9 @@ public class GemCompound : MonoBehaviour
 			{
 				lock(Global.mInterClient.mMainCharacter.mItems)
 				{
-					foreach(object tempObj in Global.mInterClient.mMainCharacter.mItems.Values)
+					foreach(InterItem tempItem in Global.mInterClient.mMainCharacter.mItems.Values)
 					{
-						InterItem	tempItem 			= (InterItem)tempObj;
-						
-						if(tempItem.mPosition >= 0 && tempItem.mPosition < 100)
+						if(tempItem.mPosition >= 0 && tempItem.mPosition < (int)RoleItemLimit.TOTAL_ROLE_ITEM_NUM)
 						{
 							// Items of sub type 201 are taken as luck charms.
 							if(tempItem.mSubType == 201)
@@ -744,12 +739,12 @@ public class GemCompound : MonoBehaviour
 								
 								Texture2D texture2D = new Texture2D(1,1);
 								byte[] data;
-								string slucky;
+								string str_icon;
 								
 								Material mat = new Material(Item_Shader);
 								InterItemDef tempDesp = Global.mInterClient.mItemDesp2[tempItem.mTypeID];
-								slucky = ToolsID2String.tran(tempDesp.mIconID);
-								string urlPath = "data/i/"+slucky+".jpg";
+								str_icon = ToolsID2String.tran(tempDesp.mIconID);
+								string urlPath = "data/i/"+str_icon+".jpg";
 									data = Global.netload.LoadData(urlPath,1030);
 								if(data != null)
 								{
@@ -829,7 +824,7 @@ public class GemCompound : MonoBehaviour
 		
 		currentAddLuck							= lucky[currentLuckyPos].luck / 100.0f;
 		
-		barRate									= rated + currentAddLuck;
+		barRate									= baseRate + currentAddLuck;
 		
 		// The chance is capped at 100% so the bar never grows past RATEWIDTH.
 		if(barRate >= 1)
@@ -858,7 +853,7 @@ public class GemCompound : MonoBehaviour
 	
 		currentAddLuck							= 0;
 		
-		barRate									= rated + currentAddLuck;
+		barRate									= baseRate + currentAddLuck;
 		
 		rate.text								= (barRate * 100).ToString() + "%";
 		

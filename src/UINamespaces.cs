@@ -1,7 +1,0 @@
-namespace UI
-{
-}
-
-namespace Engine.Utility
-{
-}
