@@ -188,18 +188,18 @@ public class ZBHC : MonoBehaviour
                 {
                     if (Global.mInterClient.mMainCharacter.mItems.ContainsKey(i))
                     {
-                        InterItem SIInterItem = (InterItem)Global.mInterClient.mMainCharacter.mItems[i];
+                        InterItem roleItem = Global.mInterClient.mMainCharacter.mItems[i];
                         // Each of these four type IDs fills one fixed luck slot. The order 0..3
                         // must match UseLuck1..UseLuck4. The collider is enabled even when the
                         // icon could not be loaded.
-                        if (SIInterItem.mSubType == 201)
+                        if (roleItem.mSubType == 201)
                         {
-                            switch (SIInterItem.mTypeID)
+                            switch (roleItem.mTypeID)
                             {
                                 case 18005:
-                                    if (Global.mInterClient.mItemDesp2.ContainsKey(SIInterItem.mTypeID))
+                                    if (Global.mInterClient.mItemDesp2.ContainsKey(roleItem.mTypeID))
                                     {
-                                        InterItemDef tmpDef = Global.mInterClient.mItemDesp2[SIInterItem.mTypeID];
+                                        InterItemDef tmpDef = Global.mInterClient.mItemDesp2[roleItem.mTypeID];
                                         string ID2Sting = ToolsID2String.tran(tmpDef.mIconID);
                                         string _str = "data/i/" + ID2Sting + ".jpg";
                                         byte[] _Data = Global.netload.LoadData(_str, 288);
@@ -220,12 +220,12 @@ public class ZBHC : MonoBehaviour
                                         }
                                     }
                                     AllLuckTex[0].transform.parent.GetComponent<BoxCollider>().enabled = true;
-                                    LuckPostion[0] = SIInterItem.mPosition;
+                                    LuckPostion[0] = roleItem.mPosition;
                                     break;
                                 case 18004:
-                                    if (Global.mInterClient.mItemDesp2.ContainsKey(SIInterItem.mTypeID))
+                                    if (Global.mInterClient.mItemDesp2.ContainsKey(roleItem.mTypeID))
                                     {
-                                        InterItemDef tmpDef = Global.mInterClient.mItemDesp2[SIInterItem.mTypeID];
+                                        InterItemDef tmpDef = Global.mInterClient.mItemDesp2[roleItem.mTypeID];
                                         string ID2Sting = ToolsID2String.tran(tmpDef.mIconID);
                                         string _str = "data/i/" + ID2Sting + ".jpg";
                                         byte[] _Data = Global.netload.LoadData(_str, 288);
@@ -246,12 +246,12 @@ public class ZBHC : MonoBehaviour
                                         }
                                     }
                                     AllLuckTex[1].transform.parent.GetComponent<BoxCollider>().enabled = true;
-                                    LuckPostion[1] = SIInterItem.mPosition;
+                                    LuckPostion[1] = roleItem.mPosition;
                                     break;
                                 case 18003:
-                                    if (Global.mInterClient.mItemDesp2.ContainsKey(SIInterItem.mTypeID))
+                                    if (Global.mInterClient.mItemDesp2.ContainsKey(roleItem.mTypeID))
                                     {
-                                        InterItemDef tmpDef = Global.mInterClient.mItemDesp2[SIInterItem.mTypeID];
+                                        InterItemDef tmpDef = Global.mInterClient.mItemDesp2[roleItem.mTypeID];
                                         string ID2Sting = ToolsID2String.tran(tmpDef.mIconID);
                                         string _str = "data/i/" + ID2Sting + ".jpg";
                                         byte[] _Data = Global.netload.LoadData(_str, 288);
@@ -272,12 +272,12 @@ public class ZBHC : MonoBehaviour
                                         }
                                     }
                                     AllLuckTex[2].transform.parent.GetComponent<BoxCollider>().enabled = true;
-                                    LuckPostion[2] = SIInterItem.mPosition;
+                                    LuckPostion[2] = roleItem.mPosition;
                                     break;
                                 case 18002:
-                                    if (Global.mInterClient.mItemDesp2.ContainsKey(SIInterItem.mTypeID))
+                                    if (Global.mInterClient.mItemDesp2.ContainsKey(roleItem.mTypeID))
                                     {
-                                        InterItemDef tmpDef = Global.mInterClient.mItemDesp2[SIInterItem.mTypeID];
+                                        InterItemDef tmpDef = Global.mInterClient.mItemDesp2[roleItem.mTypeID];
                                         string ID2Sting = ToolsID2String.tran(tmpDef.mIconID);
                                         string _str = "data/i/" + ID2Sting + ".jpg";
                                         byte[] _Data = Global.netload.LoadData(_str, 288);
@@ -298,18 +298,18 @@ public class ZBHC : MonoBehaviour
                                         }
                                     }
                                     AllLuckTex[3].transform.parent.GetComponent<BoxCollider>().enabled = true;
-                                    LuckPostion[3] = SIInterItem.mPosition;
+                                    LuckPostion[3] = roleItem.mPosition;
                                     break;
                             }
                         }
                         // Only equipment with a nonzero mCompositeId becomes a row. The row name
                         // is the bare ComID, which ReGrid depends on.
-                        if (InterItemDef.IsEquipment(SIInterItem.mTypeID) && !InterItemDef.IsMagicEquipment(SIInterItem.mTypeID) && !InterItemDef.IsGemStone(SIInterItem.mTypeID)
-                            && !InterItemDef.IsYuanShenEquip(SIInterItem.mTypeID))//是装备非绿裝不是宝石
+                        if (InterItemDef.IsEquipment(roleItem.mTypeID) && !InterItemDef.IsMagicEquipment(roleItem.mTypeID) && !InterItemDef.IsGemStone(roleItem.mTypeID)
+                            && !InterItemDef.IsYuanShenEquip(roleItem.mTypeID))//是装备非绿裝不是宝石
                         {
-                            if (Global.mInterClient.mItemDesp2.ContainsKey(SIInterItem.mTypeID))
+                            if (Global.mInterClient.mItemDesp2.ContainsKey(roleItem.mTypeID))
                             {
-                                InterItemDef tmpDef = Global.mInterClient.mItemDesp2[SIInterItem.mTypeID];
+                                InterItemDef tmpDef = Global.mInterClient.mItemDesp2[roleItem.mTypeID];
                                 if (tmpDef.mCompositeId != 0)
                                 {
                                     GameObject EquipObj = (GameObject)Instantiate(EquipPref);
@@ -320,9 +320,9 @@ public class ZBHC : MonoBehaviour
                                     EquipItem tmpitem = EquipObj.GetComponent<EquipItem>();
                                     tmpitem.mTarget = this.gameObject;
                                     tmpitem.Gou.SetActive(false);
-                                    tmpitem.TypeID = SIInterItem.mTypeID;
+                                    tmpitem.TypeID = roleItem.mTypeID;
                                     tmpitem.ComID = tmpDef.mCompositeId;
-                                    tmpitem.Pos = SIInterItem.mPosition;
+                                    tmpitem.Pos = roleItem.mPosition;
                                     tmpitem.Name.text = tmpDef.mName;
                                     string ID2Sting = ToolsID2String.tran(tmpDef.mIconID);
                                     string _str = "data/i/" + ID2Sting + ".jpg";
@@ -344,9 +344,9 @@ public class ZBHC : MonoBehaviour
                                     }
                                     else
                                     {
-                                        Global.mInterClient.GetItemDesp(SIInterItem.mTypeID);
+                                        Global.mInterClient.GetItemDesp(roleItem.mTypeID);
                                         Dictionary<string, object> tmpdic = new Dictionary<string, object>();
-                                        tmpdic.Add("TypeID", SIInterItem.mTypeID);
+                                        tmpdic.Add("TypeID", roleItem.mTypeID);
                                         tmpdic.Add("Equip", tmpitem);
                                         StartCoroutine("UpDataEquipDef", tmpdic);
                                     }
@@ -378,7 +378,7 @@ public class ZBHC : MonoBehaviour
     private void ReGrid()
     {
         List<int> Comids = new List<int>();
-        List<GameObject> Parents = new List<GameObject>();
+        List<GameObject> rows = new List<GameObject>();
         foreach (int id in mEquip.Keys)
         {
             Comids.Add(mEquip[id].ComID);
@@ -390,12 +390,12 @@ public class ZBHC : MonoBehaviour
         {
             if (tran.name != "SelectMark")
             {
-                Parents.Add(tran.gameObject);
+                rows.Add(tran.gameObject);
             }
         }
         for (int i = 0; i < Comids.Count; i++)
         {
-            foreach (GameObject obj in Parents)
+            foreach (GameObject obj in rows)
             {
                 if (obj.name == Comids[i] + "")
                 {
@@ -406,7 +406,7 @@ public class ZBHC : MonoBehaviour
                     // later equal ComID matches the next object instead. AutoSelectEquip reads
                     // both parts of this name.
                     obj.name = i + "_" + obj.name;
-                    Parents.Remove(obj);
+                    rows.Remove(obj);
                     // Same ComIDs are now contiguous because Comids was sorted, so AutoSelectEquip
                     // can take four consecutive indices starting at the first match.
                     break;
@@ -526,27 +526,27 @@ public class ZBHC : MonoBehaviour
         }
         // Clears any earlier manual selection first, so the four slots are free for LoadEquip.
         ReSetSPSI();
-        List<GameObject> objs = new List<GameObject>();
-        // Collects the rows in on-screen order by matching the index prefix given by ReGrid, so
-        // objs[i] is row i.
+        List<GameObject> rows = new List<GameObject>();
+        // Collects the rows in on-screen order by matching the index prefix given by ReGrid.
+
         for (int i = 0; i < mEquip.Count; i++)
         {
             foreach (int key in mEquip.Keys)
             {
                 if (mEquip[key].gameObject.name.Split('_')[0] == i + "")
                 {
-                    objs.Add(mEquip[key].gameObject);
+                    rows.Add(mEquip[key].gameObject);
                     break;
                 }
             }
         }
 
         List<int> IDs = new List<int>();
-        for (int i = 0; i < objs.Count; i++)
+        for (int i = 0; i < rows.Count; i++)
         {
-            int k = 0;
-            int.TryParse(objs[i].gameObject.name.Split('_')[1], out k);
-            IDs.Add(k);
+            int comId = 0;
+            int.TryParse(rows[i].gameObject.name.Split('_')[1], out comId);
+            IDs.Add(comId);
         }
 
         Dictionary<int, int> HcIds = new Dictionary<int, int>();
@@ -554,44 +554,44 @@ public class ZBHC : MonoBehaviour
         {//是否能合成判定1#
             // Groups ComIDs by everything but their last two digits, e.g. 12345 and 12399 both
             // count toward 123.
-            int _Id = IDs[i] / 100;
-            if (HcIds.ContainsKey(_Id))
+            int groupId = IDs[i] / 100;
+            if (HcIds.ContainsKey(groupId))
             {
-                HcIds[_Id]++;
+                HcIds[groupId]++;
             }
             else
             {
-                HcIds.Add(_Id, 1);
+                HcIds.Add(groupId, 1);
             }
         }
 
-        Dictionary<int, int> _HcIds = new Dictionary<int, int>();
+        Dictionary<int, int> comIdCounts = new Dictionary<int, int>();
         for (int i = 0; i < IDs.Count; i++)
         {//是否能合成判定2#
-            if (_HcIds.ContainsKey(IDs[i]))
+            if (comIdCounts.ContainsKey(IDs[i]))
             {
-                _HcIds[IDs[i]]++;
+                comIdCounts[IDs[i]]++;
             }
             else
             {
-                _HcIds.Add(IDs[i], 1);
+                comIdCounts.Add(IDs[i], 1);
             }
         }
 
-        int minPostion = 0;
+        int startRow = 0;
         bool ishc = false;
-        foreach (int _id in HcIds.Keys)
+        foreach (int groupId in HcIds.Keys)
         {//是否能合成判定3#
-            if (HcIds[_id] >= 4)
+            if (HcIds[groupId] >= 4)
             {
                 ishc = true;
-                for (int i = 0; i < objs.Count; i++)
+                for (int i = 0; i < rows.Count; i++)
                 {
                     // Finds the first row of the qualifying group. Its index prefix becomes the
                     // start of the four rows to select.
-                    if (IDs[i] / 100 == _id)
+                    if (IDs[i] / 100 == groupId)
                     {
-                        int.TryParse(objs[i].gameObject.name.Split('_')[0], out minPostion);
+                        int.TryParse(rows[i].gameObject.name.Split('_')[0], out startRow);
                         break;
                     }
                 }
@@ -600,23 +600,21 @@ public class ZBHC : MonoBehaviour
         }
         if (ishc)
         {
-            bool _ishcc = false;
             // If some exact ComID occurs at least four times within a qualifying group, its first
             // row replaces the start found above.
-            foreach (int _id in HcIds.Keys)
+            foreach (int groupId in HcIds.Keys)
             {
-                if (HcIds[_id] >= 4)
+                if (HcIds[groupId] >= 4)
                 {
-                    foreach (int _id2 in _HcIds.Keys)
+                    foreach (int comId in comIdCounts.Keys)
                     {
-                        if (_id2 / 100 == _id && _HcIds[_id2] >= 4)
+                        if (comId / 100 == groupId && comIdCounts[comId] >= 4)
                         {
-                            _ishcc = true;
-                            for (int i = 0; i < objs.Count; i++)
+                            for (int i = 0; i < rows.Count; i++)
                             {
-                                if (objs[i].gameObject.name.Split('_')[1] == _id2.ToString())
+                                if (rows[i].gameObject.name.Split('_')[1] == comId.ToString())
                                 {
-                                    int.TryParse(objs[i].gameObject.name.Split('_')[0], out minPostion);
+                                    int.TryParse(rows[i].gameObject.name.Split('_')[0], out startRow);
                                     break;
                                 }
                             }
@@ -632,16 +630,16 @@ public class ZBHC : MonoBehaviour
             SelectedEffect.SetActive(false);
             return;
         }
-        // Selects the four consecutive rows from minPostion. This relies on ReGrid's sort keeping
+        // Selects the four consecutive rows from startRow. This relies on ReGrid's sort keeping
         // the group contiguous. The fourth LoadEquip call also sends the preview request.
-        for (int i = minPostion; i < minPostion + 4; i++)
+        for (int i = startRow; i < startRow + 4; i++)
         {
             foreach (Transform tran in EquipTran)
             {
                 if (tran.name != "SelectMark" && tran.name.Split('_')[0] == i + "")
                 {
-                    EquipItem tmpitem = tran.GetComponent<EquipItem>();
-                    LoadEquip(tmpitem);
+                    LoadEquip(tran.GetComponent<EquipItem>());
+
                     break;
                 }
             }
