@@ -116,7 +116,6 @@ public class DisplayEffectMC : DisplayEffect {
                     DisplayObjectPlayer player = (DisplayObjectPlayer)owner;
                     mLoopLock = player.mMofadun;
 
-
                     if ((player.mPlayer.Action == 11) || (player.mPlayer.Action == 12)) {
                         offset = new Vector2(0, 13);
                     }

@@ -1194,7 +1194,6 @@ public class GemStoneInlay : MonoBehaviour {
             InterSource.Msgparam param = new InterSource.Msgparam();
             param.msgType = 4872;
             param.param = "没有宝石，镶嵌失败！";
-
             Global.mUIReceive.SendMessage("uiToui", param);
         }
     }

@@ -528,7 +528,6 @@ public class ZBHC : MonoBehaviour
         ReSetSPSI();
         List<GameObject> rows = new List<GameObject>();
         // Collects the rows in on-screen order by matching the index prefix given by ReGrid.
-
         for (int i = 0; i < mEquip.Count; i++)
         {
             foreach (int key in mEquip.Keys)
@@ -639,7 +638,6 @@ public class ZBHC : MonoBehaviour
                 if (tran.name != "SelectMark" && tran.name.Split('_')[0] == i + "")
                 {
                     LoadEquip(tran.GetComponent<EquipItem>());
-
                     break;
                 }
             }
