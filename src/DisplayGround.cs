@@ -66,9 +66,7 @@ public class DisplayGround : MonoBehaviour
     {
         string texType = "rgb16/";
 
-        GUIInfo.Support type = GUIInfo.Support.RGB16;
-        GUIInfo tmp = new GUIInfo();
-        type = tmp.getSupportType();
+        GUIInfo.Support type = new GUIInfo().getSupportType();
         switch (type)
         {
             case GUIInfo.Support.RGB16:
@@ -417,8 +415,7 @@ public class DisplayGround : MonoBehaviour
         mCurMapNum = 0;
         // Loads the whole-map preview first and stretches it over the full map size, so the area
         // shows something before the detailed tiles arrive.
-        string smms = "mms/" + DisplayMap.mMapName + "_s.af";
-        WWW bundle = new WWW(Global.ASSERT_PATH + smms);
+        WWW bundle = new WWW(Global.ASSERT_PATH + "mms/" + DisplayMap.mMapName + "_s.af");
         yield return bundle;
         _LeftTopController._UIMsgReceive.littleMap.Label_MapName.text = Global.mInterClient.mMap.mName;
         if (Global.mInterClient.mMap.mMap_ID.Contains("fb3") || Global.mInterClient.mMap.mMap_ID.Contains("bosstz") || Global.mInterClient.mMap.mMap_ID.Contains("gj") || Global.mInterClient.mMap.mMap_ID.Contains("ryzt") || Global.mInterClient.mMap.mMap_ID.Contains("hdzc"))
@@ -474,32 +471,32 @@ public class DisplayGround : MonoBehaviour
         gameObject.transform.localPosition = new Vector3(camX, -camY, gameObject.transform.localPosition.z);
 
 
-        int mapMax;
+        int tileSize;
         // These maps are cut into 512-pixel tiles drawn at their own size; every other map uses
         // 1024-pixel cells whose textures are drawn at twice their size.
         if (DisplayMap.mMapName == "xhc" || DisplayMap.mMapName == "bianjingxd" || DisplayMap.mMapName == "fb3" || DisplayMap.mMapName == "ttt" || DisplayMap.mMapName == "fuben1" || DisplayMap.mMapName == "zzgj" || DisplayMap.mMapName == "yjsl" || DisplayMap.mMapName == "smdl")
         {
-            mapMax = 512; 
+            tileSize = 512; 
         }
         else
         {
-            mapMax = 1024;
+            tileSize = 1024;
         }
         // Rounds the tile count up, with 4 pixels of slack: a width of 2050 with 1024 cells gives
         // (2050+1020)/1024 = 2 tiles, so an overhang of up to 3 pixels gets no tile.
-        int maxWidth = (mMapRealWidth + (mapMax - 4)) / mapMax;
-        int maxHeight = (mMapRealHeight + (mapMax - 4)) / mapMax;
+        int maxWidth = (mMapRealWidth + (tileSize - 4)) / tileSize;
+        int maxHeight = (mMapRealHeight + (tileSize - 4)) / tileSize;
         // rx and ry are the tile radius loaded around the player: the screen size in tiles plus
         // one.
-        int rx = DisplayMap.mWidth / mapMax + 1;
-        int ry = DisplayMap.mHeight / mapMax + 1;
+        int rx = DisplayMap.mWidth / tileSize + 1;
+        int ry = DisplayMap.mHeight / tileSize + 1;
 		// A 0 entry means not loaded yet and 1 means placed; a failed load stays 0 and is retried
 		// on a later pass.
 		mBkMapList = new int[maxWidth, maxHeight];
 		mBkMapList.Initialize();
 
-        int cx = DisplayMap.mFocusX / mapMax;
-        int cy = DisplayMap.mFocusY / mapMax;
+        int cx = DisplayMap.mFocusX / tileSize;
+        int cy = DisplayMap.mFocusY / tileSize;
         int i = cx;
         int j = cy;
 
@@ -556,12 +553,12 @@ public class DisplayGround : MonoBehaviour
 
             if (DisplayMap.mMapName == "xhc" || DisplayMap.mMapName == "bianjingxd" || DisplayMap.mMapName == "fb3" || DisplayMap.mMapName == "ttt" || DisplayMap.mMapName == "fuben1" || DisplayMap.mMapName == "zzgj" || DisplayMap.mMapName == "yjsl" || DisplayMap.mMapName == "smdl")
             {
-                map.transform.localPosition = new Vector3(i * mapMax + mytexture.width / 2, -j * mapMax - mytexture.height / 2, -0.1f);
+                map.transform.localPosition = new Vector3(i * tileSize + mytexture.width / 2, -j * tileSize - mytexture.height / 2, -0.1f);
                 map.transform.localScale = new Vector3(mytexture.width, mytexture.height, 1);
             }
             else
             {
-                map.transform.localPosition = new Vector3(i * mapMax + mytexture.width, -j * mapMax - mytexture.height, -0.1f);
+                map.transform.localPosition = new Vector3(i * tileSize + mytexture.width, -j * tileSize - mytexture.height, -0.1f);
                 map.transform.localScale = new Vector3(mytexture.width * 2, mytexture.height * 2, 1);
                 fixMapPositionScale(map, i, j, maxWidth, maxHeight);
             }
@@ -584,8 +581,8 @@ public class DisplayGround : MonoBehaviour
             yield return new WaitForSeconds(0.5f);
             if (DisplayMap.mTarget != null)
             {
-                cx = DisplayMap.mTarget.mPixelPositionX / mapMax;
-                cy = DisplayMap.mTarget.mPixelPositionY / mapMax;
+                cx = DisplayMap.mTarget.mPixelPositionX / tileSize;
+                cy = DisplayMap.mTarget.mPixelPositionY / tileSize;
             }
 
             for (int x = cx - rx; x <= cx + rx; x++)
@@ -598,16 +595,16 @@ public class DisplayGround : MonoBehaviour
                     {
                         continue;
                     }
-                    int mBk = -1;
+                    int tileState = -1;
                     try
                     {
-                        mBk = mBkMapList[x, y];
+                        tileState = mBkMapList[x, y];
                     }
                     catch
                     {
-                        mBk = -1;
+                        tileState = -1;
                     }
-                    if (mBk == 0)
+                    if (tileState == 0)
                     {
 
                         bool mapLocalJudgeK = false;
@@ -650,12 +647,12 @@ public class DisplayGround : MonoBehaviour
                             map.SetTexture(mytexture);
                             if (DisplayMap.mMapName == "xhc" || DisplayMap.mMapName == "bianjingxd" || DisplayMap.mMapName == "fb3" || DisplayMap.mMapName == "ttt" || DisplayMap.mMapName == "fuben1" || DisplayMap.mMapName == "zzgj" || DisplayMap.mMapName == "yjsl" || DisplayMap.mMapName == "smdl") 
                             {
-                                map.transform.localPosition = new Vector3(x * mapMax + mytexture.width / 2, -y * mapMax - mytexture.height / 2, -0.1f);
+                                map.transform.localPosition = new Vector3(x * tileSize + mytexture.width / 2, -y * tileSize - mytexture.height / 2, -0.1f);
                                 map.transform.localScale = new Vector3(mytexture.width, mytexture.height, 1);
                             }
                             else
                             {
-                                map.transform.localPosition = new Vector3(x * mapMax + mytexture.width, -y * mapMax - mytexture.height, -0.1f);
+                                map.transform.localPosition = new Vector3(x * tileSize + mytexture.width, -y * tileSize - mytexture.height, -0.1f);
                                 map.transform.localScale = new Vector3(mytexture.width * 2, mytexture.height * 2, 1);
                                 fixMapPositionScale(map, x, y, maxWidth, maxHeight);
                             }
@@ -718,25 +715,24 @@ public class DisplayGround : MonoBehaviour
     public void SetLoadingBar()
     {
         //lodingbar
-        UIMsgReceive tempUIMsgReceive = Global.mUIReceive.GetComponent<UIMsgReceive>();
-        if (tempUIMsgReceive != null && tempUIMsgReceive.loadingPanel != null)
+        UIMsgReceive uiMsgReceive = Global.mUIReceive.GetComponent<UIMsgReceive>();
+        if (uiMsgReceive != null && uiMsgReceive.loadingPanel != null)
         {
-            Transform temp1 = tempUIMsgReceive.loadingPanel.transform.FindChild("7_Load");
-            mLoadText = temp1.gameObject;
+            mLoadText = uiMsgReceive.loadingPanel.transform.FindChild("7_Load").gameObject;
             if (mLoadText != null)
             {
                 mLoadText.SetActive(true);
-                UISprite tempSprite = mLoadText.GetComponent<UISprite>();
-                if (tempSprite != null)
+                UISprite loadSprite = mLoadText.GetComponent<UISprite>();
+                if (loadSprite != null)
                 {
-                    tempSprite.spriteName = "jiazaidt";
+                    loadSprite.spriteName = "jiazaidt";
                 }
             }
             
-            if(tempUIMsgReceive.loadingPanel!=null){
-                Transform temp2 = tempUIMsgReceive.loadingPanel.transform.FindChild("2_LoadingBar");
-                if(temp2!=null){
-                    mLoadingBarPanel = temp2.GetComponent<UIPanel>();
+            if(uiMsgReceive.loadingPanel!=null){
+                Transform loadingBar = uiMsgReceive.loadingPanel.transform.FindChild("2_LoadingBar");
+                if(loadingBar!=null){
+                    mLoadingBarPanel = loadingBar.GetComponent<UIPanel>();
                 }
             }
         }

@@ -123,8 +123,8 @@ public class Offline : MonoBehaviour
     /// </summary>
     IEnumerator AddExpHander()
     {
-        bool ExpHander = true;
-        while (ExpHander)
+        bool filling = true;
+        while (filling)
         {
             SliderExp2.sliderValue += 0.022f;
             if (LevelUpNum <= 0)
@@ -132,7 +132,7 @@ public class Offline : MonoBehaviour
                 if (SliderExp2.sliderValue >= OverSliderValue)
                 {
                     SliderExp2.sliderValue = OverSliderValue;
-                    ExpHander = false;
+                    filling = false;
                 }
             }
             else
@@ -147,7 +147,7 @@ public class Offline : MonoBehaviour
                     if (SliderExp3.sliderValue >= OverSliderValue)
                     {
                         SliderExp3.sliderValue = OverSliderValue;
-                        ExpHander = false;
+                        filling = false;
                     }
                 }
             }
@@ -159,8 +159,8 @@ public class Offline : MonoBehaviour
     /// </summary>
     IEnumerator AddExpDoubleHander()
     {
-        bool ExpHander = true;
-        while (ExpHander)
+        bool filling = true;
+        while (filling)
         {
             SliderExpDouble2.sliderValue += 0.022f;
             if (LevelUpNumDouble <= 0)
@@ -168,7 +168,7 @@ public class Offline : MonoBehaviour
                 if (SliderExpDouble2.sliderValue >= OverSliderValueDouble)
                 {
                     SliderExpDouble2.sliderValue = OverSliderValueDouble;
-                    ExpHander = false;
+                    filling = false;
                 }
             }
             else
@@ -183,7 +183,7 @@ public class Offline : MonoBehaviour
                     if (SliderExpDouble3.sliderValue >= OverSliderValueDouble)
                     {
                         SliderExpDouble3.sliderValue = OverSliderValueDouble;
-                        ExpHander = false;
+                        filling = false;
                     }
                 }
             }

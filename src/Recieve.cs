@@ -215,8 +215,7 @@ public class Recieve : MonoBehaviour {
 				try {
 					JsonData loginData = JsonMapper.ToObject(getSDKData.text.Trim());
 					string validStr = (string)loginData["valid"];
-					bool valid = (validStr == "true") ? true : false;
-	                if (valid) {
+	                if (validStr == "true") {
 	                    isSessionOK = true;
 	                }
 				}catch {

@@ -7,40 +7,40 @@ public delegate void OneSuccessedHandler(WWW www);
 public delegate void AllFailedHandler(List<WWW> wwwList);
 
 public class TryAllUrls {
-	private MonoBehaviour mObj;
+	private MonoBehaviour mRunner;
 	private string[] mUrls;
 	private WWWForm mForm;
 	private OneSuccessedHandler mSuccess;
 	private AllFailedHandler mFailed;
-	private List<WWW> mList;
+	private List<WWW> mFailedList;
 	private int mUrlIndex;
 
-	public TryAllUrls (MonoBehaviour obj, string[] urls, WWWForm form, OneSuccessedHandler successHandler, AllFailedHandler failedHandler) {
-		this.mObj = obj;
+	public TryAllUrls (MonoBehaviour runner, string[] urls, WWWForm form, OneSuccessedHandler successHandler, AllFailedHandler failedHandler) {
+		this.mRunner = runner;
 		this.mUrls = urls;
 		this.mForm = form;
 		this.mSuccess = successHandler;
 		this.mFailed = failedHandler;
-		this.mList = new List<WWW>();
+		this.mFailedList = new List<WWW>();
 		this.mUrlIndex = -1;
 	}
 
 	public void Connect () {
 		this.mUrlIndex = -1;
-		this.mList = new List<WWW>();
+		this.mFailedList = new List<WWW>();
 		this.SubConnect(null);
 	}
 
 	private void SubConnect(WWW www) {
 		this.mUrlIndex++;
 		if (0 <= this.mUrlIndex && this.mUrlIndex < this.mUrls.Length) {
-			this.mObj.StartCoroutine(this.Coroutine(this.mUrls[this.mUrlIndex]));
+			this.mRunner.StartCoroutine(this.TryUrl(this.mUrls[this.mUrlIndex]));
 		}else{
-			this.mFailed(this.mList);
+			this.mFailed(this.mFailedList);
 		}
 	}
 
-	IEnumerator Coroutine(string url) {
+	IEnumerator TryUrl(string url) {
 		WWW www;
 		if (this.mForm == null) {
 			www = new WWW(url);
@@ -52,7 +52,7 @@ public class TryAllUrls {
 		if (www.error == null) {
 			this.mSuccess(www);
 		} else {
-			this.mList.Add(www);
+			this.mFailedList.Add(www);
 			this.SubConnect(www);
 		}
 	}

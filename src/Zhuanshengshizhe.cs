@@ -315,11 +315,11 @@ public class Zhuanshengshizhe : MonoBehaviour
 	
     public void shenmiaowanInfo()
     {
-		Global.mUIReceive.GetComponent<UIMsgReceive>().itemTipPanel.Init(null, item1ID, string.Empty, 0, (uint)0);
+		Global.mUIReceive.GetComponent<UIMsgReceive>().itemTipPanel.Init(null, item1ID, string.Empty, 0, 0);
     }
 	
     public void zhuanshengdanInfo()
     {
-		Global.mUIReceive.GetComponent<UIMsgReceive>().itemTipPanel.Init(null, item2ID, string.Empty, 0, (uint)0);
+		Global.mUIReceive.GetComponent<UIMsgReceive>().itemTipPanel.Init(null, item2ID, string.Empty, 0, 0);
     }
 }

@@ -69,9 +69,9 @@ public class coordinate : MonoBehaviour
     {
         // The remote version file is fetched first and compared with the cached one to decide
         // between a download and the local cache.
-        WWW GetNetVer = new WWW(StaticData.MAINURL + "data/xml/EquipInside/EquipInsideVer.xml");
+        WWW netVerFile = new WWW(StaticData.MAINURL + "data/xml/EquipInside/EquipInsideVer.xml");
 
-        yield return GetNetVer;
+        yield return netVerFile;
 
         bool loadNetData = false;
 
@@ -79,11 +79,11 @@ public class coordinate : MonoBehaviour
         // downloaded.
         if (File.Exists(Global.APP_Path + "/cache/xml/EquipInside/EquipInsideVer.xml"))
         {
-            WWW GetLocalVer = new WWW("file://" + Global.APP_Path + "/cache/xml/EquipInside/EquipInsideVer.xml");
+            WWW localVerFile = new WWW("file://" + Global.APP_Path + "/cache/xml/EquipInside/EquipInsideVer.xml");
 
-            yield return GetLocalVer;
+            yield return localVerFile;
 
-            if (GetLocalVer.error != null)
+            if (localVerFile.error != null)
             {
                 loadNetData = true;
             }
@@ -97,8 +97,8 @@ public class coordinate : MonoBehaviour
                     // TryParse leaves 0 on text it cannot read. An unreadable remote version never
                     // beats the cached one, and an unreadable cached version loses to any positive
                     // remote version.
-                    int.TryParse(Encoding.UTF8.GetString(GetNetVer.bytes), out netVer);
-                    int.TryParse(Encoding.UTF8.GetString(GetLocalVer.bytes), out localVer);
+                    int.TryParse(Encoding.UTF8.GetString(netVerFile.bytes), out netVer);
+                    int.TryParse(Encoding.UTF8.GetString(localVerFile.bytes), out localVer);
 
                     if (netVer > localVer)
                         loadNetData = true;
@@ -129,32 +129,31 @@ public class coordinate : MonoBehaviour
             }
             else
             {
-                string data = www.text;
                 // Entries are separated by ';' and each is "id#x#y", so "1001#35#-20" gives
                 // CoordinateDate[1001] = (35,-20). The loop runs backwards, so for a duplicate id
                 // the entry nearest the start of the file wins. An entry without all three parts,
                 // such as what follows a last ';', is skipped.
-                string[] _arr = data.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] entries = www.text.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                 int key = 0;
                 int _x = 0;
                 int _y = 0;
-                for (int i = _arr.Length - 1; i >= 0; i--)
+                for (int i = entries.Length - 1; i >= 0; i--)
                 {
-                    string[] _str = _arr[i].Split(new char[] { '#' }, StringSplitOptions.RemoveEmptyEntries);
-                    if (_str.Length < 3)
+                    string[] parts = entries[i].Split(new char[] { '#' }, StringSplitOptions.RemoveEmptyEntries);
+                    if (parts.Length < 3)
                     {
                         continue;
                     }
-                    int.TryParse(_str[0], out key);
-                    int.TryParse(_str[1], out _x);
-                    int.TryParse(_str[2], out _y);
+                    int.TryParse(parts[0], out key);
+                    int.TryParse(parts[1], out _x);
+                    int.TryParse(parts[2], out _y);
                     CoordinateDate[key] = new Vector2(_x, _y);
                 }
 
             }
             // The version and the data are cached together, so the next comparison matches the
             // stored data.
-            Global.WriteBytes(Global.APP_Path + "/cache/xml/EquipInside/EquipInsideVer.xml", GetNetVer.bytes);
+            Global.WriteBytes(Global.APP_Path + "/cache/xml/EquipInside/EquipInsideVer.xml", netVerFile.bytes);
             Global.WriteBytes(Global.APP_Path + "/cache/xml/EquipInside/EquipInside.xml", www.bytes);
         }
         else
@@ -171,21 +170,20 @@ public class coordinate : MonoBehaviour
             }
             else
             {
-                string data = www.text;
-                string[] _arr = data.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] entries = www.text.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                 int key = 0;
                 int _x = 0;
                 int _y = 0;
-                for (int i = _arr.Length - 1; i >= 0; i--)
+                for (int i = entries.Length - 1; i >= 0; i--)
                 {
-                    string[] _str = _arr[i].Split(new char[] { '#' }, StringSplitOptions.RemoveEmptyEntries);
-                    if (_str.Length < 3)
+                    string[] parts = entries[i].Split(new char[] { '#' }, StringSplitOptions.RemoveEmptyEntries);
+                    if (parts.Length < 3)
                     {
                         continue;
                     }
-                    int.TryParse(_str[0], out key);
-                    int.TryParse(_str[1], out _x);
-                    int.TryParse(_str[2], out _y);
+                    int.TryParse(parts[0], out key);
+                    int.TryParse(parts[1], out _x);
+                    int.TryParse(parts[2], out _y);
                     CoordinateDate[key] = new Vector2(_x, _y);
                 }
             }
